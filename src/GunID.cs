@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public enum GunID : int{
+    gun0,
+    gun1,
+    gun2,
+    gun3,
+    gun4,
+    gun5,
+    gun6,
+    gun7,
+    gun8,
+	gun9,
+	gun10,
+	gun11,
+	gun12,
+	gun13,
+	gun14,
+	gun15,
+	gun16,
+	gun17,
+	gun18,
+	gun19,
+	gun20,
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum GunType{
+	rifle,
+	submachineGun,
+	sniperRifle,
+	shotGun
+}

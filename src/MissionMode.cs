@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum MissionMode:int{
+	classic,
+	boss,
+	action,
+	limiting
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum ObjectType : int {
+	human,//人物
+	goods,//道具
+	sound,//声音
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class ParticleIgnoreTimeScale : MonoBehaviour {
+	ParticleSystem m_particle;
+	double m_lastTime;
+
+	void Awake(){
+		m_particle = GetComponent<ParticleSystem>();
+	}
+	void Start () {
+		m_lastTime = Time.realtimeSinceStartup;
+	}
+
+	void Update () {
+		float deltaTimeScaled = Time.realtimeSinceStartup-(float)m_lastTime; 
+		m_particle.Simulate(deltaTimeScaled,true,false);
+		m_lastTime = Time.realtimeSinceStartup;
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum PicType {
+	non = -1,
+	normal,
+	medical,
+	bomb,
+	rocket
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// Plyaer shoot audio.角色射击时声音
+/// </summary>
+public class PlayerShootAudio : MonoBehaviour 
+{
+	public AudioSource[] m_shootAudio;
+	
+	public static PlayerShootAudio instance;
+	void Start()
+	{
+		instance = this;
+	}
+	
+	public void Play(int currentGunType)
+	{
+		//霰弹枪比较特殊，即使他的声音很大声，也会进行播放，不会让之占有而不播放
+		if (currentGunType == 4)
+		{
+			m_shootAudio[currentGunType].Play();
+		}
+		else
+		{
+			if (m_shootAudio[currentGunType].isPlaying)
+			{
+				return;
+			}
+			m_shootAudio[currentGunType].Play();
+		}
+	}
+	
+	public void Stop()
+	{
+		for (int i = 0; i < m_shootAudio.Length; i ++)
+		{
+			m_shootAudio[i].Stop();
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public enum StarRequirment {	
+	killAll,
+	bomb,
+	rocket,
+	medicalKit,
+	killEnemyContiously,
+	headShot,
+	healthPoint,
+	destroyUnmannedPlane,
+	destroyRobot,
+	euqipTwoMercenaries,
+	timeLimit
+}

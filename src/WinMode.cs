@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum WinMode {
+	turnAndHandUp,
+	OverTheShelterRun,
+	turnBackAndWalkAway,
+	cameraFollow
+}

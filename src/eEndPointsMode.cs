@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum eEndPointsMode : int {
+	AUTO,
+	AUTOCLOSED,
+	EXPLICIT
+}

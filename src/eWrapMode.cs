@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum eWrapMode : int {
+	ONCE,
+	LOOP
+}
