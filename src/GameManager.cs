@@ -1,11 +1,5 @@
 using UnityEngine;
 
-[System.Serializable]
-public enum SceneMode{
-	Nomal,
-	Endless
-}
-
 public class GameManager : MonoBehaviour {
 	public SceneMode m_sceneMode;
 	public int m_currentSelectedSceneNum;

@@ -4,5 +4,6 @@ public enum GunType{
 	rifle,
 	submachineGun,
 	sniperRifle,
-	shotGun
+	shotGun,
+	pistol
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public enum WinMode {
-	turnAndHandUp,
+	ordinaryVictory,
 	OverTheShelterRun,
 	turnBackAndWalkAway,
 	cameraFollow

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public enum PlayerSoundState {
+	RifleShiting,
+	SubmachineGunSchiting,
+	SniperSchiting,
+	MagnumSchiting,
+	ShotGunSchiting,
+	BurstSchiting,
+	MagnumHandling,
+	SubmachineGunHandling
+}
