@@ -692,6 +692,7 @@ public class UIManager : MonoBehaviour
         PlayerState.playerState.MercenaryNum++;
         if (PlayerState.playerState.MercenaryNum > 3)
         {
+            PlayerState.playerState.MercenaryNum--;
         }
         else
         {

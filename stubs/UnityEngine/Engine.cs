@@ -109,7 +109,7 @@ namespace UnityEngine
             if (LevelBuilder != null) LevelBuilder(index, name);
         }
 
-        internal static List<T> Components<T>() where T : Component
+        public static List<T> Components<T>() where T : Component
         {
             List<T> list = new List<T>();
             foreach (GameObject go in s_gameObjects.ToArray())
