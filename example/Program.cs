@@ -52,6 +52,7 @@ public static class Program
         if (index < 0) index = name.StartsWith("Scene") ? int.Parse(name.Substring(5)) + 1 : 0;
         s_level = index;
         if (index == 0) Menu.Build();
+        else Fight.Build(index);
         Scene.Wake();
     }
 

@@ -1,6 +1,7 @@
 // The host's scene building: objects made asleep under new roots, then woken together as a loaded scene is.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 public static class Scene
@@ -28,6 +29,41 @@ public static class Scene
     public static T Make<T>(string name, Transform parent) where T : Component
     {
         return Make(name, parent, typeof(T)).GetComponent<T>();
+    }
+
+    // A prefab: kept out of the scene, it only wakes in its copies.
+    public static GameObject Prefab(string name, params Type[] components)
+    {
+        GameObject go = new GameObject(name);
+        Engine.Prefab(go);
+        foreach (Type t in components) go.AddComponent(t);
+        return go;
+    }
+
+    // Sets each named field of c to a new blank child of the field's type: "name:N" an array of N,
+    // "-name" made hidden.
+    public static void Fill(Component c, string fields)
+    {
+        foreach (string spec in fields.Split(new[] { ' ', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+        {
+            string[] parts = spec.TrimStart('-').Split(':');
+            FieldInfo field = c.GetType().GetField(parts[0]);
+            Type type = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType;
+            Func<string, object> make = n =>
+            {
+                GameObject go = type == typeof(GameObject) || type == typeof(Transform) ? Make(n, c.transform) : Make(n, c.transform, type);
+                if (spec.StartsWith("-")) go.SetActive(false);
+                return type == typeof(GameObject) ? (object)go : go.GetComponent(type);
+            };
+            if (!field.FieldType.IsArray)
+            {
+                field.SetValue(c, make(parts[0]));
+                continue;
+            }
+            Array items = Array.CreateInstance(type, int.Parse(parts[1]));
+            for (int i = 0; i < items.Length; i++) items.SetValue(make(parts[0] + i), i);
+            field.SetValue(c, items);
+        }
     }
 
     public static GameObject Hidden(GameObject go)

@@ -371,7 +371,7 @@ public class FightUIManager : MonoBehaviour
 				if (m_timerRevive >= m_reviveCountDownTime) {
 					m_isStartReviveCountDown = false;
 					SetResurrection(false);
-					Account(false);
+					SceneManager.Instance.SceneFail();
 				}
 				
 			}
@@ -1370,6 +1370,7 @@ public class FightUIManager : MonoBehaviour
 				PlayerHealth.instance.Resurrection();
 			} else {
 				m_isStartReviveCountDown = true;
+				m_lastFrameTime = 0;
 			}
 		}
 	}
