@@ -6,16 +6,16 @@ using UnityEngine;
 
 public static class Fight
 {
-    const int EnemyLayer = 9;
+    public const int EnemyLayer = 9;
 
-    static GameObject Point(string name, Transform parent, float x, float y, float z, params Type[] components)
+    public static GameObject Point(string name, Transform parent, float x, float y, float z, params Type[] components)
     {
         GameObject go = Scene.Make(name, parent, components);
         go.transform.position = new Vector3(x, y, z);
         return go;
     }
 
-    static BoxCollider Box(string name, Transform parent, float y, Vector3 size, string tag)
+    public static BoxCollider Box(string name, Transform parent, float y, Vector3 size, string tag)
     {
         BoxCollider box = Scene.Make<BoxCollider>(name, parent);
         box.transform.localPosition = new Vector3(0f, y, 0f);
@@ -26,14 +26,14 @@ public static class Fight
     }
 
     // A body part: a collider with a kinematic rigidbody, as a ragdoll bone.
-    static Transform Bone(string name, Transform parent, float y, Vector3 size, string tag)
+    public static Transform Bone(string name, Transform parent, float y, Vector3 size, string tag)
     {
         BoxCollider box = Box(name, parent, y, size, tag);
         box.gameObject.AddComponent<Rigidbody>().isKinematic = true;
         return box.transform;
     }
 
-    static GameObject Effect(string name, params Type[] components)
+    public static GameObject Effect(string name, params Type[] components)
     {
         GameObject effect = Scene.Prefab(name, components);
         effect.AddComponent<AutoDestroy>();
@@ -41,7 +41,7 @@ public static class Fight
         return effect;
     }
 
-    static EnemyStartPosition Enemy(string name, Transform mission, float x, float z, HumanType type, GunType gun)
+    public static EnemyStartPosition Enemy(string name, Transform mission, float x, float z, HumanType type, GunType gun)
     {
         EnemyStartPosition start = Point(name, mission, x, 0f, z + 6f, typeof(EnemyStartPosition)).GetComponent<EnemyStartPosition>();
         start.m_myType = type;
@@ -61,7 +61,7 @@ public static class Fight
         return start;
     }
 
-    static MissionInfo Mission(Transform scene, int number, float z)
+    public static MissionInfo Mission(Transform scene, int number, float z)
     {
         MissionInfo mission = Scene.Make<MissionInfo>("Mission" + number, scene);
         mission.m_missionMode = MissionMode.classic;
@@ -280,6 +280,8 @@ public static class Fight
         manager.m_enemyType = new GameObject[11];
         for (int i = 0; i < manager.m_enemyType.Length; i++) manager.m_enemyType[i] = human;
         manager.m_mercenary = new GameObject[3];
+        Forces.Build(level, manager, scene);
+        Story.Build(level, manager, scene);
     }
 
     static void Fill<T>(Transform parent, string fields) where T : Component

@@ -69,6 +69,7 @@ namespace UnityEngine
             }
             Run("Update");
             foreach (NavMeshAgent agent in Components<NavMeshAgent>()) agent.Tick(Time.deltaTime);
+            foreach (Animator animator in Components<Animator>()) if (animator.enabled) animator.Tick();
             foreach (MonoBehaviour mb in s_behaviours.ToArray())
             {
                 if (mb.m_destroyed || !mb.gameObject.activeInHierarchy) continue;

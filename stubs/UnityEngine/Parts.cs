@@ -75,6 +75,26 @@ namespace UnityEngine
         public void SetTrigger(int id) { m_triggers[id] = true; }
         public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
+
+        // The animated skeleton: kinematic bones go back to their pose while the animator runs.
+        Dictionary<Transform, Pose> m_poses;
+        struct Pose { public Vector3 m_position; public Quaternion m_rotation; }
+
+        internal void Tick()
+        {
+            if (m_poses == null)
+            {
+                m_poses = new Dictionary<Transform, Pose>();
+                foreach (Rigidbody body in GetComponentsInChildren<Rigidbody>(true))
+                    if (body.transform != transform) m_poses[body.transform] = new Pose { m_position = body.transform.localPosition, m_rotation = body.transform.localRotation };
+            }
+            foreach (KeyValuePair<Transform, Pose> pose in m_poses)
+            {
+                if (pose.Key == null || !pose.Key.GetComponent<Rigidbody>().isKinematic) continue;
+                pose.Key.localPosition = pose.Value.m_position;
+                pose.Key.localRotation = pose.Value.m_rotation;
+            }
+        }
     }
 
     public class AnimationState
