@@ -104,6 +104,8 @@ public static class Fight
         shoot.m_shotShelterParticle = Effect("HitShelter");
         shoot.m_beingShotBloodPrefab = new GameObject[] { Effect("Blood") };
         Scene.Fill(shoot, "-m_guns:21 -m_gunFire:21 -fireEffect:5 m_bombCreatePos m_rocketCreatePos -m_rocketMagazine");
+        shoot.m_bombCreatePos.localPosition = new Vector3(0.3f, 1.6f, 0.6f);
+        shoot.m_rocketCreatePos.localPosition = new Vector3(0.3f, 1.6f, 0.6f);
         return player;
     }
 
@@ -155,22 +157,28 @@ public static class Fight
     public static void Build(int level)
     {
         GameObject grenade = Scene.Prefab("Grenade", typeof(Rigidbody), typeof(SphereCollider), typeof(BombSelf));
+        grenade.GetComponent<Rigidbody>().isKinematic = true;
         grenade.GetComponent<SphereCollider>().radius = 0.2f;
         BombSelf bomb = grenade.GetComponent<BombSelf>();
+        bomb.m_radius = 6f;
         bomb.bombEffect = Effect("Explosion");
         bomb.m_explodeAudio = Effect("ExplosionAudio");
         GameObject rocket = Scene.Prefab("Rocket", typeof(Rigidbody), typeof(SphereCollider), typeof(PlayerRocket));
-        rocket.GetComponent<Rigidbody>().useGravity = false;
+        rocket.GetComponent<Rigidbody>().isKinematic = true;
+        rocket.GetComponent<PlayerRocket>().m_speed = 40f;
+        rocket.GetComponent<PlayerRocket>().m_radius = 4f;
         rocket.GetComponent<SphereCollider>().isTrigger = true;
         rocket.GetComponent<PlayerRocket>().m_explodEffect = Effect("RocketExplosion");
         rocket.GetComponent<PlayerRocket>().m_explodeAudio = Effect("RocketExplosionAudio");
         GameObject enemyGrenade = Scene.Prefab("EnemyGrenade", typeof(Rigidbody), typeof(SphereCollider), typeof(EnemyBomb));
+        enemyGrenade.GetComponent<Rigidbody>().isKinematic = true;
         EnemyBomb enemyBomb = enemyGrenade.GetComponent<EnemyBomb>();
+        enemyBomb.m_radius = 6f;
         enemyBomb.m_bombEffect = Effect("EnemyExplosion");
         enemyBomb.m_explodeAudio = Effect("EnemyExplosionAudio");
         enemyBomb.m_readyToExplodeAudio = enemyGrenade.AddComponent<AudioSource>();
         GameObject enemyRocket = Scene.Prefab("EnemyRocket", typeof(Rigidbody), typeof(SphereCollider), typeof(EnemyRocket));
-        enemyRocket.GetComponent<Rigidbody>().useGravity = false;
+        enemyRocket.GetComponent<Rigidbody>().isKinematic = true;
         enemyRocket.GetComponent<SphereCollider>().isTrigger = true;
         enemyRocket.GetComponent<EnemyRocket>().m_explodeEffect = Effect("EnemyRocketExplosion");
         enemyRocket.GetComponent<EnemyRocket>().m_explodeAudio = Effect("EnemyRocketExplosionAudio");
@@ -229,7 +237,7 @@ public static class Fight
         hud.m_propPos = new Vector3[] { new Vector3(0f, 0f, 0f), new Vector3(0f, 100f, 0f), new Vector3(0f, 200f, 0f) };
         hud.m_flashColor = new Color[] { Color.red, Color.red, Color.red };
         hud.m_flashTime = new float[] { 0.1f, 0.1f, 0.1f, 0.1f, 0.1f, 0.1f };
-        Scene.Fill(hud, @"m_leftArrow m_rightArrow m_bomb m_rocket m_healthPack m_moveButton m_pauseButton m_level m_switchGun
+        Scene.Fill(hud, @"m_bomb m_rocket m_healthPack m_moveButton m_pauseButton m_level m_switchGun
             m_changeMagazineButton m_hideButton -m_backToMenuPanel -m_buyWarFund -m_resurrectionPanel -m_account -m_rewardGunPanel
             -m_recommendLabel -m_reward -m_coinSprite -m_missionSuccessLabel -m_missionFailLabel m_timeLabel m_bulletNum
             -m_accountStars:3 -m_recommendWeapon:21 m_cross m_crossPic -m_crossShoot m_crossShootPic m_crossPointPic
@@ -237,6 +245,9 @@ public static class Fight
             -m_bullet:3 -m_firstGun:21 -m_secondGun:21 -m_star:3 m_directionOperator m_uiPanel
             -m_guidePanel -m_guideMoveButton -m_guideAttackButton -m_guideLeftArrow -m_guideRightArrow -m_guideHealthButton
             -m_guideRocketButton -m_guideBombButton -m_guideHideButton");
+        // As the scene wires them: the arrow that HideArrow(right) hides moves right.
+        hud.m_leftArrow = Scene.Make("MoveRightArrow", hud.transform);
+        hud.m_rightArrow = Scene.Make("MoveLeftArrow", hud.transform);
         hud.m_attackButton = Scene.Make<UISprite>("m_attackButton", hud.transform).gameObject;
         hud.m_attackButton.transform.position = new Vector3(5f, -3f, 0f);
         hud.m_bloodBar = Scene.Make<UISprite>("m_bloodBar", hud.transform).gameObject;
@@ -259,8 +270,10 @@ public static class Fight
         Fill<UIRocket>(ui, "m_rocketSprite m_rocketNumLabel");
         Fill<UIHealthPack>(ui, "m_healthSprite m_healthNumLabel");
         Fill<UIConcentrate>(ui, "m_concentrateSprite m_concentrateNumLabel");
-        Fill<UICountDown>(ui, "-m_countDownSprite -m_text m_cross m_crossShot");
-        Fill<UIChangeGunCountDown>(ui, "-m_countDownSprite -m_text m_cross m_shootCross");
+        UICountDown reload = Fill<UICountDown>(ui, "m_countDownSprite m_text m_cross m_crossShot");
+        reload.m_countDownSprite.enabled = reload.m_text.enabled = false;
+        UIChangeGunCountDown change = Fill<UIChangeGunCountDown>(ui, "m_countDownSprite m_text m_cross m_shootCross");
+        change.m_countDownSprite.enabled = change.m_text.enabled = false;
         Fill<LianSha>(ui, "-LianShaObj -BaoTouObj -LSSprites:5 -BTSprites:5");
 
         Transform sound = Scene.Make("Sound", null).transform;
@@ -284,8 +297,10 @@ public static class Fight
         Story.Build(level, manager, scene);
     }
 
-    static void Fill<T>(Transform parent, string fields) where T : Component
+    static T Fill<T>(Transform parent, string fields) where T : Component
     {
-        Scene.Fill(Scene.Make<T>(typeof(T).Name, parent), fields);
+        T component = Scene.Make<T>(typeof(T).Name, parent);
+        Scene.Fill(component, fields);
+        return component;
     }
 }

@@ -43,6 +43,8 @@ public static class Menu
         PlayerState player = Scene.Make<PlayerState>("PlayerState", null);
         player.FreshGuidId = -1;
         player.Is_Once = true;
+        player.MedicineNum = 1;
+        player.RocketNum = 1;
         player.EquipmentsId = new int[] { -1, -1, -1, -1 };
         Scene.Make("DataManager", null, typeof(GunDataManager), typeof(RolesDataManager));
 

@@ -29,6 +29,12 @@ public static class Program
         Engine.LevelBuilder = Build;
         Build(0, null);
         Engine.Frame();
+        Play(input);
+    }
+
+    // Reads the player's commands until the input ends or the game quits.
+    public static void Play(TextReader input)
+    {
         string line;
         while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
         {
@@ -104,6 +110,6 @@ public static class Program
     static void Show()
     {
         Console.WriteLine("level " + s_level);
-        foreach (UILabel label in Engine.Components<UILabel>()) Console.WriteLine(Scene.PathOf(label.transform) + ": " + label.text);
+        foreach (UILabel label in Engine.Components<UILabel>().FindAll(l => l.enabled)) Console.WriteLine(Scene.PathOf(label.transform) + ": " + label.text);
     }
 }

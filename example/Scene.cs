@@ -79,6 +79,12 @@ public static class Scene
         return items;
     }
 
+    // A root of the level being built, found by name while it is still asleep.
+    public static GameObject Root(string name)
+    {
+        return s_roots.Find(root => root.name == name);
+    }
+
     public static void Wake()
     {
         foreach (GameObject root in s_roots) root.SetActive(true);

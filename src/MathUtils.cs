@@ -646,7 +646,7 @@ public class MathUtils
 			res.x = k0 * p.x - k1 * p.y;
 			res.y = k0 * p.y + k1 * p.x;
 			res.z = k0 * p.z - k1 * p.w;
-			res.w = p.z;
+			res.w = k0 * p.w + k1 * p.z;
 		}
 		return res;
 	}

@@ -39,5 +39,8 @@ public class SmoothFollow : MonoBehaviour {
 
 		// Set the height of the camera
 		transform.position = new Vector3(transform.position.x, currentHeight, transform.position.z);
+
+		// Always look at the target
+		transform.LookAt(m_target);
 	}
 }

@@ -11,14 +11,14 @@ public static class Host
         return Directory.CreateTempSubdirectory("game").FullName;
     }
 
-    public static string Run(string save, params string[] commands)
+    static string Capture(Action run)
     {
         StringWriter output = new StringWriter();
         TextWriter old = Console.Out;
         Console.SetOut(output);
         try
         {
-            Program.Run(new StringReader(string.Join("\n", commands)), save);
+            run();
         }
         finally
         {
@@ -30,6 +30,17 @@ public static class Host
         return text;
     }
 
+    public static string Run(string save, params string[] commands)
+    {
+        return Capture(() => Program.Run(new StringReader(string.Join("\n", commands)), save));
+    }
+
+    // Goes on with the live scene of the last run.
+    public static string Then(params string[] commands)
+    {
+        return Capture(() => Program.Play(new StringReader(string.Join("\n", commands))));
+    }
+
     // A profile past the menu guide, with the given gold and fight money.
     public static string Profile(int gold, int fightMoney)
     {
@@ -38,6 +49,8 @@ public static class Host
         PlayerState.playerState.GoldNum = gold;
         PlayerState.playerState.FightMoneyNum = fightMoney;
         PlayerState.playerState.FreshGuidId = 4;
+        PlayerState.playerState.MedicineNum = 0;
+        PlayerState.playerState.RocketNum = 0;
         PlayerState.playerState.CurDataSave();
         return save;
     }

@@ -331,7 +331,7 @@ namespace UnityEngine
                 for (int i = 0; i < copy.Length; i++) copy.SetValue(MapValue(copy.GetValue(i), map), i);
                 return copy;
             }
-            if (value is IList && value.GetType().IsGenericType)
+            if (value is IList)
             {
                 IList copy = (IList)Activator.CreateInstance(value.GetType());
                 foreach (object o in (IList)value) copy.Add(MapValue(o, map));

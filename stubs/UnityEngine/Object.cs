@@ -272,7 +272,7 @@ namespace UnityEngine
         }
         public Coroutine StartCoroutine(string methodName)
         {
-            return StartCoroutine((IEnumerator)SendMessageNamed(methodName));
+            return StartCoroutine((IEnumerator)Engine.FindMethod(GetType(), methodName, 0).Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null));
         }
 
         public void Invoke(string methodName, float time) { Engine.s_invokes.Add(new Engine.Timer(this, methodName, Time.s_time + time)); }
