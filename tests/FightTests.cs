@@ -134,4 +134,101 @@ public class FightTests
         Assert.True(PlayerHealth.instance.m_currentHealth > hurt);
         Assert.Equal("1", UIHealthPack.instance.m_healthNumLabel.text);
     }
+
+    static readonly string[] s_win = { "click FightUIManager.Attack", "wait 12", "click FightUIManager.StopAttack", "wait 3",
+        "click FightUIManager.Attack", "wait 12", "click FightUIManager.StopAttack", "wait 4" };
+
+    [Fact]
+    public void J27_HumanEnemies()
+    {
+        Fight("wait 6");
+        GameObject[] enemies = Enemies();
+        Assert.Equal(2, enemies.Length);
+        Assert.True(PlayerHealth.instance.m_currentHealth < PlayerHealth.instance.m_startingHealth);
+        Assert.Contains(enemies, e => e.transform.position.z < 5f);
+        Host.Then("click FightUIManager.Attack", "wait 3");
+        Assert.True(LianSha.instance.GetMaxKillNum() >= 1);
+        Assert.Contains(Enemies(), e => e.GetComponent<EnemyHealth>().m_isDead);
+    }
+
+    [Fact]
+    public void J31_PlayerDeath()
+    {
+        Fight();
+        int money = PlayerState.playerState.FightMoneyNum;
+        PlayerHealth.instance.TakeDamage(100000f);
+        string output = Host.Then("wait 0.6", "show");
+        Assert.Contains("m_reviveMoneyLabel: 10", output);
+        Host.Then("click FightUIManager.ClickResurrectinoCure", "wait 1");
+        Assert.False(PlayerHealth.instance.m_isDead);
+        Assert.Equal(money - 10, PlayerState.playerState.FightMoneyNum);
+        Assert.Equal(20, PlayerHealth.instance.GetCurrentResurrectionMoney());
+        PlayerState.playerState.FightMoneyNum = 0;
+        PlayerHealth.instance.TakeDamage(100000f);
+        Host.Then("wait 0.6", "click FightUIManager.ClickResurrectinoCure", "click FightUIManager.BuyWarFund1", "wait 2");
+        Assert.True(FightUIManager.instance.m_buyWarFund.activeSelf);
+        Assert.True(FightUIManager.instance.m_resurrectionPanel.activeSelf);
+        Host.Then("click FightUIManager.CloseBuyWarFundPanel", "click FightUIManager.FireInTheHole", "wait 1");
+        Assert.True(FightUIManager.instance.m_resurrectionPanel.activeSelf);
+        Host.Then("wait 5");
+        Assert.True(FightUIManager.instance.m_missionFailLabel.activeSelf);
+        Assert.True(FightUIManager.instance.m_recommendWeapon[PlayerState.playerState.GetRecommendGunId()].activeSelf);
+        Assert.False(PlayerState.playerState.Is_PassLevel);
+        Assert.Equal(2, PlayerState.playerState.BombNum);
+    }
+
+    [Fact]
+    public void J32_MissionsAndWin()
+    {
+        Fight(s_win);
+        Assert.True(FightUIManager.instance.m_missionSuccessLabel.activeSelf);
+        Assert.Equal("1000", FightUIManager.instance.m_rewardNum.GetComponent<UILabel>().text);
+        Assert.True(PlayerState.playerState.Is_PassLevel);
+        string output = Host.Then("click FightUIManager.ClickAccountContinue", "wait 1", "show");
+        Assert.Contains("level 0", output);
+        Assert.Contains("Assets/Gold: 51000", output);
+        Assert.True(GunDataManager.gunDataManager.levelData[0].StarNum >= 1);
+    }
+
+    [Fact]
+    public void J34_Stars()
+    {
+        Fight(new[] { "click FightUIManager.FireInTheHole", "wait 0.5", "click FightUIManager.FireInTheHole", "wait 6" }.Concat(s_win.Skip(4)).ToArray());
+        Assert.True(FightUIManager.instance.m_accountStars[0].activeSelf);
+        Assert.True(FightUIManager.instance.m_accountStars[1].activeSelf);
+        Assert.Equal("Use 1 grenade", FightUIManager.instance.m_accountStarLabels[1].text);
+        Assert.Equal(FightUIManager.instance.GetStarNum(), PlayerState.playerState.StarNum);
+        Assert.True(PlayerState.playerState.StarNum >= 2);
+    }
+
+    [Fact]
+    public void J35_PauseAndSettings()
+    {
+        Fight("click FightUIManager.PauseGame", "wait 1");
+        Assert.Equal(0f, Time.timeScale);
+        string clock = FightUIManager.instance.m_timeLabel.text;
+        Host.Then("click FightUIManager.ShowSetPanel");
+        FightUIManager.instance.m_volumeSlider.value = 0.2f;
+        Host.Then("click FightUIManager.SetVolumeAndSensitive", "click FightUIManager.ContinueGame", "wait 2");
+        Assert.Equal(clock, "0:02");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(0.2f, PlayerState.playerState.Volume);
+        Host.Then("key Escape");
+        Assert.True(FightUIManager.instance.m_backToMenuPanel.activeSelf);
+        Host.Then("click FightUIManager.CloseBackMenu", "click FightUIManager.PauseGame", "click FightUIManager.BackToFirstScene", "wait 1");
+        Assert.NotNull(UIManager.uiManager);
+        Assert.Equal(0.2f, PlayerState.playerState.Volume);
+    }
+
+    [Fact]
+    public void J40_ShareRateAds()
+    {
+        string output = Fight(new[] { "click FightUIManager.PauseGame", "click FightUIManager.ContinueGame" }.Concat(s_win)
+            .Concat(new[] { "click FightUIManager.Share", "click FightUIManager.Rate" }).ToArray());
+        Assert.Contains("showInterstitialAd(gamestart)", output);
+        Assert.Contains("showInterstitialAd(gamepause)", output);
+        Assert.Contains("showInterstitialAd(gamegift)", output);
+        Assert.Contains("JiFei.Share()", output);
+        Assert.Contains("JiFei.Rate()", output);
+    }
 }
