@@ -109,9 +109,9 @@ public static class Fight
         return player;
     }
 
-    static GameObject EnemyPrefab(GameObject grenade, GameObject rocket)
+    public static GameObject EnemyPrefab(string name, GameObject grenade, GameObject rocket)
     {
-        GameObject enemy = Scene.Prefab("Enemy", typeof(NavMeshAgent), typeof(Animator), typeof(EnemyMovement), typeof(EnemyShoot), typeof(EnemyHumanHealth), typeof(EnemyHitRate));
+        GameObject enemy = Scene.Prefab(name, typeof(NavMeshAgent), typeof(Animator), typeof(EnemyMovement), typeof(EnemyShoot), typeof(EnemyHumanHealth), typeof(EnemyHitRate));
         enemy.tag = "enemy";
         enemy.layer = EnemyLayer;
         enemy.GetComponent<NavMeshAgent>().speed = 4f;
@@ -149,8 +149,7 @@ public static class Fight
         EnemyHumanHealth health = enemy.GetComponent<EnemyHumanHealth>();
         health.m_recoverPercent = 0.1f;
         health.m_recoverCoolDownTime = 3f;
-        health.m_bloodEffect = Effect("EnemyBlood");
-        Scene.Fill(health, "m_deadAudio");
+        Scene.Fill(health, "-m_bloodEffect m_deadAudio");
         return enemy;
     }
 
@@ -207,6 +206,10 @@ public static class Fight
         shelter.GetComponent<BoxCollider>().size = new Vector3(10f, 1f, 0.5f);
         GameObject barrel = Point("FuelTank", scene, 3f, 0.6f, 2f, typeof(BoxCollider), typeof(FuelTank));
         barrel.tag = "FuelTank";
+        barrel.GetComponent<FuelTank>().m_startHealth = 20f;
+        barrel.GetComponent<FuelTank>().m_damage = 200f;
+        barrel.GetComponent<FuelTank>().m_power = 300f;
+        barrel.GetComponent<FuelTank>().m_radius = 6f;
         barrel.GetComponent<FuelTank>().m_explodeEffect = Effect("BarrelExplosion");
         barrel.GetComponent<FuelTank>().m_explodeAudio = Effect("BarrelExplosionAudio");
         Transform bomber = Scene.Make("BomberPosition", null).transform;
@@ -289,7 +292,7 @@ public static class Fight
         SceneManager manager = Scene.Make<SceneManager>("SceneManager", null);
         manager.m_winMode = WinMode.ordinaryVictory;
         manager.m_player = PlayerPrefab(rocket, grenade);
-        GameObject human = EnemyPrefab(enemyGrenade, enemyRocket);
+        GameObject human = EnemyPrefab("Enemy", enemyGrenade, enemyRocket);
         manager.m_enemyType = new GameObject[11];
         for (int i = 0; i < manager.m_enemyType.Length; i++) manager.m_enemyType[i] = human;
         manager.m_mercenary = new GameObject[3];
