@@ -225,6 +225,7 @@ public class EnemyRobotMovement : MonoBehaviour
     public void SetInfo(Transform t)
     {
         m_info = t;
+        m_enemyStart = t.GetComponent<EnemyStartPosition>();
     }
 
     void RandomAction()

@@ -91,6 +91,9 @@ public class EnemyUnmannedPlaneHealth : MonoBehaviour
                 FightUIManager.instance.SetInfo(false, m_move.m_infoNum);
             }
             if (!m_isDead) {
+                if (isByPlayer) {
+                    FightUIManager.instance.SetStarNum(7, 1);
+                }
                 m_shoot.m_isShoot = false;
                 LianSha.instance.Active(false);
                 m_isDead = true;

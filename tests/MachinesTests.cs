@@ -1,0 +1,100 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The robot enemies of level 3 and the drone enemies of level 4 (J28, J29), played from the menu.
+public class MachinesTests
+{
+    // Opens level n with the given star requirement in its second slot, then runs the commands.
+    static void Level(int n, int requirement, params string[] commands)
+    {
+        string save = Host.Profile(50000, 200);
+        PlayerState.playerState.BombNum = 2;
+        PlayerState.playerState.RocketNum = 2;
+        PlayerState.playerState.CurDataSave();
+        Host.Run(save, "click UIManager.GuideInterfacePlayBtn");
+        LevelData data = GunDataManager.gunDataManager.levelData[n - 1];
+        data.IsLock = 1;
+        data.RequirementTwo = requirement;
+        data.RequirementTwoNum = 1;
+        Host.Then(new[] { "click UIManager.ChooseLevelBtn " + (n - 1), "click UIManager.StartGameBtn",
+            "click UIManager.ChangeInterfaceLoadingFun", "wait 3" }.Concat(commands).ToArray());
+    }
+
+    static T[] Live<T>(string tag) where T : Component
+    {
+        return GameObject.FindGameObjectsWithTag(tag).Select(go => go.GetComponent<T>()).ToArray();
+    }
+
+    // Runs tenths of a second until the condition holds, for at most the given seconds.
+    static bool Within(float seconds, Func<bool> condition)
+    {
+        for (float t = 0f; t < seconds; t += 0.1f)
+        {
+            if (condition()) return true;
+            Host.Then("wait 0.1");
+        }
+        return condition();
+    }
+
+    static bool RocketFlying()
+    {
+        return Engine.Components<EnemyRocket>().Count > 0;
+    }
+
+    [Fact]
+    public void J28_RobotEnemies()
+    {
+        Level(3, 7, "wait 3");
+        EnemyRobotMovement guard = Live<EnemyRobotMovement>("EnemyRobot").Single();
+        Assert.False(guard.m_isActive);
+        Assert.Equal(9f, guard.transform.position.z, 2);
+        Host.Then("click FightUIManager.FireInTheHole", "wait 0.5", "click FightUIManager.FireInTheHole", "wait 4");
+        Assert.True(guard.m_isActive);
+        Assert.Equal(120f, guard.GetComponent<EnemyRobotHealth>().GetCurrentHealthNum());
+        float health = PlayerHealth.instance.m_currentHealth;
+        Assert.True(Within(12f, RocketFlying));
+        Host.Then("wait 4");
+        Assert.True(guard.transform.position.z < 5f);
+        Assert.True(PlayerHealth.instance.m_currentHealth < health);
+        Host.Then("click FightUIManager.Attack", "wait 3", "click FightUIManager.StopAttack");
+        Assert.True(guard.GetComponent<EnemyRobotHealth>().GetIsDead());
+        Assert.True(FightUIManager.instance.m_star[2].activeSelf);
+
+        Host.Then("wait 6", "click FightUIManager.Attack", "wait 0.2", "click FightUIManager.StopAttack");
+        EnemyRobotMovement[] robots = Live<EnemyRobotMovement>("EnemyRobot").OrderBy(r => r.transform.position.z).ToArray();
+        Assert.Equal(2, robots.Length);
+        Assert.True(robots[0].GetComponent<EnemyRobotHealth>().GetCurrentHealthNum() < 120f);
+        Assert.False(robots[0].m_isActive);
+        Host.Then("wait 2.5");
+        Assert.True(robots[0].m_isActive);
+        Assert.False(robots[1].m_isActive);
+        Host.Then("click FightUIManager.Attack", "wait 2.5", "click FightUIManager.StopAttack");
+        Assert.True(robots[0].GetComponent<EnemyRobotHealth>().GetIsDead());
+        Assert.True(robots[1].m_isActive);
+    }
+
+    [Fact]
+    public void J29_DroneEnemies()
+    {
+        Level(4, 6);
+        EnemyUnmannedPlaneMove[] drones = Live<EnemyUnmannedPlaneMove>("EnemyUnmannedPlane");
+        Assert.Equal(2, drones.Length);
+        Assert.Contains(drones, d => d.transform.position.y > 2f);
+        float health = PlayerHealth.instance.m_currentHealth;
+        Assert.True(Within(12f, RocketFlying));
+        Assert.True(PlayerHealth.instance.m_currentHealth < health);
+        Assert.All(drones, d => Assert.InRange(d.transform.position.y, 0.3f, 2f));
+        Host.Then("click FightUIManager.LaunchRocket", "wait 0.5", "click FightUIManager.LaunchRocket", "wait 1");
+        EnemyUnmannedPlaneHealth blown = drones.Select(d => d.GetComponent<EnemyUnmannedPlaneHealth>()).Single(d => d.GetIsDead());
+        Assert.True(FightUIManager.instance.m_star[2].activeSelf);
+        EnemyUnmannedPlaneHealth shot = drones.Select(d => d.GetComponent<EnemyUnmannedPlaneHealth>()).Single(d => d != blown);
+        Host.Then("wait 2", "click FightUIManager.Attack");
+        Assert.True(Within(4f, shot.GetIsDead));
+        float height = shot.transform.position.y;
+        Host.Then("click FightUIManager.StopAttack", "wait 0.5");
+        Assert.False(shot.rigidbody.isKinematic);
+        Assert.True(shot.transform.position.y < height);
+    }
+}
