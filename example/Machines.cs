@@ -109,6 +109,7 @@ public static class Machines
         drone.layer = DroneLayer;
         drone.GetComponent<BoxCollider>().size = new Vector3(1.6f, 0.8f, 1.6f);
         drone.GetComponent<Rigidbody>().isKinematic = true;
+        // Heavy, so the push of a killing shot (its direction times 10000) only tips it before it falls.
         drone.GetComponent<Rigidbody>().mass = 500f;
         EnemyUnmannedPlaneMove move = drone.GetComponent<EnemyUnmannedPlaneMove>();
         move.m_moveSpeed = 4f;
