@@ -150,6 +150,8 @@ public class PlayerShootF : MonoBehaviour
         m_isRocketInHand = false; //是否火箭手持
         m_isInChangeMagazine = false;
         m_isConcentrateCoolDown = true;
+        InitAirSupportPoint();    //战机支援点
+        UIConcentrate.instance.SetConcentrateNum(m_concentrateNum.ToString());
         FightUIManager.instance.ShowBulletNum(m_currentBulletNum, m_gunData[0].Size);
     }
 
@@ -310,6 +312,7 @@ public class PlayerShootF : MonoBehaviour
     void FixedUpdate()
     {
         CheckInfo();      //显示射中的对象血量等信息
+        SetConcentrateTarget();   //集中攻击准星下的敌人
     }
 
     /// <summary>
@@ -1004,6 +1007,7 @@ public class PlayerShootF : MonoBehaviour
             m_timerConcentrate = 0;
             m_isConcentrateCoolDown = false;
             m_concentrateNum--;
+            UIConcentrate.instance.SetConcentrateNum(m_concentrateNum.ToString());
             
         }
     }
