@@ -9,8 +9,17 @@ public static class Allies
     public static void Build(int level, SceneManager manager, Transform scene)
     {
         PlayerShootF player = manager.m_player.GetComponent<PlayerShootF>();
-        GameObject soldier = Soldier(player);
-        manager.m_mercenary = new GameObject[] { soldier, soldier, Robot(player) };
+        // The allies' rocket: a slim trigger, so that one aimed at an enemy's feet lands beside him.
+        GameObject rocket = Scene.Prefab("AllyRocket", typeof(Rigidbody), typeof(SphereCollider), typeof(PlayerRocket));
+        rocket.GetComponent<Rigidbody>().isKinematic = rocket.GetComponent<SphereCollider>().isTrigger = true;
+        rocket.GetComponent<SphereCollider>().radius = 0.1f;
+        PlayerRocket blast = rocket.GetComponent<PlayerRocket>();
+        blast.m_speed = 40f;
+        blast.m_radius = 4f;
+        blast.m_explodEffect = Fight.Effect("AllyRocketExplosion");
+        blast.m_explodeAudio = Fight.Effect("AllyRocketExplosionAudio");
+        GameObject soldier = Soldier(player.bombPrefab, rocket);
+        manager.m_mercenary = new GameObject[] { soldier, soldier, Robot(rocket) };
         // Each mission's ally points: Mercenary1 left of the covers, Mercenary2 right, Mercenary3 further left.
         for (int i = 1; scene.Find("Mission" + i) != null; i++)
         {
@@ -37,7 +46,7 @@ public static class Allies
     }
 
     // The soldier (Ids 0 and 1): shoots, throws grenades, fires rockets and heals the squad.
-    static GameObject Soldier(PlayerShootF player)
+    static GameObject Soldier(GameObject grenade, GameObject rocket)
     {
         GameObject soldier = Scene.Prefab("Soldier", typeof(Animator), typeof(NavMeshAgent), typeof(Rigidbody), typeof(MercenaryMove), typeof(MercenaryShoot), typeof(MercenaryHealth));
         soldier.tag = "mercenary";
@@ -49,8 +58,8 @@ public static class Allies
         foreach (string bone in Hand.Split('/')) hand = Scene.Make(bone, hand).transform;
         hand.localPosition = new Vector3(0.2f, 1.4f, 0.5f);
         MercenaryMove move = soldier.GetComponent<MercenaryMove>();
-        move.m_bombPrefab = player.bombPrefab;
-        move.m_rocketPrefab = player.m_rocketPrefab;
+        move.m_bombPrefab = grenade;
+        move.m_rocketPrefab = rocket;
         move.m_isCanBomb = move.m_isCanRocket = true;
         move.m_bombCoolDownTime = 8f;
         move.m_rocketCoolDownTime = 12f;
@@ -76,7 +85,7 @@ public static class Allies
     }
 
     // The robot (Id 2): walks, shoots from two barrels and fires rockets from its shoulders.
-    static GameObject Robot(PlayerShootF player)
+    static GameObject Robot(GameObject rocket)
     {
         GameObject robot = Scene.Prefab("Robot", typeof(Animator), typeof(NavMeshAgent), typeof(MercenaryRobotMove), typeof(MercenaryRobotShoot), typeof(MercenaryRobotHealth));
         robot.tag = "MercenaryRobot";
@@ -84,9 +93,9 @@ public static class Allies
         Fight.Box("Body", robot.transform, 1.2f, new Vector3(1.2f, 2.4f, 1f), "Untagged");
         MercenaryRobotShoot shoot = robot.GetComponent<MercenaryRobotShoot>();
         shoot.m_damage = 40f;
-        shoot.m_offset = 1.5f;
+        shoot.m_offset = 2.5f;
         shoot.m_rocketCoolDownTime = 6f;
-        shoot.m_rocketPrefab = player.m_rocketPrefab;
+        shoot.m_rocketPrefab = rocket;
         shoot.m_gunLine = Fight.Effect("RobotGunLine", typeof(LineRenderer));
         shoot.m_bulletHole = Fight.Effect("RobotBulletHole");
         shoot.m_shotMetalParticle = Fight.Effect("RobotHitMetal");

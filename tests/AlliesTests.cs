@@ -1,0 +1,85 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The allies' jobs J25, J26 and J30, played on level 1 from the menu.
+public class AlliesTests
+{
+    static readonly string[] s_start = { "click UIManager.GuideInterfacePlayBtn", "click UIManager.ChooseLevelBtn 0",
+        "click UIManager.StartGameBtn", "click UIManager.ChangeInterfaceLoadingFun" };
+
+    // Buys and equips the soldier (Id 0) and the robot (Id 2) in the shop, starts level 1 and runs the commands.
+    static string Fight(params string[] commands)
+    {
+        string[] shop = { "click UIManager.GuideInterfacePlayBtn", "click UIManager.ToShopInterface", "click UIManager.ShopInterfaceOptionsBtnFun 2",
+            "click UIManager.BuyMercenary 0", "click UIManager.BuyMercenary 2", "click UIManager.EquipmentMercenary 0", "click UIManager.EquipmentMercenary 2" };
+        return Host.Run(Host.Profile(800, 100), shop.Concat(s_start).Concat(commands).ToArray());
+    }
+
+    static GameObject[] Enemies()
+    {
+        return GameObject.FindGameObjectsWithTag("enemy");
+    }
+
+    static bool Near(GameObject ally, float x, float z)
+    {
+        return Vector3.Distance(new Vector3(x, 0f, z), ally.transform.position) < 0.6f;
+    }
+
+    [Fact]
+    public void J25_Concentrate()
+    {
+        Assert.Contains("UIConcentrate/m_concentrateNumLabel: 5", Fight("wait 2.2", "show"));
+        MercenaryMove soldier = GameObject.FindGameObjectWithTag("mercenary").GetComponent<MercenaryMove>();
+        RaycastHit hit;
+        Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0f)), out hit, float.PositiveInfinity);
+        GameObject aimed = hit.collider.transform.root.gameObject;
+        soldier.m_target = Enemies().First(e => e != aimed);
+        Host.Then("click FightUIManager.Concentrate");
+        Assert.Equal(aimed, soldier.m_target);
+        Assert.True(soldier.m_isConcentrate && soldier.GetComponent<MercenaryShoot>().m_isShoot);
+        Assert.Equal("4", UIConcentrate.instance.m_concentrateNumLabel.text);
+        Host.Then("wait 5", "click FightUIManager.Concentrate");
+        Assert.False(soldier.m_isConcentrate);
+        Assert.Equal("4", UIConcentrate.instance.m_concentrateNumLabel.text);
+        Host.Then("wait 5", "click FightUIManager.Concentrate");
+        Assert.True(soldier.m_isConcentrate);
+        Assert.Equal("3", UIConcentrate.instance.m_concentrateNumLabel.text);
+    }
+
+    [Fact]
+    public void J26_AirStrike()
+    {
+        Host.Run(Host.Profile(0, 0), s_start.Concat(new[] { "wait 3", "click FightUIManager.AirSupport", "wait 1" }).ToArray());
+        GameObject bomber = GameObject.Find("Bomber(Clone)");
+        float z = bomber.transform.position.z;
+        Host.Then("click FightUIManager.AirSupport", "wait 1");
+        Assert.True(bomber.transform.position.z > z + 5f);
+        Assert.Single(Engine.Components<BomberMove>());
+        Host.Then("wait 3.5");
+        Assert.Equal(2, Enemies().Length);
+        Assert.All(Enemies(), e => Assert.True(e.GetComponent<EnemyHealth>().m_isDead));
+    }
+
+    [Fact]
+    public void J30_Mercenaries()
+    {
+        Fight("wait 0.1");
+        GameObject soldier = GameObject.FindGameObjectWithTag("mercenary"), robot = GameObject.FindGameObjectWithTag("MercenaryRobot");
+        Assert.True(Near(soldier, -10f, -32f) && Near(robot, -8f, -32f));
+        Host.Then("wait 5");
+        Assert.True(Near(soldier, -8f, -30f) && Near(robot, 8f, -30f));
+        Assert.Contains(Enemies(), e => e.GetComponent<EnemyHealth>().m_isDead);
+        robot.GetComponent<MercenaryRobotHealth>().TakeDamage(100000f);
+        PlayerHealth.instance.TakeDamage(200f);
+        float hurt = PlayerHealth.instance.m_currentHealth;
+        Host.Then("wait 10");
+        Assert.True(robot == null);
+        Assert.True(PlayerHealth.instance.m_currentHealth > hurt);
+        Assert.Equal(2, SceneManager.Instance.GetCurrentMissionTh());
+        Assert.True(Near(soldier, -8f, -25f));
+        soldier.GetComponent<MercenaryHealth>().TakeDamage(100000f, Vector3.back);
+        Host.Then("wait 2.5");
+        Assert.True(soldier == null);
+    }
+}
