@@ -29,9 +29,6 @@ public static class Allies
                 Fight.Point("p1", mission.Find("Mercenary" + (k + 1)), new[] { -8f, 8f, -12f }[k], 0f, z, typeof(MercenaryPosPosture));
         }
 
-        // The bomber flies from behind the player over the enemies (AirSupport puts the root 200 behind the player).
-        Transform bomber = Scene.Root("BomberPosition").transform;
-        for (int i = 0; i < bomber.childCount; i++) bomber.GetChild(i).localPosition = new Vector3(0f, 30f, 170f + 60f * i);
         player.m_airSupportNum = 1;
         player.m_bomberMoveTime = 6f;
         player.m_bomberPrefab = Scene.Prefab("Bomber");
@@ -87,7 +84,7 @@ public static class Allies
     // The robot (Id 2): walks, shoots from two barrels and fires rockets from its shoulders.
     static GameObject Robot(GameObject rocket)
     {
-        GameObject robot = Scene.Prefab("Robot", typeof(Animator), typeof(NavMeshAgent), typeof(MercenaryRobotMove), typeof(MercenaryRobotShoot), typeof(MercenaryRobotHealth));
+        GameObject robot = Scene.Prefab("RobotMercenary", typeof(Animator), typeof(NavMeshAgent), typeof(MercenaryRobotMove), typeof(MercenaryRobotShoot), typeof(MercenaryRobotHealth));
         robot.tag = "MercenaryRobot";
         robot.GetComponent<NavMeshAgent>().speed = 4f;
         Fight.Box("Body", robot.transform, 1.2f, new Vector3(1.2f, 2.4f, 1f), "Untagged");

@@ -213,7 +213,8 @@ public static class Fight
         barrel.GetComponent<FuelTank>().m_explodeEffect = Effect("BarrelExplosion");
         barrel.GetComponent<FuelTank>().m_explodeAudio = Effect("BarrelExplosionAudio");
         Transform bomber = Scene.Make("BomberPosition", null).transform;
-        for (int i = 0; i < 3; i++) Point("p" + (i + 1), bomber, -40f + 40f * i, 30f, 30f);
+        // AirSupport puts the root 200 behind the player, so the middle point is above the enemies.
+        for (int i = 0; i < 3; i++) Point("p" + (i + 1), bomber, 0f, 30f, 170f + 60f * i);
 
         GameObject controller = Scene.Make("GameController", null, typeof(AnimatorHashID));
         controller.tag = "GameController";
