@@ -50,7 +50,6 @@ public class UIScrollBar : MonoBehaviour
 public class UIGrid : MonoBehaviour
 {
     public float cellWidth = 200f;
-    public float cellHeight = 200f;
 
     public void Reposition()
     {

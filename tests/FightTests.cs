@@ -146,21 +146,15 @@ public class FightTests
         Assert.Equal(2, enemies.Length);
         Assert.True(PlayerHealth.instance.m_currentHealth < PlayerHealth.instance.m_startingHealth);
         Assert.Contains(enemies, e => e.transform.position.z < 5f);
-        Assert.True(Within(8f, () => FightUIManager.instance.m_bombWarning.activeSelf));
+        Assert.True(Host.Within(8f, () => FightUIManager.instance.m_bombWarning.activeSelf));
         Host.Then("click FightUIManager.Attack", "wait 3");
         Assert.True(LianSha.instance.GetMaxKillNum() >= 1);
         Assert.Contains(Enemies(), e => e.GetComponent<EnemyHealth>().m_isDead);
         Host.Then("wait 9", "click FightUIManager.StopAttack");
-        Assert.True(Within(15f, () => GameObject.Find("RedLine(Clone)") != null));
-        Assert.True(Within(15f, () => FightUIManager.instance.m_rocketWarning.activeSelf));
+        Assert.True(Host.Within(15f, () => GameObject.Find("RedLine(Clone)") != null));
+        Assert.True(Host.Within(15f, () => FightUIManager.instance.m_rocketWarning.activeSelf));
     }
 
-    // Runs tenths of a second until the condition holds, for at most the given seconds.
-    static bool Within(float seconds, System.Func<bool> condition)
-    {
-        for (float t = 0f; t < seconds && !condition(); t += 0.1f) Host.Then("wait 0.1");
-        return condition();
-    }
 
     [Fact]
     public void J31_PlayerDeath()

@@ -41,6 +41,13 @@ public static class Host
         return Capture(() => Program.Play(new StringReader(string.Join("\n", commands))));
     }
 
+    // Runs tenths of a second until the condition holds, for at most the given seconds.
+    public static bool Within(float seconds, Func<bool> condition)
+    {
+        for (float t = 0f; t < seconds && !condition(); t += 0.1f) Then("wait 0.1");
+        return condition();
+    }
+
     // A profile past the menu guide, with the given gold and fight money.
     public static string Profile(int gold, int fightMoney)
     {

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -27,17 +26,6 @@ public class MachinesTests
         return GameObject.FindGameObjectsWithTag(tag).Select(go => go.GetComponent<T>()).ToArray();
     }
 
-    // Runs tenths of a second until the condition holds, for at most the given seconds.
-    static bool Within(float seconds, Func<bool> condition)
-    {
-        for (float t = 0f; t < seconds; t += 0.1f)
-        {
-            if (condition()) return true;
-            Host.Then("wait 0.1");
-        }
-        return condition();
-    }
-
     static bool RocketFlying()
     {
         return Engine.Components<EnemyRocket>().Count > 0;
@@ -54,7 +42,7 @@ public class MachinesTests
         Assert.True(guard.m_isActive);
         Assert.Equal(120f, guard.GetComponent<EnemyRobotHealth>().GetCurrentHealthNum());
         float health = PlayerHealth.instance.m_currentHealth;
-        Assert.True(Within(12f, RocketFlying));
+        Assert.True(Host.Within(12f, RocketFlying));
         Host.Then("wait 4");
         Assert.True(guard.transform.position.z < 5f);
         Assert.True(PlayerHealth.instance.m_currentHealth < health);
@@ -83,7 +71,7 @@ public class MachinesTests
         Assert.Equal(2, drones.Length);
         Assert.Contains(drones, d => d.transform.position.y > 2f);
         float health = PlayerHealth.instance.m_currentHealth;
-        Assert.True(Within(12f, RocketFlying));
+        Assert.True(Host.Within(12f, RocketFlying));
         Assert.True(PlayerHealth.instance.m_currentHealth < health);
         Assert.All(drones, d => Assert.InRange(d.transform.position.y, 0.3f, 2f));
         Host.Then("click FightUIManager.LaunchRocket", "wait 0.5", "click FightUIManager.LaunchRocket", "wait 1");
@@ -91,7 +79,7 @@ public class MachinesTests
         Assert.True(FightUIManager.instance.m_star[2].activeSelf);
         EnemyUnmannedPlaneHealth shot = drones.Select(d => d.GetComponent<EnemyUnmannedPlaneHealth>()).Single(d => d != blown);
         Host.Then("wait 2", "click FightUIManager.Attack");
-        Assert.True(Within(4f, shot.GetIsDead));
+        Assert.True(Host.Within(4f, shot.GetIsDead));
         float height = shot.transform.position.y;
         Host.Then("click FightUIManager.StopAttack", "wait 0.5");
         Assert.False(shot.rigidbody.isKinematic);

@@ -168,7 +168,6 @@ namespace UnityEngine
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
-        public float stoppingDistance;
         public bool pathPending;
         Vector3 m_destination;
         bool m_moving;

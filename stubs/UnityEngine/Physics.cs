@@ -102,8 +102,6 @@ namespace UnityEngine
         public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
     }
 
-    public enum ForceMode { Force, Impulse }
-
     public class Rigidbody : Component
     {
         public bool isKinematic;
