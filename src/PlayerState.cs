@@ -278,6 +278,7 @@ public class PlayerState : MonoBehaviour {
 			{
 				UIManager.uiManager.Shop_Prop_EquipmentObj [EquipmentsId [i]].GetComponent<ThingsInfo> ().EquipmentBtn.SetActive (false);
 				UIManager.uiManager.Shop_Prop_EquipmentObj [EquipmentsId [i]].GetComponent<ThingsInfo> ().EquipedBtn.SetActive (true);
+				RolesDataManager.rolesDataManager.rolesGetEquipment (0, EquipmentsId [i]);
 			}
 		}
 		for(int i=0;i<MercenaryNum;i++)

@@ -635,6 +635,7 @@ public class UIManager : MonoBehaviour
           
             Shop_Prop_EquipmentObj[PlayerState.playerState.EquipmentsId[part]].GetComponent<ThingsInfo>().EquipedBtn.SetActive(false);
             Shop_Prop_EquipmentObj[PlayerState.playerState.EquipmentsId[part]].GetComponent<ThingsInfo>().EquipmentBtn.SetActive(true);
+            RolesDataManager.rolesDataManager.rolesTakeOffEquipment(0, PlayerState.playerState.EquipmentsId[part]);
         }
         PlayerState.playerState.EquipmentsId[part] = Shop_Prop_EquipmentObj[Id].GetComponent<ThingsInfo>().Id;
         Shop_Prop_EquipmentObj[Id].GetComponent<ThingsInfo>().EquipmentBtn.SetActive(false);

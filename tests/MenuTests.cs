@@ -158,14 +158,15 @@ public class MenuTests
     [Fact]
     public void J8_Equipment()
     {
-        string save = Host.Profile(5000, 0);
-        string shown = Menu(save, "ToShopInterface", "ShopInterfaceOptionsBtnFun 1", "BuyEquipment 1", "EquipEquipment 1", "show");
+        string save = Host.Profile(7500, 0);
+        string shown = Menu(save, "ToShopInterface", "ShopInterfaceOptionsBtnFun 1", "BuyEquipment 1", "BuyEquipment 5", "EquipEquipment 1",
+            "EquipEquipment 5", "show");
         Assert.Contains("UI Root/Shop/Note: Equipped", shown);
-        Assert.Equal(1, PlayerPrefs.GetInt("Equipment1IsBuy"));
-        Assert.Equal(1, Player.EquipmentsId[1]);
-        Assert.True(Equipment(1).EquipedBtn.activeSelf && !Equipment(1).BuyBtn.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("Equipment5IsBuy"));
+        Assert.Equal(5, Player.EquipmentsId[1]);
+        Assert.True(Equipment(5).EquipedBtn.activeSelf && !Equipment(5).BuyBtn.activeSelf && Equipment(1).EquipmentBtn.activeSelf);
         RolesDataManager roles = RolesDataManager.rolesDataManager;
-        Assert.Equal(roles.rolesConfig[0].rolesBlood + 100, roles.rolesData[0].rolesBlood);
+        Assert.Equal(roles.rolesConfig[0].rolesBlood + roles.equipmentData[5].Blood, roles.rolesData[0].rolesBlood);
     }
 
     [Fact]
@@ -264,5 +265,7 @@ public class MenuTests
         Assert.True(Mercenary(0).EquipedBtn.activeSelf && !Mercenary(0).BuyBtn.activeSelf);
         Assert.Equal(new[] { 0 }, Player.MercenaryIdArray);
         Assert.Equal(0, Player.EquipmentsId[0]);
+        RolesDataManager roles = RolesDataManager.rolesDataManager;
+        Assert.Equal(roles.rolesConfig[0].rolesBlood + roles.equipmentData[0].Blood, roles.rolesData[0].rolesBlood);
     }
 }
