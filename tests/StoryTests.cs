@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -218,10 +217,12 @@ public class StoryTests
     [Fact]
     public void J42_ParticleIgnoreTimeScale()
     {
-        Level(2, "wait 1", "click FightUIManager.PauseGame", "wait 1");
-        ParticleIgnoreTimeScale effect = Hud.m_pauseGamePanel.GetComponentInChildren<ParticleIgnoreTimeScale>();
-        FieldInfo last = typeof(ParticleIgnoreTimeScale).GetField("m_lastTime", BindingFlags.Instance | BindingFlags.NonPublic);
-        Assert.True(Time.timeScale == 0f && Time.realtimeSinceStartup - (double)last.GetValue(effect) < 0.001);
+        Level(2, "wait 1", "click FightUIManager.PauseGame", "wait 0.5");
+        ParticleSystem effect = Hud.m_pauseGamePanel.GetComponentInChildren<ParticleSystem>();
+        float before = effect.time;
+        Host.Then("wait 1");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(1f, effect.time - before, 2);
     }
 
     [Fact]
@@ -255,9 +256,15 @@ public class StoryTests
     public void J42_Asd()
     {
         Host.Run(Host.NewSave());
-        Attach("Visible", Vector3.zero, typeof(asd));
-        string output = Host.Then("click asd.OnBecameVisible", "click asd.OnBecameInvisible");
-        Assert.Contains("visible" + Environment.NewLine + "invisible", output);
+        Attach("Seen", new Vector3(0f, 0f, 10f), typeof(Renderer), typeof(asd));
+        Transform camera = Attach("Camera", Vector3.zero, typeof(Camera)).transform;
+        camera.eulerAngles = new Vector3(0f, 180f, 0f);
+        string output = Host.Then("wait 0.1");
+        camera.eulerAngles = Vector3.zero;
+        output += Host.Then("wait 0.1");
+        camera.eulerAngles = new Vector3(0f, 180f, 0f);
+        output += Host.Then("wait 0.1");
+        Assert.Equal(new[] { "visible", "invisible" }, output.Split(Environment.NewLine).Where(l => l.EndsWith("visible")));
     }
 
     [Fact]

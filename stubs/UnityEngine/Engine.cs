@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop, as the example host drives it: frames with Starts,
-// FixedUpdate, physics, Update, coroutines, LateUpdate, Invoke timers and deferred Destroys, then
-// level loads; Instantiate's deep copy; and the host's input, prefabs and level builder.
+// FixedUpdate, physics, Update, coroutines, LateUpdate, visibility, Invoke timers and deferred
+// Destroys, then level loads; Instantiate's deep copy; and the host's input, prefabs and level builder.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -80,6 +80,7 @@ namespace UnityEngine
                 }
             }
             Run("LateUpdate");
+            Cull();
             foreach (Timer t in s_invokes.ToArray())
             {
                 if (Time.s_time < t.m_time) continue;
@@ -95,6 +96,20 @@ namespace UnityEngine
             s_behaviours.RemoveAll(b => b.m_destroyed);
             Input.EndFrame();
             if (s_levelToLoad >= 0 || s_levelNameToLoad != null) LoadPendingLevel();
+        }
+
+        // OnBecameVisible / OnBecameInvisible to a renderer's object as it comes into or leaves the view of
+        // the enabled cameras.
+        static void Cull()
+        {
+            List<Camera> cameras = Components<Camera>().FindAll(c => c.enabled);
+            foreach (Renderer r in Components<Renderer>())
+            {
+                bool seen = r.enabled && cameras.Exists(c => c.Sees(r.transform.position));
+                if (seen == r.m_visible) continue;
+                r.m_visible = seen;
+                foreach (MonoBehaviour mb in r.GetComponents<MonoBehaviour>()) Call(mb, seen ? "OnBecameVisible" : "OnBecameInvisible");
+            }
         }
 
         static void LoadPendingLevel()

@@ -39,6 +39,14 @@ namespace UnityEngine
             return transform.position + transform.rotation * (local * (position.z / Focal));
         }
 
+        // In front of the camera and on its part of the screen.
+        internal bool Sees(Vector3 position)
+        {
+            Vector3 p = WorldToScreenPoint(position);
+            float left = Screen.width * rect.x, bottom = Screen.height * rect.y;
+            return p.z > nearClipPlane && p.x >= left && p.x <= left + PixelWidth && p.y >= bottom && p.y <= bottom + PixelHeight;
+        }
+
         public Ray ScreenPointToRay(Vector3 position)
         {
             Vector3 far = ScreenToWorldPoint(new Vector3(position.x, position.y, 1f));
@@ -200,6 +208,7 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material material;
+        internal bool m_visible;
     }
 
     public class LineRenderer : Renderer
@@ -211,7 +220,9 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public void Simulate(float t, bool withChildren, bool restart) { }
+        public float time;
+
+        public void Simulate(float t, bool withChildren, bool restart) { time = (restart ? 0f : time) + t; }
         public void Clear() { }
     }
 }
