@@ -9,14 +9,18 @@ public static class Program
 {
     public static int Main(string[] args)
     {
-        string save = "save";
+        string save = "save", scene = null;
         for (int i = 0; i + 1 < args.Length; i++)
+        {
             if (args[i] == "--save") save = args[i + 1];
-        Run(Console.In, save);
+            if (args[i] == "--scene") scene = args[i + 1];
+        }
+        Run(Console.In, save, scene);
         return 0;
     }
 
-    public static void Run(TextReader input, string saveDir)
+    // scene "select" starts on the old selector's scene instead of the menu.
+    public static void Run(TextReader input, string saveDir, string scene = null)
     {
         Engine.Clear();
         UnityEngine.Random.InitState(1);
@@ -27,7 +31,7 @@ public static class Program
         Screen.height = 720;
         Engine.FrameStep = 1f / 60f;
         Engine.LevelBuilder = Build;
-        Build(0, null);
+        Build(0, scene);
         Engine.Frame();
         Play(input);
     }
@@ -57,7 +61,8 @@ public static class Program
     {
         if (index < 0) index = name.StartsWith("Scene") ? int.Parse(name.Substring(5)) + 1 : 0;
         s_level = index;
-        if (index == 0) Menu.Build();
+        if (name == "select") Select.Build();
+        else if (index == 0) Menu.Build();
         else Fight.Build(index);
         Scene.Wake();
     }

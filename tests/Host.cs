@@ -35,6 +35,12 @@ public static class Host
         return Capture(() => Program.Run(new StringReader(string.Join("\n", commands)), save));
     }
 
+    // Runs the host started with --scene scene.
+    public static string Start(string scene, string save, params string[] commands)
+    {
+        return Capture(() => Program.Run(new StringReader(string.Join("\n", commands)), save, scene));
+    }
+
     // Goes on with the live scene of the last run.
     public static string Then(params string[] commands)
     {

@@ -90,21 +90,18 @@ public class StoryTests
     [Fact]
     public void J41_SelectorAndEndlessChainLoadTheirLevels()
     {
-        Host.Run(Host.Profile(0, 0));
-        UISelect select = Attach("UISelect", Vector3.zero, typeof(UISelect)).GetComponent<UISelect>();
-        select.m_confirmPanel = new GameObject("Confirm");
-        select.m_confirmPanel.transform.parent = select.transform;
-        Host.Then("click UISelect.ThirdScene", "click UISelect.CloseConfirmPanel", "click UISelect.SecondScene");
-        Assert.True(select.m_confirmPanel.activeSelf);
-        Assert.Contains("level 2" + Environment.NewLine, Host.Then("click UISelect.StartScene", "show"));
-        GameManager chain = Attach("GameManager", Vector3.zero, typeof(GameManager)).GetComponent<GameManager>();
-        chain.m_sceneMode = SceneMode.Endless;
-        chain.m_currentSelectedSceneNum = 3;
-        string output = Host.Then("wait 0.1", "click GameManager.StartEndLessScene", "show", "click GameManager.LoadNextScene", "show",
-            "click GameManager.LoadNextScene", "show");
-        Assert.Equal(new[] { "level 4", "level 5", "level 5" }, output.Split(Environment.NewLine).Where(l => l.StartsWith("level ")));
-        Assert.NotNull(GameObject.Find("Scene/Mission1"));
-        Assert.Equal(4, chain.m_currentSelectedSceneNum);
+        Host.Start("select", Host.Profile(0, 0), "click UISelect.SecondScene", "click UISelect.CloseConfirmPanel");
+        GameObject panel = GameObject.Find("UISelect").GetComponent<UISelect>().m_confirmPanel;
+        Assert.False(panel.activeSelf);
+        Host.Then("click UISelect.ThirdScene");
+        Assert.True(panel.activeSelf);
+        string output = Host.Then("click UISelect.StartScene", "wait 1", "show", "click GameManager.StartEndLessScene", "wait 1", "show",
+            "click GameManager.LoadNextScene", "wait 1", "show", "click GameManager.LoadNextScene", "wait 1", "show",
+            "click GameManager.LoadNextScene", "wait 1", "show", "click GameManager.LoadNextScene");
+        string[] lines = output.Split(Environment.NewLine);
+        Assert.Equal(new[] { "level 3", "level 2", "level 3", "level 4", "level 5" }, lines.Where(l => l.StartsWith("level ")));
+        Assert.Equal(5, lines.Count(l => l.EndsWith("m_bulletNum: 30/30")));
+        Assert.Equal("无尽关卡胜利", lines[lines.Length - 2]);
     }
 
     [Fact]
