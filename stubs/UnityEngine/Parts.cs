@@ -46,10 +46,10 @@ namespace UnityEngine
         }
     }
 
+    // With no controller asset the animator is in no state, as in Unity: IsName answers no name.
     public struct AnimatorStateInfo
     {
-        internal int m_nameHash;
-        public bool IsName(string name) { return m_nameHash != 0 && m_nameHash == Animator.StringToHash(name); }
+        public bool IsName(string name) { return false; }
     }
 
     public class Animator : Behaviour
@@ -66,14 +66,12 @@ namespace UnityEngine
         }
 
         public void SetInteger(int id, int value) { m_integers[id] = value; }
-        public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
         public int GetInteger(int id)
         {
             int value;
             return m_integers.TryGetValue(id, out value) ? value : 0;
         }
         public void SetTrigger(int id) { m_triggers[id] = true; }
-        public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
 
         // The animated skeleton: kinematic bones go back to their pose while the animator runs.
@@ -105,8 +103,6 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         Dictionary<string, AnimationState> m_states = new Dictionary<string, AnimationState>();
-        string m_playing;
-        float m_start;
 
         public AnimationState this[string name]
         {
@@ -117,16 +113,7 @@ namespace UnityEngine
                 return state;
             }
         }
-        public bool isPlaying { get { return m_playing != null && Time.s_time - m_start < this[m_playing].length; } }
-
-        public bool Play() { return Play(m_playing ?? ""); }
-        public bool Play(string name)
-        {
-            m_playing = name;
-            m_start = Time.s_time;
-            return true;
-        }
-        public void Stop() { m_playing = null; }
+        public bool Play(string name) { return true; }
     }
 
     public class AudioClip : Object
@@ -212,6 +199,5 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public void Simulate(float t, bool withChildren, bool restart) { }
-        public void Clear() { }
     }
 }
