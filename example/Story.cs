@@ -29,8 +29,8 @@ public static class Story
 
     // The tutorial: one mission, a rifleman to shoot, then a grenade thrower in line with the left cover
     // that comes after the first kill and only dies once a rocket is fired. The player carries one medkit
-    // and one rocket, which flies from the shoulder and blasts around it (Fight leaves its speed, radius and
-    // launch point at zero); the rocket and medkit counters sit on their buttons, which the guide shows.
+    // and one rocket, which flies from the shoulder and blasts around it; the rocket and medkit counters
+    // sit on their buttons, which the guide shows.
     static void Guide(SceneManager manager, Transform scene, FightUIManager hud)
     {
         manager.m_isGuide = true;
