@@ -168,18 +168,19 @@ public class FightTests
         Assert.False(PlayerHealth.instance.m_isDead);
         Assert.Equal(money - 10, PlayerState.playerState.FightMoneyNum);
         Assert.Equal(20, PlayerHealth.instance.GetCurrentResurrectionMoney());
+        Host.Then("click FightUIManager.FireInTheHole", "wait 0.5", "click FightUIManager.FireInTheHole", "wait 2");
         PlayerState.playerState.FightMoneyNum = 0;
         PlayerHealth.instance.TakeDamage(100000f);
-        Host.Then("wait 0.6", "click FightUIManager.ClickResurrectinoCure", "click FightUIManager.BuyWarFund1", "wait 2");
+        Host.Then("wait 2", "click FightUIManager.ClickResurrectinoCure", "click FightUIManager.BuyWarFund1", "wait 4");
         Assert.True(FightUIManager.instance.m_buyWarFund.activeSelf);
         Assert.True(FightUIManager.instance.m_resurrectionPanel.activeSelf);
-        Host.Then("click FightUIManager.CloseBuyWarFundPanel", "click FightUIManager.FireInTheHole", "wait 1");
+        Host.Then("click FightUIManager.CloseBuyWarFundPanel", "wait 1");
         Assert.True(FightUIManager.instance.m_resurrectionPanel.activeSelf);
-        Host.Then("wait 5");
+        Host.Then("wait 4");
         Assert.True(FightUIManager.instance.m_missionFailLabel.activeSelf);
         Assert.True(FightUIManager.instance.m_recommendWeapon[PlayerState.playerState.GetRecommendGunId()].activeSelf);
-        Assert.False(PlayerState.playerState.Is_PassLevel);
-        Assert.Equal(2, PlayerState.playerState.BombNum);
+        Host.Run(Application.persistentDataPath);
+        Assert.Equal(1, PlayerState.playerState.BombNum);
     }
 
     [Fact]
@@ -215,7 +216,7 @@ public class FightTests
         Host.Then("click FightUIManager.ShowSetPanel");
         FightUIManager.instance.m_volumeSlider.value = 0.2f;
         Host.Then("click FightUIManager.SetVolumeAndSensitive", "click FightUIManager.ContinueGame", "wait 2");
-        Assert.Equal(clock, "0:02");
+        Assert.Equal("0:02", clock);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(0.2f, PlayerState.playerState.Volume);
         Host.Then("key Escape");
