@@ -135,7 +135,7 @@ public class FightTests
         Assert.Equal("1", UIHealthPack.instance.m_healthNumLabel.text);
     }
 
-    static readonly string[] s_win = { "click FightUIManager.Attack", "wait 12", "click FightUIManager.StopAttack", "wait 3",
+    internal static readonly string[] s_win = { "click FightUIManager.Attack", "wait 12", "click FightUIManager.StopAttack", "wait 3",
         "click FightUIManager.Attack", "wait 12", "click FightUIManager.StopAttack", "wait 4" };
 
     [Fact]

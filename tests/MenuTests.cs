@@ -25,24 +25,6 @@ public class MenuTests
         return Run(save, new[] { "GuideInterfacePlayBtn" }.Concat(commands).ToArray());
     }
 
-    // Back to the menu as a fight leaves the game, with the live PlayerState.
-    static void BackFromFight()
-    {
-        TextWriter old = Console.Out, output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            Application.LoadLevel(0);
-            Engine.Frame();
-            Engine.Frame();
-        }
-        finally
-        {
-            Console.SetOut(old);
-        }
-        Assert.DoesNotContain("Exception", output.ToString());
-    }
-
     static void Shows(string output, params string[] lines)
     {
         foreach (string line in lines) Assert.Contains(line, output);
@@ -212,15 +194,15 @@ public class MenuTests
     public void J12_SettlementAfterAWin()
     {
         string save = Host.Profile(1000, 10);
-        Menu(save, "ChooseLevelBtn 1", "StartGameBtn", "ChangeInterfaceLoadingFun");
-        Player.PassLevel(3, true);
-        BackFromFight();
+        string[] start = { "ChooseLevelBtn 1", "StartGameBtn", "ChangeInterfaceLoadingFun", "wait 3" };
+        string[] back = { "click FightUIManager.ClickAccountContinue", "wait 0.1" };
+        Menu(save, start.Concat(FightTests.s_win).Concat(back).ToArray());
         Assert.Equal("Lv. 2", UI.MR_MilitaryRankLabel.text);
-        Player.PassLevel(1, true);
-        BackFromFight();
+        Menu(save, start.Append("wait 20").Concat(FightTests.s_win).Concat(back).ToArray());
+        Assert.Equal(1, Player.StarNum);
         Host.Run(save);
-        Assert.Equal(3, GunDataManager.gunDataManager.levelData[1].StarNum);
-        Assert.Equal("star", UI.ChooseLevel_LevelStar[5].spriteName);
+        Assert.Equal(2, GunDataManager.gunDataManager.levelData[1].StarNum);
+        Assert.Equal("star", UI.ChooseLevel_LevelStar[4].spriteName);
         Assert.False(UI.ChooseLevel_LockObjArray[2].activeSelf);
         Assert.True(UI.ChooseLevel_LockObjArray[3].activeSelf);
         Assert.Equal(new[] { 3200, 20, 1 }, new[] { Player.GoldNum, Player.FightMoneyNum, Player.MilitaryRankId });
@@ -230,9 +212,9 @@ public class MenuTests
     [Fact]
     public void J13_RecommendedGun()
     {
-        Menu(Host.Profile(0, 0), "ChooseLevelBtn 1", "StartGameBtn", "ChangeInterfaceLoadingFun");
-        Player.Is_RecommendGun = true;
-        BackFromFight();
+        Menu(Host.Profile(0, 0), "ChooseLevelBtn 1", "StartGameBtn", "ChangeInterfaceLoadingFun", "wait 3");
+        PlayerHealth.instance.TakeDamage(100000f);
+        Host.Then("wait 6", "click FightUIManager.ClickRecommendWeapon", "wait 0.1");
         Assert.True(UI.ShopInterface.activeSelf && UI.Shop_ThingsView[0].activeSelf && !UI.ChooseLevelInterface.activeSelf);
         Assert.Equal(3 / 20f, UI.Shop_ScrollBar.GetComponent<UIScrollBar>().value);
         Assert.False(Player.Is_RecommendGun);
