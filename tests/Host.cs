@@ -3,6 +3,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 // Runs the example host in-process on a save folder and returns what it printed.
 public static class Host
 {

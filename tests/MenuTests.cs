@@ -198,6 +198,7 @@ public class MenuTests
         string[] back = { "click FightUIManager.ClickAccountContinue", "wait 0.1" };
         Menu(save, start.Concat(FightTests.s_win).Concat(back).ToArray());
         Assert.Equal("Lv. 2", UI.MR_MilitaryRankLabel.text);
+        // Left under fire for 20 s, the player ends the second win below 40% health: one star, fewer than the best.
         Menu(save, start.Append("wait 20").Concat(FightTests.s_win).Concat(back).ToArray());
         Assert.Equal(1, Player.StarNum);
         Host.Run(save);
