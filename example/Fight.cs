@@ -270,9 +270,9 @@ public static class Fight
         damage.DamagerNumObj = damage.gameObject;
         hud.DamagerNumObj = damage.gameObject;
         hud.DamagerNumLabel = damage.DamagerNumLabel;
-        Fill<UIBomb>(ui, "m_bombSprite m_bombNumLabel");
-        Fill<UIRocket>(ui, "m_rocketSprite m_rocketNumLabel");
-        Fill<UIHealthPack>(ui, "m_healthSprite m_healthNumLabel");
+        Fill<UIBomb>(ui, "m_bombSprite m_bombNumLabel").m_bombCDTime = 5f;
+        Fill<UIRocket>(ui, "m_rocketSprite m_rocketNumLabel").m_rocketCDTime = 5f;
+        Fill<UIHealthPack>(ui, "m_healthSprite m_healthNumLabel").m_healthPackCDTime = 10f;
         Fill<UIConcentrate>(ui, "m_concentrateSprite m_concentrateNumLabel");
         UICountDown reload = Fill<UICountDown>(ui, "m_countDownSprite m_text m_cross m_crossShot");
         reload.m_countDownSprite.enabled = reload.m_text.enabled = false;

@@ -107,11 +107,15 @@ public class FightTests
     {
         Fight("click FightUIManager.FireInTheHole", "wait 0.5");
         Assert.True(PlayerShootF.instance.m_isBombInHand);
-        Host.Then("click FightUIManager.FireInTheHole", "wait 5");
-        Assert.Equal("1", UIBomb.instance.m_bombNumLabel.text);
+        // The throw, then a tap within the cooldown: nothing picked up.
+        Host.Then("click FightUIManager.FireInTheHole", "click FightUIManager.FireInTheHole");
         Assert.False(PlayerShootF.instance.m_isBombInHand);
+        Host.Then("wait 5");
+        Assert.Equal("1", UIBomb.instance.m_bombNumLabel.text);
         Assert.Equal(2, SceneManager.Instance.GetCurrentMissionTh());
         Assert.True(FightUIManager.instance.m_star[1].activeSelf);
+        Host.Then("wait 0.5", "click FightUIManager.FireInTheHole");
+        Assert.True(PlayerShootF.instance.m_isBombInHand);
     }
 
     [Fact]
@@ -119,20 +123,31 @@ public class FightTests
     {
         Fight("click FightUIManager.LaunchRocket", "wait 0.5");
         Assert.True(PlayerShootF.instance.m_isRocketInHand);
-        Host.Then("click FightUIManager.LaunchRocket", "wait 3");
+        // The launch, then a tap within the cooldown: no rocket taken up.
+        Host.Then("click FightUIManager.LaunchRocket", "click FightUIManager.LaunchRocket");
+        Assert.False(PlayerShootF.instance.m_isRocketInHand);
+        Host.Then("wait 3");
         Assert.Equal("1", UIRocket.instance.m_rocketNumLabel.text);
         Assert.True(Enemies().Length == 0 || Enemies()[0].GetComponent<EnemyHealth>().m_isDead || Enemies()[0].GetComponent<EnemyHealth>().GetCurrentBloodNum() < 120f);
+        Host.Then("wait 2.5", "click FightUIManager.LaunchRocket");
+        Assert.True(PlayerShootF.instance.m_isRocketInHand);
     }
 
     [Fact]
     public void J24_Medkit()
     {
-        Fight();
-        PlayerHealth.instance.TakeDamage(300f);
+        // Hurt under the enemies' fire.
+        Fight("wait 2");
         float hurt = PlayerHealth.instance.m_currentHealth;
-        Host.Then("click FightUIManager.AddBlood", "wait 1");
+        Assert.True(hurt < PlayerHealth.instance.m_startingHealth);
+        Host.Then("click FightUIManager.AddBlood");
         Assert.True(PlayerHealth.instance.m_currentHealth > hurt);
         Assert.Equal("1", UIHealthPack.instance.m_healthNumLabel.text);
+        // A tap within the cooldown spends nothing, one after it a pack.
+        Host.Then("click FightUIManager.AddBlood");
+        Assert.Equal("1", UIHealthPack.instance.m_healthNumLabel.text);
+        Host.Then("wait 10", "click FightUIManager.AddBlood");
+        Assert.Equal("0", UIHealthPack.instance.m_healthNumLabel.text);
     }
 
     static readonly string[] s_win = { "click FightUIManager.Attack", "wait 12", "click FightUIManager.StopAttack", "wait 3",
