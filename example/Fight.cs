@@ -228,6 +228,8 @@ public static class Fight
 
         Transform ui = Scene.Make("FightUI Root", null).transform;
         Camera uiCamera = Scene.Make<Camera>("Camera", ui);
+        // Back from the widgets' plane, so that the fire button shows at the lower right.
+        uiCamera.transform.position = new Vector3(0f, 0f, -10f);
         FightUIManager hud = Scene.Make<FightUIManager>("FightUIManager", ui);
         hud.m_camera = camera;
         hud.m_uiCamera = uiCamera;

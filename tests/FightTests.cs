@@ -55,12 +55,16 @@ public class FightTests
     [Fact]
     public void J18_Aim()
     {
+        // A finger off the fire button turns at the full rate: the camera, then a standing player.
         Fight("click FightUIManager.PressTouchPanel", "drag 100 0");
-        Assert.InRange(Camera.main.transform.eulerAngles.y, 1f, 39f);
+        float speed = FightUIManager.instance.m_cameraSpeed;
+        Assert.Equal(100f * speed, Camera.main.transform.eulerAngles.y, 1);
         Host.Then("drag 700 0", "click FightUIManager.ReleaseTouchPanel", "drag 100 0");
         Assert.Equal(40f, Camera.main.transform.eulerAngles.y, 1);
         Host.Then("click FightUIManager.Attack", "click FightUIManager.StopAttack");
         Assert.Equal(40f, PlayerMovementsF.instance.transform.eulerAngles.y, 1);
+        Host.Then("click FightUIManager.PressTouchPanel", "drag -100 0");
+        Assert.Equal(40f - 100f * speed / 2.7f, PlayerMovementsF.instance.transform.eulerAngles.y, 1);
     }
 
     [Fact]
