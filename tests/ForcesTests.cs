@@ -83,7 +83,7 @@ public class ForcesTests
         Assert.InRange(health.GetCurrentBloodNum(), 61f, 120f);
         Host.Then("click FightUIManager.Attack", "wait 0.3", "click FightUIManager.StopAttack");
         Assert.Empty(Engine.Components<ShelterHealth>());
-        Host.Then("click FightUIManager.Hide", "click FightUIManager.PressTouchPanel", "drag 80 -20", "click FightUIManager.ReleaseTouchPanel",
+        Host.Then("click FightUIManager.Hide", "click FightUIManager.PressTouchPanel", "drag 27 -7", "click FightUIManager.ReleaseTouchPanel",
             "click FightUIManager.Attack", "wait 0.5", "click FightUIManager.StopAttack");
         Assert.Null(GameObject.FindWithTag("FuelTank"));
         Assert.All(Enemies(), e => Assert.True(e.GetComponent<EnemyHealth>().m_isDead));
