@@ -212,6 +212,11 @@ public static class Fight
         barrel.GetComponent<FuelTank>().m_radius = 6f;
         barrel.GetComponent<FuelTank>().m_explodeEffect = Effect("BarrelExplosion");
         barrel.GetComponent<FuelTank>().m_explodeAudio = Effect("BarrelExplosionAudio");
+        // A metal crate to the right of the covers.
+        GameObject metal = Point("MetalCrate", scene, 9f, 1.25f, -19f, typeof(BoxCollider), typeof(MetalSound));
+        metal.tag = "Metal";
+        metal.GetComponent<BoxCollider>().size = new Vector3(3f, 2.5f, 3f);
+        Scene.Fill(metal.GetComponent<MetalSound>(), "m_sound:2");
         Transform bomber = Scene.Make("BomberPosition", null).transform;
         // AirSupport puts the root 200 behind the player, so the middle point is above the enemies.
         for (int i = 0; i < 3; i++) Point("p" + (i + 1), bomber, 0f, 30f, 170f + 60f * i);

@@ -75,8 +75,11 @@ public class FightTests
         Assert.Contains("Info(Clone)/name/Label: Enemy1", output);
         Assert.True(Enemies()[0].GetComponent<EnemyHealth>().GetCurrentBloodNum() < 120f);
         Assert.DoesNotContain("m_bulletNum: 30/30", output);
-        output = Host.Then("click FightUIManager.StopAttack", "click FightUIManager.Hide", "click FightUIManager.PressTouchPanel", "drag 300 0",
-            "click FightUIManager.Attack", "wait 4.3", "click FightUIManager.StopAttack", "show");
+        // Aimed right, at the metal crate.
+        Host.Then("click FightUIManager.StopAttack", "click FightUIManager.Hide", "click FightUIManager.PressTouchPanel", "drag 300 0",
+            "click FightUIManager.Attack", "wait 0.5");
+        Assert.NotNull(GameObject.Find("HitMetal(Clone)"));
+        output = Host.Then("wait 3.8", "click FightUIManager.StopAttack", "show");
         Assert.Contains("m_bulletNum: 0/30", output);
         Assert.Contains("UICountDown/m_text:", output);
         Host.Then("wait 3");
