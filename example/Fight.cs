@@ -285,7 +285,9 @@ public static class Fight
         reload.m_countDownSprite.enabled = reload.m_text.enabled = false;
         UIChangeGunCountDown change = Fill<UIChangeGunCountDown>(ui, "m_countDownSprite m_text m_cross m_shootCross");
         change.m_countDownSprite.enabled = change.m_text.enabled = false;
-        Fill<LianSha>(ui, "-LianShaObj -BaoTouObj -LSSprites:5 -BTSprites:5");
+        LianSha streak = Fill<LianSha>(ui, "-LianShaObj -BaoTouObj -LSSprites:5 -BTSprites:5");
+        streak.Disappear_time = 2f;
+        streak.Killintg_time = 5f;
 
         Transform sound = Scene.Make("Sound", null).transform;
         Fill<PlayerShootAudio>(sound, "m_shootAudio:8");

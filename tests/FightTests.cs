@@ -169,10 +169,14 @@ public class FightTests
         Assert.True(PlayerHealth.instance.m_currentHealth < PlayerHealth.instance.m_startingHealth);
         Assert.Contains(enemies, e => e.transform.position.z < 5f);
         Assert.True(Host.Within(8f, () => FightUIManager.instance.m_bombWarning.activeSelf));
-        Host.Then("click FightUIManager.Attack", "wait 3");
-        Assert.True(LianSha.instance.GetMaxKillNum() >= 1);
+        Host.Then("click FightUIManager.Attack");
+        Assert.True(Host.Within(3f, () => LianSha.instance.GetMaxKillNum() == 1));
+        // The banner stays up, and the next kill within the streak's time makes a streak of two.
+        Host.Then("wait 0.5");
+        Assert.True(LianSha.instance.LianShaObj.activeSelf || LianSha.instance.BaoTouObj.activeSelf);
+        Assert.True(Host.Within(4f, () => LianSha.instance.GetMaxKillNum() == 2));
         Assert.Contains(Enemies(), e => e.GetComponent<EnemyHealth>().m_isDead);
-        Host.Then("wait 9", "click FightUIManager.StopAttack");
+        Host.Then("wait 8", "click FightUIManager.StopAttack");
         Assert.True(Host.Within(15f, () => GameObject.Find("RedLine(Clone)") != null));
         Assert.True(Host.Within(15f, () => FightUIManager.instance.m_rocketWarning.activeSelf));
     }
