@@ -79,6 +79,10 @@ public static class Program
                 Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
                 Engine.Frame();
                 break;
+            case "slide":
+                Slide(words[1], float.Parse(words[2]));
+                Engine.Frame();
+                break;
             case "wait":
                 int frames = Mathf.RoundToInt(float.Parse(words[1]) / Engine.FrameStep);
                 for (int i = 0; i < frames && !Engine.QuitRequested; i++) Engine.Frame();
@@ -105,6 +109,17 @@ public static class Program
         object[] args = arg == null ? null : new object[] { Convert.ChangeType(arg, method.GetParameters()[0].ParameterType) };
         object result = method.Invoke(component, BindingFlags.DoNotWrapExceptions, null, args, null);
         if (result is System.Collections.IEnumerator) component.StartCoroutine((System.Collections.IEnumerator)result);
+    }
+
+    // The player drags the UISlider held in that field of the live component to the value.
+    static void Slide(string target, float value)
+    {
+        int dot = target.LastIndexOf('.');
+        Type type = typeof(UIManager).Assembly.GetType(target.Substring(0, dot));
+        MonoBehaviour component = Engine.Components<MonoBehaviour>().Find(mb => type.IsInstanceOfType(mb));
+        if (component == null) throw new Exception("no " + type.Name + " in the scene");
+        FieldInfo field = type.GetField(target.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        ((UISlider)field.GetValue(component)).value = value;
     }
 
     static void Show()

@@ -238,17 +238,21 @@ public class FightTests
         Fight("click FightUIManager.PauseGame", "wait 1");
         Assert.Equal(0f, Time.timeScale);
         string clock = FightUIManager.instance.m_timeLabel.text;
-        Host.Then("click FightUIManager.ShowSetPanel");
-        FightUIManager.instance.m_volumeSlider.value = 0.2f;
-        Host.Then("click FightUIManager.SetVolumeAndSensitive", "click FightUIManager.ContinueGame", "wait 2");
-        Assert.Equal(clock, "0:02");
+        Host.Then("click FightUIManager.ShowSetPanel", "slide FightUIManager.m_volumeSlider 0.2", "slide FightUIManager.m_sensitiveSlider 0.8",
+            "click FightUIManager.SetVolumeAndSensitive", "click FightUIManager.ContinueGame", "wait 2");
+        Assert.Equal("0:02", clock);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(0.2f, PlayerState.playerState.Volume);
+        Assert.Equal(0.8f, PlayerState.playerState.Sensitive);
         Host.Then("key Escape");
         Assert.True(FightUIManager.instance.m_backToMenuPanel.activeSelf);
         Host.Then("click FightUIManager.CloseBackMenu", "click FightUIManager.PauseGame", "click FightUIManager.BackToFirstScene", "wait 1");
         Assert.NotNull(UIManager.uiManager);
-        Assert.Equal(0.2f, PlayerState.playerState.Volume);
+        // Saved: the next start of the game and its next level have them.
+        Host.Run(Application.persistentDataPath, s_start);
+        Assert.Equal(0.2f, FightUIManager.instance.m_volumeSlider.value);
+        Assert.Equal(0.8f, FightUIManager.instance.m_sensitiveSlider.value);
+        Assert.Equal(0.2f, AudioListener.volume);
     }
 
     [Fact]
