@@ -212,6 +212,11 @@ public static class Fight
         barrel.GetComponent<FuelTank>().m_radius = 6f;
         barrel.GetComponent<FuelTank>().m_explodeEffect = Effect("BarrelExplosion");
         barrel.GetComponent<FuelTank>().m_explodeAudio = Effect("BarrelExplosionAudio");
+        // A metal crate to the right of the covers.
+        GameObject metal = Point("MetalCrate", scene, 9f, 1.25f, -19f, typeof(BoxCollider), typeof(MetalSound));
+        metal.tag = "Metal";
+        metal.GetComponent<BoxCollider>().size = new Vector3(3f, 2.5f, 3f);
+        Scene.Fill(metal.GetComponent<MetalSound>(), "m_sound:2");
         Transform bomber = Scene.Make("BomberPosition", null).transform;
         // AirSupport puts the root 200 behind the player, so the middle point is above the enemies.
         for (int i = 0; i < 3; i++) Point("p" + (i + 1), bomber, 0f, 30f, 170f + 60f * i);
@@ -228,6 +233,8 @@ public static class Fight
 
         Transform ui = Scene.Make("FightUI Root", null).transform;
         Camera uiCamera = Scene.Make<Camera>("Camera", ui);
+        // Back from the widgets' plane, so that the fire button shows at the lower right.
+        uiCamera.transform.position = new Vector3(0f, 0f, -10f);
         FightUIManager hud = Scene.Make<FightUIManager>("FightUIManager", ui);
         hud.m_camera = camera;
         hud.m_uiCamera = uiCamera;
@@ -270,15 +277,17 @@ public static class Fight
         damage.DamagerNumObj = damage.gameObject;
         hud.DamagerNumObj = damage.gameObject;
         hud.DamagerNumLabel = damage.DamagerNumLabel;
-        Fill<UIBomb>(ui, "m_bombSprite m_bombNumLabel");
-        Fill<UIRocket>(ui, "m_rocketSprite m_rocketNumLabel");
-        Fill<UIHealthPack>(ui, "m_healthSprite m_healthNumLabel");
+        Fill<UIBomb>(ui, "m_bombSprite m_bombNumLabel").m_bombCDTime = 5f;
+        Fill<UIRocket>(ui, "m_rocketSprite m_rocketNumLabel").m_rocketCDTime = 5f;
+        Fill<UIHealthPack>(ui, "m_healthSprite m_healthNumLabel").m_healthPackCDTime = 10f;
         Fill<UIConcentrate>(ui, "m_concentrateSprite m_concentrateNumLabel");
         UICountDown reload = Fill<UICountDown>(ui, "m_countDownSprite m_text m_cross m_crossShot");
         reload.m_countDownSprite.enabled = reload.m_text.enabled = false;
         UIChangeGunCountDown change = Fill<UIChangeGunCountDown>(ui, "m_countDownSprite m_text m_cross m_shootCross");
         change.m_countDownSprite.enabled = change.m_text.enabled = false;
-        Fill<LianSha>(ui, "-LianShaObj -BaoTouObj -LSSprites:5 -BTSprites:5");
+        LianSha streak = Fill<LianSha>(ui, "-LianShaObj -BaoTouObj -LSSprites:5 -BTSprites:5");
+        streak.Disappear_time = 2f;
+        streak.Killintg_time = 5f;
 
         Transform sound = Scene.Make("Sound", null).transform;
         Fill<PlayerShootAudio>(sound, "m_shootAudio:8");

@@ -55,12 +55,16 @@ public class FightTests
     [Fact]
     public void J18_Aim()
     {
+        // A finger off the fire button turns at the full rate: the camera, then a standing player.
         Fight("click FightUIManager.PressTouchPanel", "drag 100 0");
-        Assert.InRange(Camera.main.transform.eulerAngles.y, 1f, 39f);
+        float speed = FightUIManager.instance.m_cameraSpeed;
+        Assert.Equal(100f * speed, Camera.main.transform.eulerAngles.y, 1);
         Host.Then("drag 700 0", "click FightUIManager.ReleaseTouchPanel", "drag 100 0");
         Assert.Equal(40f, Camera.main.transform.eulerAngles.y, 1);
         Host.Then("click FightUIManager.Attack", "click FightUIManager.StopAttack");
         Assert.Equal(40f, PlayerMovementsF.instance.transform.eulerAngles.y, 1);
+        Host.Then("click FightUIManager.PressTouchPanel", "drag -100 0");
+        Assert.Equal(40f - 100f * speed / 2.7f, PlayerMovementsF.instance.transform.eulerAngles.y, 1);
     }
 
     [Fact]
@@ -71,8 +75,11 @@ public class FightTests
         Assert.Contains("Info(Clone)/name/Label: Enemy1", output);
         Assert.True(Enemies()[0].GetComponent<EnemyHealth>().GetCurrentBloodNum() < 120f);
         Assert.DoesNotContain("m_bulletNum: 30/30", output);
-        output = Host.Then("click FightUIManager.StopAttack", "click FightUIManager.Hide", "click FightUIManager.PressTouchPanel", "drag 300 0",
-            "click FightUIManager.Attack", "wait 4.3", "click FightUIManager.StopAttack", "show");
+        // Aimed right, at the metal crate.
+        Host.Then("click FightUIManager.StopAttack", "click FightUIManager.Hide", "click FightUIManager.PressTouchPanel", "drag 300 0",
+            "click FightUIManager.Attack", "wait 0.5");
+        Assert.NotNull(GameObject.Find("HitMetal(Clone)"));
+        output = Host.Then("wait 3.8", "click FightUIManager.StopAttack", "show");
         Assert.Contains("m_bulletNum: 0/30", output);
         Assert.Contains("UICountDown/m_text:", output);
         Host.Then("wait 3");
@@ -107,11 +114,15 @@ public class FightTests
     {
         Fight("click FightUIManager.FireInTheHole", "wait 0.5");
         Assert.True(PlayerShootF.instance.m_isBombInHand);
-        Host.Then("click FightUIManager.FireInTheHole", "wait 5");
-        Assert.Equal("1", UIBomb.instance.m_bombNumLabel.text);
+        // The throw, then a tap within the cooldown: nothing picked up.
+        Host.Then("click FightUIManager.FireInTheHole", "click FightUIManager.FireInTheHole");
         Assert.False(PlayerShootF.instance.m_isBombInHand);
+        Host.Then("wait 5");
+        Assert.Equal("1", UIBomb.instance.m_bombNumLabel.text);
         Assert.Equal(2, SceneManager.Instance.GetCurrentMissionTh());
         Assert.True(FightUIManager.instance.m_star[1].activeSelf);
+        Host.Then("wait 0.5", "click FightUIManager.FireInTheHole");
+        Assert.True(PlayerShootF.instance.m_isBombInHand);
     }
 
     [Fact]
@@ -119,20 +130,31 @@ public class FightTests
     {
         Fight("click FightUIManager.LaunchRocket", "wait 0.5");
         Assert.True(PlayerShootF.instance.m_isRocketInHand);
-        Host.Then("click FightUIManager.LaunchRocket", "wait 3");
+        // The launch, then a tap within the cooldown: no rocket taken up.
+        Host.Then("click FightUIManager.LaunchRocket", "click FightUIManager.LaunchRocket");
+        Assert.False(PlayerShootF.instance.m_isRocketInHand);
+        Host.Then("wait 3");
         Assert.Equal("1", UIRocket.instance.m_rocketNumLabel.text);
         Assert.True(Enemies().Length == 0 || Enemies()[0].GetComponent<EnemyHealth>().m_isDead || Enemies()[0].GetComponent<EnemyHealth>().GetCurrentBloodNum() < 120f);
+        Host.Then("wait 2.5", "click FightUIManager.LaunchRocket");
+        Assert.True(PlayerShootF.instance.m_isRocketInHand);
     }
 
     [Fact]
     public void J24_Medkit()
     {
-        Fight();
-        PlayerHealth.instance.TakeDamage(300f);
+        // Hurt under the enemies' fire.
+        Fight("wait 2");
         float hurt = PlayerHealth.instance.m_currentHealth;
-        Host.Then("click FightUIManager.AddBlood", "wait 1");
+        Assert.True(hurt < PlayerHealth.instance.m_startingHealth);
+        Host.Then("click FightUIManager.AddBlood");
         Assert.True(PlayerHealth.instance.m_currentHealth > hurt);
         Assert.Equal("1", UIHealthPack.instance.m_healthNumLabel.text);
+        // A tap within the cooldown spends nothing, one after it a pack.
+        Host.Then("click FightUIManager.AddBlood");
+        Assert.Equal("1", UIHealthPack.instance.m_healthNumLabel.text);
+        Host.Then("wait 10", "click FightUIManager.AddBlood");
+        Assert.Equal("0", UIHealthPack.instance.m_healthNumLabel.text);
     }
 
     internal static readonly string[] s_win = { "click FightUIManager.Attack", "wait 12", "click FightUIManager.StopAttack", "wait 3",
@@ -147,10 +169,14 @@ public class FightTests
         Assert.True(PlayerHealth.instance.m_currentHealth < PlayerHealth.instance.m_startingHealth);
         Assert.Contains(enemies, e => e.transform.position.z < 5f);
         Assert.True(Host.Within(8f, () => FightUIManager.instance.m_bombWarning.activeSelf));
-        Host.Then("click FightUIManager.Attack", "wait 3");
-        Assert.True(LianSha.instance.GetMaxKillNum() >= 1);
+        Host.Then("click FightUIManager.Attack");
+        Assert.True(Host.Within(3f, () => LianSha.instance.GetMaxKillNum() == 1));
+        // The banner stays up, and the next kill within the streak's time makes a streak of two.
+        Host.Then("wait 0.5");
+        Assert.True(LianSha.instance.LianShaObj.activeSelf || LianSha.instance.BaoTouObj.activeSelf);
+        Assert.True(Host.Within(4f, () => LianSha.instance.GetMaxKillNum() == 2));
         Assert.Contains(Enemies(), e => e.GetComponent<EnemyHealth>().m_isDead);
-        Host.Then("wait 9", "click FightUIManager.StopAttack");
+        Host.Then("wait 8", "click FightUIManager.StopAttack");
         Assert.True(Host.Within(15f, () => GameObject.Find("RedLine(Clone)") != null));
         Assert.True(Host.Within(15f, () => FightUIManager.instance.m_rocketWarning.activeSelf));
     }
@@ -213,17 +239,21 @@ public class FightTests
         Fight("click FightUIManager.PauseGame", "wait 1");
         Assert.Equal(0f, Time.timeScale);
         string clock = FightUIManager.instance.m_timeLabel.text;
-        Host.Then("click FightUIManager.ShowSetPanel");
-        FightUIManager.instance.m_volumeSlider.value = 0.2f;
-        Host.Then("click FightUIManager.SetVolumeAndSensitive", "click FightUIManager.ContinueGame", "wait 2");
+        Host.Then("click FightUIManager.ShowSetPanel", "slide FightUIManager.m_volumeSlider 0.2", "slide FightUIManager.m_sensitiveSlider 0.8",
+            "click FightUIManager.SetVolumeAndSensitive", "click FightUIManager.ContinueGame", "wait 2");
         Assert.Equal("0:02", clock);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(0.2f, PlayerState.playerState.Volume);
+        Assert.Equal(0.8f, PlayerState.playerState.Sensitive);
         Host.Then("key Escape");
         Assert.True(FightUIManager.instance.m_backToMenuPanel.activeSelf);
         Host.Then("click FightUIManager.CloseBackMenu", "click FightUIManager.PauseGame", "click FightUIManager.BackToFirstScene", "wait 1");
         Assert.NotNull(UIManager.uiManager);
-        Assert.Equal(0.2f, PlayerState.playerState.Volume);
+        // Saved: the next start of the game and its next level have them.
+        Host.Run(Application.persistentDataPath, s_start);
+        Assert.Equal(0.2f, FightUIManager.instance.m_volumeSlider.value);
+        Assert.Equal(0.8f, FightUIManager.instance.m_sensitiveSlider.value);
+        Assert.Equal(0.2f, AudioListener.volume);
     }
 
     [Fact]
