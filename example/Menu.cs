@@ -90,8 +90,10 @@ public static class Menu
         }
         ui.Shop_ScrollBar = Scene.Make<UIScrollBar>("ScrollBar", shop).gameObject;
         ui.Shop_TypeBtns = Scene.Many("Type", shop, 5, (n, p) => Scene.Make(n, p));
+        // The type tabs open on the gun tab's texts.
+        string[] types = { "ASSAULT RIFLE", "SUBMACHINE GUN", "SNIPER RIFLE", "SHOTGUN" };
         ui.Shop_TypeBtnLabel = new UILabel[4];
-        for (int i = 0; i < 4; i++) ui.Shop_TypeBtnLabel[i] = Label("Label", ui.Shop_TypeBtns[i].transform, "");
+        for (int i = 0; i < 4; i++) ui.Shop_TypeBtnLabel[i] = Label("Label", ui.Shop_TypeBtns[i].transform, types[i]);
         Label("Label", ui.Shop_TypeBtns[4].transform, "ALL");
         ui.Shop_TypeBtnMark = Scene.Make("TypeMark", shop);
         ui.Shop_NoteLabel = Label("Note", shop, "");

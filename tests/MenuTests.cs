@@ -100,17 +100,19 @@ public class MenuTests
     public void J4_ShopNavigation()
     {
         string save = Host.Profile(0, 0);
-        string[] shows = Menu(save, "ToShopInterface", "ShopInterfaceOptionsBtnFun 1", "ShopInterfaceTypeBtnFun 1", "show",
+        string[] shows = Menu(save, "ToShopInterface", "show", "ShopInterfaceOptionsBtnFun 1", "ShopInterfaceTypeBtnFun 1", "show",
             "ShopInterfaceOptionsBtnFun 0", "ShopInterfaceTypeBtnFun 2", "show", "ToChooseLevelInterface",
             "ToShopBankInterface", "key Escape", "show", "key Escape").Split("level 0");
-        Shows(shows[1], "UI Root/Shop/Type1/Label: EQUIPMENT", "Shop/View1/Grid/Equipment0/Price");
-        Assert.DoesNotContain("Medkit", shows[1]);
-        Shows(shows[2], "UI Root/Shop/Type2/Label: SNIPER RIFLE", "Shop/View0/Grid/Gun2/Name");
-        Assert.DoesNotContain("Gun1/Name", shows[2]);
-        Assert.DoesNotContain("UI Root/Shop/", shows[3]);
+        // The tabs open on the gun tab's texts.
+        Shows(shows[1], "UI Root/Shop/Type0/Label: ASSAULT RIFLE", "UI Root/Shop/Type3/Label: SHOTGUN");
+        Shows(shows[2], "UI Root/Shop/Type1/Label: EQUIPMENT", "Shop/View1/Grid/Equipment0/Price");
+        Assert.DoesNotContain("Medkit", shows[2]);
+        Shows(shows[3], "UI Root/Shop/Type2/Label: SNIPER RIFLE", "Shop/View0/Grid/Gun2/Name");
+        Assert.DoesNotContain("Gun1/Name", shows[3]);
+        Assert.DoesNotContain("UI Root/Shop/", shows[4]);
         Assert.True(UI.Shop_ThingsView[3].activeSelf && !UI.Shop_TypeBtns[0].activeSelf);
         Assert.True(UI.GuideObj.activeSelf && !UI.ChooseLevelInterface.activeSelf);
-        Assert.Contains("Adunion4Unity.showBannerAd(7)", shows[3]);
+        Assert.Contains("Adunion4Unity.showBannerAd(7)", shows[4]);
     }
 
     [Fact]
