@@ -1,5 +1,4 @@
 // The tutorial level (25), the cut-scene that opens level 2, and the helper scripts the fight scenes hold.
-// Level 1 keeps exactly what Fight builds.
 using UnityEngine;
 
 public static class Story
@@ -8,7 +7,6 @@ public static class Story
 
     public static void Build(int level, SceneManager manager, Transform scene)
     {
-        if (level == 1) return;
         FightUIManager hud = Scene.Root("FightUI Root").transform.Find("FightUIManager").GetComponent<FightUIManager>();
         Helpers(manager, hud);
         if (level == GuideLevel) Guide(manager, scene, hud);

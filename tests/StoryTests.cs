@@ -201,7 +201,7 @@ public class StoryTests
     [Fact]
     public void J42_AutoHideOnTheHealEffect()
     {
-        Level(2, "wait 2", "click FightUIManager.AddBlood");
+        Level(1, "wait 2", "click FightUIManager.AddBlood");
         GameObject heal = PlayerHealth.instance.m_addBloodParticle;
         Assert.True(heal.activeSelf);
         Host.Then("wait 1.1");
@@ -211,7 +211,7 @@ public class StoryTests
     [Fact]
     public void J42_BackGroundAudio()
     {
-        Level(2, "wait 0.5");
+        Level(1, "wait 0.5");
         Assert.Single(GameObject.Find("BackGroundAudio").GetComponent<BackGroundAudio>().m_bgAudio, a => a.isPlaying);
     }
 
