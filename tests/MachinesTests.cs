@@ -5,19 +5,16 @@ using Xunit;
 // The robot enemies of level 3 and the drone enemies of level 4 (J28, J29), played from the menu.
 public class MachinesTests
 {
-    // Opens level n with the given star requirement in its second slot, then runs the commands.
-    static void Level(int n, int requirement, params string[] commands)
+    // Opens level n, then runs the commands.
+    static string Level(int n, params string[] commands)
     {
         string save = Host.Profile(50000, 200);
         PlayerState.playerState.BombNum = 2;
         PlayerState.playerState.RocketNum = 2;
         PlayerState.playerState.CurDataSave();
         Host.Run(save, "click UIManager.GuideInterfacePlayBtn");
-        LevelData data = GunDataManager.gunDataManager.levelData[n - 1];
-        data.IsLock = 1;
-        data.RequirementTwo = requirement;
-        data.RequirementTwoNum = 1;
-        Host.Then(new[] { "click UIManager.ChooseLevelBtn " + (n - 1), "click UIManager.StartGameBtn",
+        GunDataManager.gunDataManager.levelData[n - 1].IsLock = 1;
+        return Host.Then(new[] { "click UIManager.ChooseLevelBtn " + (n - 1), "click UIManager.StartGameBtn",
             "click UIManager.ChangeInterfaceLoadingFun", "wait 3" }.Concat(commands).ToArray());
     }
 
@@ -34,7 +31,9 @@ public class MachinesTests
     [Fact]
     public void J28_RobotEnemies()
     {
-        Level(3, 7, "wait 3");
+        // The pause panel lists the robot star, which a robot killed by the player lights.
+        string paused = Level(3, "click FightUIManager.PauseGame", "show", "click FightUIManager.ContinueGame", "wait 3");
+        Assert.Contains("m_pauseGamePanel/StarText2: Destroy a Robot", paused);
         EnemyRobotMovement guard = Live<EnemyRobotMovement>("EnemyRobot").Single();
         Assert.False(guard.m_isActive);
         Assert.Equal(9f, guard.transform.position.z, 2);
@@ -66,7 +65,8 @@ public class MachinesTests
     [Fact]
     public void J29_DroneEnemies()
     {
-        Level(4, 6);
+        string paused = Level(4, "click FightUIManager.PauseGame", "show", "click FightUIManager.ContinueGame");
+        Assert.Contains("m_pauseGamePanel/StarText2: Dstroy an unmanned plane", paused);
         EnemyUnmannedPlaneMove[] drones = Live<EnemyUnmannedPlaneMove>("EnemyUnmannedPlane");
         Assert.Equal(2, drones.Length);
         Assert.Contains(drones, d => d.transform.position.y > 2f);
