@@ -264,6 +264,10 @@ public static class Fight
         hud.m_info = Scene.Hidden(Scene.Make("Info", hud.transform)).transform;
         Scene.Make<UILabel>("Label", Scene.Make("name", hud.m_info).transform);
         Scene.Make<UISprite>("blood", Scene.Make("HP", hud.m_info).transform);
+        // The HUD panel that the camera follow hides: the clock, the ammo and the buttons.
+        foreach (GameObject widget in new[] { hud.m_timeLabel.gameObject, hud.m_bulletNum.gameObject, hud.m_leftArrow, hud.m_rightArrow, hud.m_bomb,
+            hud.m_rocket, hud.m_healthPack, hud.m_moveButton, hud.m_pauseButton, hud.m_level, hud.m_switchGun, hud.m_attackButton, hud.m_hideButton,
+            hud.m_changeMagazineButton }) widget.transform.parent = hud.m_uiPanel.transform;
         hud.m_warningCircle = Effect("WarningCircle");
         UIDamagerNum damage = Scene.Hidden(Scene.Make("DamagerNum", hud.transform, typeof(UIDamagerNum))).GetComponent<UIDamagerNum>();
         damage.DamagerNumLabel = Scene.Make("Label", damage.transform, typeof(UILabel), typeof(Animation)).GetComponent<UILabel>();

@@ -55,20 +55,25 @@ public class ForcesTests
     [Fact]
     public void J36_CameraFollow()
     {
-        Level(8);
+        string during = Level(8, "show");
         GameObject enemy = Named("Enemy1");
         Assert.Equal(0.2f, Time.timeScale);
         Assert.Equal(enemy.transform, CameraTest.instance.m_target);
-        Assert.False(FightUIManager.instance.m_uiPanel.activeSelf);
+        // The HUD panel hides the clock, the ammo and the buttons.
+        Assert.DoesNotContain("m_timeLabel", during);
+        Assert.DoesNotContain("m_bulletNum", during);
+        Assert.False(FightUIManager.instance.m_attackButton.activeInHierarchy);
         float health = PlayerHealth.instance.m_currentHealth;
         PlayerHealth.instance.TakeDamage(50f);
         enemy.GetComponent<EnemyHealth>().ExplodeDamge(50f, 0f, enemy.transform.position, 1f);
         Assert.Equal(health, PlayerHealth.instance.m_currentHealth);
         Assert.Equal(120f, enemy.GetComponent<EnemyHealth>().GetCurrentBloodNum());
-        Host.Then("wait 4");
+        string after = Host.Then("wait 4", "show");
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(PlayerHealth.instance.transform, CameraTest.instance.m_target);
-        Assert.True(FightUIManager.instance.m_uiPanel.activeSelf);
+        Assert.Contains("m_uiPanel/m_timeLabel", after);
+        Assert.Contains("m_uiPanel/m_bulletNum", after);
+        Assert.True(FightUIManager.instance.m_attackButton.activeInHierarchy);
         Assert.False(SceneManager.Instance.GetCameraFollow());
     }
 
