@@ -8,7 +8,11 @@ public static class Forces
     public static void Build(int level, SceneManager manager, Transform scene)
     {
         EnemyMovement human = manager.m_enemyType[0].GetComponent<EnemyMovement>();
-        manager.m_enemyType[(int)HumanType.boss_9] = Fight.EnemyPrefab("Boss", human.m_bombPrefab, human.m_rocketPrefab);
+        EnemyShoot boss = Fight.EnemyPrefab("Boss", human.m_bombPrefab, human.m_rocketPrefab).GetComponent<EnemyShoot>();
+        // The boss's rifle hits hard enough to kill a mercenary.
+        boss.m_damage = 60f;
+        boss.m_headShotDamage = 120f;
+        manager.m_enemyType[(int)HumanType.boss_9] = boss.gameObject;
         GameObject medic = Fight.EnemyPrefab("Medic", human.m_bombPrefab, human.m_rocketPrefab);
         EnemyMedical heal = medic.AddComponent<EnemyMedical>();
         heal.m_recoverPercent = 0.2f;

@@ -2,23 +2,34 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The allies' jobs J25, J26 and J30, played on level 1 from the menu.
+// The allies' jobs J25, J26 and J30, played on levels 1 and 5 from the menu.
 public class AlliesTests
 {
-    static readonly string[] s_start = { "click UIManager.GuideInterfacePlayBtn", "click UIManager.ChooseLevelBtn 0",
-        "click UIManager.StartGameBtn", "click UIManager.ChangeInterfaceLoadingFun" };
-
-    // Buys and equips the soldier (Id 0) and the robot (Id 2) in the shop, starts level 1 and runs the commands.
-    static string Fight(params string[] commands)
+    static string[] Start(int n)
     {
+        return new[] { "click UIManager.GuideInterfacePlayBtn", "click UIManager.ChooseLevelBtn " + (n - 1), "click UIManager.StartGameBtn",
+            "click UIManager.ChangeInterfaceLoadingFun" };
+    }
+
+    // Buys and equips the soldier (Id 0) and the robot (Id 2) in the shop, starts level n (unlocked) and runs the commands.
+    static string Fight(int n, params string[] commands)
+    {
+        string save = Host.Profile(800, 100);
+        GunDataManager.gunDataManager.levelData[n - 1].IsLock = 1;
+        PlayerState.playerState.LevelDataSave();
         string[] shop = { "click UIManager.GuideInterfacePlayBtn", "click UIManager.ToShopInterface", "click UIManager.ShopInterfaceOptionsBtnFun 2",
             "click UIManager.BuyMercenary 0", "click UIManager.BuyMercenary 2", "click UIManager.EquipmentMercenary 0", "click UIManager.EquipmentMercenary 2" };
-        return Host.Run(Host.Profile(800, 100), shop.Concat(s_start).Concat(commands).ToArray());
+        return Host.Run(save, shop.Concat(Start(n)).Concat(commands).ToArray());
     }
 
     static GameObject[] Enemies()
     {
         return GameObject.FindGameObjectsWithTag("enemy");
+    }
+
+    static EnemyMovement Boss()
+    {
+        return Enemies().Select(e => e.GetComponent<EnemyMovement>()).FirstOrDefault(e => e.GetInfo().name == "Boss");
     }
 
     static bool Near(GameObject ally, float x, float z)
@@ -29,7 +40,7 @@ public class AlliesTests
     [Fact]
     public void J25_Concentrate()
     {
-        Assert.Contains("UIConcentrate/m_concentrateNumLabel: 5", Fight("wait 2.2", "show"));
+        Assert.Contains("UIConcentrate/m_concentrateNumLabel: 5", Fight(1, "wait 2.2", "show"));
         MercenaryMove soldier = GameObject.FindGameObjectWithTag("mercenary").GetComponent<MercenaryMove>();
         RaycastHit hit;
         Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0f)), out hit, float.PositiveInfinity);
@@ -50,7 +61,7 @@ public class AlliesTests
     [Fact]
     public void J26_AirStrike()
     {
-        Host.Run(Host.Profile(0, 0), s_start.Concat(new[] { "wait 3", "click FightUIManager.AirSupport", "wait 1" }).ToArray());
+        Host.Run(Host.Profile(0, 0), Start(1).Concat(new[] { "wait 3", "click FightUIManager.AirSupport", "wait 1" }).ToArray());
         GameObject bomber = GameObject.Find("Bomber(Clone)");
         float z = bomber.transform.position.z;
         Host.Then("click FightUIManager.AirSupport", "wait 1");
@@ -64,7 +75,8 @@ public class AlliesTests
     [Fact]
     public void J30_Mercenaries()
     {
-        Fight("wait 0.1");
+        // Level 5: the second mission's boss hits hard.
+        Fight(5, "wait 0.1");
         GameObject soldier = GameObject.FindGameObjectWithTag("mercenary"), robot = GameObject.FindGameObjectWithTag("MercenaryRobot");
         Assert.True(Near(soldier, -10f, -32f) && Near(robot, -8f, -32f));
         Host.Then("wait 5");
@@ -78,8 +90,11 @@ public class AlliesTests
         Assert.True(PlayerHealth.instance.m_currentHealth > hurt);
         Assert.Equal(2, SceneManager.Instance.GetCurrentMissionTh());
         Assert.True(Near(soldier, -8f, -25f));
-        soldier.GetComponent<MercenaryHealth>().TakeDamage(100000f, Vector3.back);
-        Host.Then("wait 2.5");
-        Assert.True(soldier == null);
+        // The boss comes after the first kill; when it picks the soldier, its rifle hurts and kills him.
+        Assert.True(Host.Within(8f, () => Boss() != null));
+        Boss().m_target = soldier;
+        MercenaryHealth health = soldier.GetComponent<MercenaryHealth>();
+        Assert.True(Host.Within(3f, () => health.m_currentHealth <= 240));
+        Assert.True(Host.Within(6f, () => soldier == null));
     }
 }
