@@ -10,8 +10,8 @@ public static class Forces
         EnemyMovement human = manager.m_enemyType[0].GetComponent<EnemyMovement>();
         EnemyShoot boss = Fight.EnemyPrefab("Boss", human.m_bombPrefab, human.m_rocketPrefab).GetComponent<EnemyShoot>();
         // The boss's rifle hits hard enough to kill a mercenary.
-        boss.m_damage = 60f;
-        boss.m_headShotDamage = 120f;
+        boss.m_damage = 40f;
+        boss.m_headShotDamage = 80f;
         manager.m_enemyType[(int)HumanType.boss_9] = boss.gameObject;
         GameObject medic = Fight.EnemyPrefab("Medic", human.m_bombPrefab, human.m_rocketPrefab);
         EnemyMedical heal = medic.AddComponent<EnemyMedical>();

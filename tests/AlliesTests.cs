@@ -90,11 +90,10 @@ public class AlliesTests
         Assert.True(PlayerHealth.instance.m_currentHealth > hurt);
         Assert.Equal(2, SceneManager.Instance.GetCurrentMissionTh());
         Assert.True(Near(soldier, -8f, -25f));
-        // The boss comes after the first kill; when it picks the soldier, its rifle hurts and kills him.
+        // The boss comes after the first kill; its rifle hurts and kills the soldier.
         Assert.True(Host.Within(8f, () => Boss() != null));
-        Boss().m_target = soldier;
         MercenaryHealth health = soldier.GetComponent<MercenaryHealth>();
-        Assert.True(Host.Within(3f, () => health.m_currentHealth <= 240));
-        Assert.True(Host.Within(6f, () => soldier == null));
+        Assert.True(Host.Within(5f, () => health.m_currentHealth <= 240));
+        Assert.True(Host.Within(10f, () => soldier == null));
     }
 }

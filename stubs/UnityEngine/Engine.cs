@@ -43,6 +43,7 @@ namespace UnityEngine
             s_levelNameToLoad = null;
             QuitRequested = false;
             Time.timeScale = 1f;
+            Time.Reset();
         }
 
         public static void Prefab(GameObject go)

@@ -19,6 +19,8 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get { return s_realtime; } }
         internal static int frameCount { get { return s_frameCount; } }
 
+        internal static void Reset() { s_time = s_realtime = s_deltaTime = 0f; s_frameCount = 0; }
+
         internal static void Advance(float step)
         {
             s_frameCount++;
