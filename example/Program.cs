@@ -101,12 +101,22 @@ public static class Program
         }
     }
 
+    // The live component of the type that "Type.member" names.
+    static MonoBehaviour Live(string target, out Type type)
+    {
+        string name = target.Substring(0, target.LastIndexOf('.'));
+        Type found = typeof(UIManager).Assembly.GetType(name) ?? typeof(UILabel).Assembly.GetType(name);
+        MonoBehaviour component = Engine.Components<MonoBehaviour>().Find(mb => found.IsInstanceOfType(mb));
+        if (component == null) throw new Exception("no " + found.Name + " in the scene");
+        type = found;
+        return component;
+    }
+
     static void Click(string target, string arg)
     {
         int dot = target.LastIndexOf('.');
-        Type type = typeof(UIManager).Assembly.GetType(target.Substring(0, dot)) ?? typeof(UILabel).Assembly.GetType(target.Substring(0, dot));
-        MonoBehaviour component = (MonoBehaviour)Engine.Components<MonoBehaviour>().Find(mb => type.IsInstanceOfType(mb));
-        if (component == null) throw new Exception("no " + type.Name + " in the scene");
+        Type type;
+        MonoBehaviour component = Live(target, out type);
         MethodInfo method = null;
         for (Type t = type; method == null && t != null; t = t.BaseType)
             foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -119,11 +129,9 @@ public static class Program
     // The player drags the UISlider held in that field of the live component to the value.
     static void Slide(string target, float value)
     {
-        int dot = target.LastIndexOf('.');
-        Type type = typeof(UIManager).Assembly.GetType(target.Substring(0, dot));
-        MonoBehaviour component = Engine.Components<MonoBehaviour>().Find(mb => type.IsInstanceOfType(mb));
-        if (component == null) throw new Exception("no " + type.Name + " in the scene");
-        FieldInfo field = type.GetField(target.Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        Type type;
+        MonoBehaviour component = Live(target, out type);
+        FieldInfo field = type.GetField(target.Substring(target.LastIndexOf('.') + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         ((UISlider)field.GetValue(component)).value = value;
     }
 
