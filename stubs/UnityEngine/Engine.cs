@@ -155,8 +155,13 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace.Split('\n')[0]);
+                LogException(e);
             }
+        }
+
+        static void LogException(Exception e)
+        {
+            Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace.Split('\n')[0]);
         }
 
         internal static MethodInfo FindMethod(Type type, string name, int argCount)
@@ -178,7 +183,18 @@ namespace UnityEngine
             while (co.m_stack.Count > 0)
             {
                 IEnumerator e = co.m_stack.Peek();
-                if (!e.MoveNext())
+                bool more;
+                try
+                {
+                    more = e.MoveNext();
+                }
+                catch (Exception ex)
+                {
+                    LogException(ex);
+                    co.m_stack.Clear();
+                    break;
+                }
+                if (!more)
                 {
                     co.m_stack.Pop();
                     continue;
