@@ -89,7 +89,7 @@ public class ActionMove : MonoBehaviour
 			gameObject.GetComponent<AudioSource>().Play();
 		}	
 		
-		m_isEnd = false;
+		m_isEnd = !m_actionStartInfo.m_isOpenSpline && m_path.Count == 1;//只有一个点时不运动
 		m_isMove = false;
 	}
 	
@@ -263,12 +263,12 @@ public class ActionMove : MonoBehaviour
 		if (m_currentPointNum < m_splinePoint.Length - 1)
 		{
 			transform.rotation = Quaternion.Lerp(m_splinePoint[m_currentPointNum].rotation, 
-			                                     m_splinePoint[m_currentPointNum+1].rotation, m_timerMove / m_splinePhaseTime);
+			                                     m_splinePoint[m_currentPointNum+1].rotation, m_timerMove / waitTime);
 		}
 		else if (m_spline.AutoClose)
 		{
 			transform.rotation = Quaternion.Lerp(m_splinePoint[m_splinePoint.Length - 1].rotation, 
-			                                     m_splinePoint[0].rotation, m_timerMove/m_splinePhaseTime);
+			                                     m_splinePoint[0].rotation, m_timerMove / waitTime);
 		}
 	}
 
@@ -331,13 +331,13 @@ public class ActionMove : MonoBehaviour
 	void GetTimeToFinishRotate()
 	{
 
-		float x = Mathf.Abs(((Transform) m_path[m_currentPointNum + 1]).transform.eulerAngles.x - ((Transform)m_path[m_currentPointNum]).transform.eulerAngles.x);
-		float y = Mathf.Abs(((Transform) m_path[m_currentPointNum + 1]).transform.eulerAngles.y - ((Transform)m_path[m_currentPointNum]).transform.eulerAngles.y);
+		float x = Mathf.Abs(Mathf.DeltaAngle(((Transform)m_path[m_currentPointNum]).transform.eulerAngles.x, ((Transform) m_path[m_currentPointNum + 1]).transform.eulerAngles.x));
+		float y = Mathf.Abs(Mathf.DeltaAngle(((Transform)m_path[m_currentPointNum]).transform.eulerAngles.y, ((Transform) m_path[m_currentPointNum + 1]).transform.eulerAngles.y));
 		if (y > x)
 		{
 			x = y;
 		}
-		y = Mathf.Abs(((Transform)m_path[m_currentPointNum + 1]).transform.eulerAngles.z - ((Transform) m_path[m_currentPointNum]).transform.eulerAngles.z);
+		y = Mathf.Abs(Mathf.DeltaAngle(((Transform) m_path[m_currentPointNum]).transform.eulerAngles.z, ((Transform)m_path[m_currentPointNum + 1]).transform.eulerAngles.z));
 		if (y > x)
 		{
 			x = y;

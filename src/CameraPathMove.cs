@@ -55,7 +55,7 @@ public class CameraPathMove : MonoBehaviour
 		m_isMove = false;
 		m_isRotate = false;
 		m_currentPointInfo = m_point[m_currentPointNum].GetComponent<CameraPoint>();
-		m_phaseTime = 1.0f / (m_point.Length);
+		m_phaseTime = 1.0f / (m_splineController.AutoClose ? m_point.Length : m_point.Length - 1);
 		TestError();
 	}
 	
@@ -99,7 +99,7 @@ public class CameraPathMove : MonoBehaviour
 		if (m_isRotate)
 		{
 			m_rotateTimer += Time.deltaTime;
-			transform.rotation = Quaternion.Lerp(m_point[m_currentPointNum].rotation, m_point[m_currentPointNum+1].rotation, m_rotateTimer);
+			transform.rotation = Quaternion.Lerp(m_point[m_currentPointNum].rotation, m_point[m_currentPointNum+1].rotation, m_rotateTimer / m_timeToFinishRotate);
 			if (m_rotateTimer > m_timeToFinishRotate)
 			{
 				m_isRotate = false;
@@ -164,7 +164,7 @@ public class CameraPathMove : MonoBehaviour
 		{
 			if (m_splineController.AutoClose)
 			{
-				m_splineTimer = 0;
+				m_splineTimer -= 1;
 			}
 			else
 			{
@@ -178,7 +178,7 @@ public class CameraPathMove : MonoBehaviour
 		{
 			m_isMove = false;
 			
-			m_splinePhaseTimer = 0;
+			m_splinePhaseTimer -= m_phaseTime;
 			m_waitTimer = 0;
 			
 			m_currentPointNum ++;
@@ -215,13 +215,13 @@ public class CameraPathMove : MonoBehaviour
 	void GetTimeToFinishRotate()
 	{
 		//获取角度之差最大的角度
-		float x = Mathf.Abs(m_point[m_currentPointNum + 1].eulerAngles.x - m_point[m_currentPointNum].eulerAngles.x);
-		float y = Mathf.Abs(m_point[m_currentPointNum + 1].eulerAngles.y - m_point[m_currentPointNum].eulerAngles.y);
+		float x = Mathf.Abs(Mathf.DeltaAngle(m_point[m_currentPointNum].eulerAngles.x, m_point[m_currentPointNum + 1].eulerAngles.x));
+		float y = Mathf.Abs(Mathf.DeltaAngle(m_point[m_currentPointNum].eulerAngles.y, m_point[m_currentPointNum + 1].eulerAngles.y));
 		if (y > x)
 		{
 			x = y;
 		}
-		y = Mathf.Abs(m_point[m_currentPointNum + 1].eulerAngles.z - m_point[m_currentPointNum].eulerAngles.z);
+		y = Mathf.Abs(Mathf.DeltaAngle(m_point[m_currentPointNum].eulerAngles.z, m_point[m_currentPointNum + 1].eulerAngles.z));
 		if (y > x)
 		{
 			x = y;

@@ -76,7 +76,28 @@ public class StoryTests
         Assert.Equal((int)ActionType.run, State(actor));
         Assert.NotNull(GameObject.Find("Action/Flare"));
         Assert.Null(GameObject.Find("Action/Sign"));
-        Host.Then("wait 5");
+        // The jeep turns over its 1.5 s segment; a camera on straight points turns over its 4 s move.
+        GameObject.Find("Action/Jeep/SplinePoint/p2").transform.eulerAngles = new Vector3(0f, 90f, 0f);
+        Transform[] stops = { Attach("c1", new Vector3(0f, 50f, 0f), typeof(CameraPoint)).transform, Attach("c2", new Vector3(0f, 50f, 4f), typeof(CameraPoint)).transform };
+        stops[0].GetComponent<CameraPoint>().m_speedMove = 1f;
+        stops[0].GetComponent<CameraPoint>().m_isSmoothRotate = true;
+        stops[1].eulerAngles = new Vector3(0f, 90f, 0f);
+        GameObject straight = Attach("Straight", Vector3.zero, typeof(SplineController));
+        straight.AddComponent<CameraPathMove>().m_point = stops;
+        // A camera looping a closed square keeps its turns in step with its place: 3.625 at the end, 0.5 into phase 2.
+        Transform[] corners = Square();
+        foreach (Transform c in corners) c.gameObject.AddComponent<CameraPoint>().m_speedMove = 0.725f;
+        GameObject loop = Attach("Loop", Vector3.zero, typeof(SplineController));
+        loop.GetComponent<SplineController>().mTransforms = corners;
+        loop.GetComponent<SplineController>().AutoClose = true;
+        loop.AddComponent<CameraPathMove>().m_isOpenSpline = true;
+        Host.Then("wait 0.5");
+        Assert.InRange(GameObject.Find("Action/JeepBody").transform.eulerAngles.y, 35f, 50f);
+        Assert.InRange(straight.transform.eulerAngles.y, 5f, 17f);
+        // The cut-scene camera's open path gives each of its 2 segments a half: it waits at point 2 from 2.5 s to 3 s.
+        Host.Then("wait 1");
+        Near(GameObject.Find("Action/CameraPoint2").transform.position, GameObject.Find("Action/ActionCamera").transform.position, 0.2f);
+        Host.Then("wait 3.5");
         Near(new Vector3(9f, 0f, -33f), actor.transform.position);
         Assert.Equal((int)ActionType.report, State(actor));
         GameObject jeep = GameObject.Find("Action/JeepBody");
@@ -85,6 +106,7 @@ public class StoryTests
         Assert.NotNull(GameObject.Find("Action/Sign"));
         Assert.Null(GameObject.Find("Action/Flare"));
         Near(GameObject.Find("Action/CameraPoint3").transform.position, GameObject.Find("Action/ActionCamera").transform.position);
+        Assert.InRange(loop.transform.eulerAngles.y, 218f, 232f);
     }
 
     [Fact]
