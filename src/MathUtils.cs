@@ -82,10 +82,10 @@ public class MathUtils
 	}
 
 	public static Vector3 InsideUnitHemisphere(Vector3 up) {
-		// Scales the unit direction by the absolute cosine to up, so the length shrinks toward the
-		// rim and the sign of the result follows the random sample.
+		// Scales the unit direction by its cosine to up, so the length shrinks toward the rim and a
+		// sample below the plane is flipped above it.
 		Vector3 direction = UnityEngine.Random.insideUnitSphere;
-		return Mathf.Abs(Vector3.Dot(direction, up)) * direction.normalized;
+		return Vector3.Dot(direction, up) * direction.normalized;
 	}
 
 

@@ -20,7 +20,7 @@ public class Move : MonoBehaviour {
 		m_spline.Setup(true);
 		m_currentNum=0;
 		m_transfroms=gameObject.GetComponent<SplineController>().mTransforms;
-		// Four waypoints give phases of 0.25; the timer resets to zero without its overshoot.
+		// Four waypoints give phases of 0.25; the timer keeps its overshoot into the next phase.
 		m_phaseTime=1.0f/(m_transfroms.Length);
 		m_timer=0;
 	}
@@ -32,9 +32,9 @@ public class Move : MonoBehaviour {
 		
 		transform.position = p;
 		
-		if(m_curTime>=1)m_curTime=0;
+		if(m_curTime>=1)m_curTime-=1;
 		if(m_timer>=m_phaseTime){
-			m_timer=0;
+			m_timer-=m_phaseTime;
 			m_currentNum++;
 			if(m_currentNum>m_transfroms.Length-1)m_currentNum=0;
 		}

@@ -50,13 +50,13 @@ public class yunsuSpline : MonoBehaviour
         Debug.Log(curSplinePoint.Length);
         Vector3 lastSplinePoint = spline.getPoint(0f);// 上一个点的值
         index = 0;// 记录当前的索引位置
-        // Samples are taken at parameters i/splinePointCount, e.g. 0, 0.25, 0.5, 0.75 for 4
+        // Samples are taken at parameters i/(splinePointCount-1), e.g. 0, 1/3, 2/3, 1 for 4
         // points, and sForSpline ends as the sum of the lengths.
         for (int i = 0; i < splinePointCount; i++)
         {
             if (i != 0)
             {
-                curSplinePoint[i] = (Vector3.Distance(spline.getPoint((1f / splinePointCount) * i), spline.getPoint((1f / splinePointCount) * (i - 1))));
+                curSplinePoint[i] = (Vector3.Distance(spline.getPoint((1f / (splinePointCount - 1)) * i), spline.getPoint((1f / (splinePointCount - 1)) * (i - 1))));
                 sForSpline += curSplinePoint[i];
             }
             else
@@ -68,7 +68,7 @@ public class yunsuSpline : MonoBehaviour
 
     /// <summary>
     /// Example with lengths [0,2,3,5]: curS 3 skips index 0 and 1 (total 2), stops at index 2,
-    /// leftover 1 of 3 gives 1/12, so the parameter is 1/4 + 1/12 = 1/3, a third of the way through
+    /// leftover 1 of 3 gives 1/9, so the parameter is 1/3 + 1/9 = 4/9, a third of the way through
     /// the curved segment.
     /// </summary>
     private Vector3 GetPositionKeepSpline(float curS)
@@ -81,8 +81,8 @@ public class yunsuSpline : MonoBehaviour
             {
                 float sscur = curS - curSForSpline;
                 float temp = sscur / curSplinePoint[index];
-                temp = (1f / (splinePointCount)) * temp;
-                curPosition = spline.getPoint((1f / splinePointCount) * (index - 1) + temp);
+                temp = (1f / (splinePointCount - 1)) * temp;
+                curPosition = spline.getPoint((1f / (splinePointCount - 1)) * (index - 1) + temp);
                 break;
             }
             else
@@ -108,9 +108,9 @@ public class yunsuSpline : MonoBehaviour
             if (curSForSpline + curSplinePoint[index] > curS)
             {
                 // Instead of asking the curve for a parameter, this steps the leftover distance
-                // along the straight direction from sample index toward sample index+1, so equal
+                // along the straight direction from sample index-1 toward sample index, so equal
                 // distances give equal steps.
-                curPosition = (Vector3.Normalize(spline.getPoint((1f / splinePointCount) * (index + 1)) - spline.getPoint((1f / splinePointCount) * index)) * (curS - curSForSpline)) + spline.getPoint((1f / splinePointCount) * index);
+                curPosition = (Vector3.Normalize(spline.getPoint((1f / (splinePointCount - 1)) * index) - spline.getPoint((1f / (splinePointCount - 1)) * (index - 1))) * (curS - curSForSpline)) + spline.getPoint((1f / (splinePointCount - 1)) * (index - 1));
                 break;
             }
             else

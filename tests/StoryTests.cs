@@ -176,6 +176,10 @@ public class StoryTests
         Host.Then("wait 1");
         Near(points[2].position, fish.transform.position, 0.1f);
         Assert.InRange(fish.transform.eulerAngles.y, 170f, 190f);
+        // At 0.7 a phase ends between frames; laps on, the turn still matches the place (7.85: 0.4 into phase 3).
+        move.m_speed = 0.7f;
+        Host.Then("wait 10.5");
+        Assert.InRange(fish.transform.eulerAngles.y, 296f, 316f);
     }
 
     [Fact]
@@ -202,6 +206,11 @@ public class StoryTests
         even.Init();
         Near(new Vector3(5f, 0f, 0f), even.GetPositionWithDistance(5f));
         Near(new Vector3(12.5f, 0f, 0f), even.GetPositionWithSpeedAndTime(5f, 2.5f));
+        Near(new Vector3(19.5f, 0f, 0f), even.GetPositionWithDistance(19.5f));
+        Assert.Equal(20f, even.sForSpline, 2);
+        even.keepKind = yunsuSpline.KeepKind.SPEED;
+        even.Init();
+        Near(new Vector3(5.5f, 0f, 0f), even.GetPositionWithDistance(5.5f));
     }
 
     [Fact]
@@ -269,6 +278,7 @@ public class StoryTests
         Near(new Vector3(10f, 0f, 25f / 6f), aim, 0.001f);
         Quaternion start = MathUtils.Slerp(Quaternion.identity, new Quaternion(0f, 0f, 0f, -1f), 0f);
         Assert.Equal(1f, start.w, 4);
+        Assert.All(Enumerable.Range(0, 20), i => Assert.True(MathUtils.InsideUnitHemisphere().y >= 0f));
     }
 
     [Fact]
