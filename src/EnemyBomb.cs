@@ -42,7 +42,7 @@ public class EnemyBomb : MonoBehaviour  //导弹爆炸
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.collider.transform.root.CompareTag("enemy") || other.collider.transform.root.CompareTag("EnemyRobot") || other.collider.transform.root.CompareTag("EnemyUnmannedPlane"))
+        if (!m_isMove || other.collider.transform.root.CompareTag("enemy") || other.collider.transform.root.CompareTag("EnemyRobot") || other.collider.transform.root.CompareTag("EnemyUnmannedPlane"))
         {
             return;
         }

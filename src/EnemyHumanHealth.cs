@@ -20,7 +20,7 @@ public class EnemyHumanHealth : EnemyHealth
         EnemyStartPosition startPosition = info.GetComponent<EnemyStartPosition>();
         if (startPosition.m_isDeathToGenerateNextEnemy)
         {
-            StartCoroutine(SceneManager.Instance.GenerateNextEnemy(startPosition.m_afterDeathTimeToGenerateEnemy, startPosition.m_deathEnemy));          
+            SceneManager.Instance.StartCoroutine(SceneManager.Instance.GenerateNextEnemy(startPosition.m_afterDeathTimeToGenerateEnemy, startPosition.m_deathEnemy));          
         }
         SceneManager.Instance.EnemyDeathReceiver(info, transform);
         transform.GetComponent<Animator>().enabled = false;
@@ -82,7 +82,7 @@ public class EnemyHumanHealth : EnemyHealth
         EnemyStartPosition startPosition = info.GetComponent<EnemyStartPosition>();
         if (startPosition.m_isDeathToGenerateNextEnemy)
         {
-            StartCoroutine(SceneManager.Instance.GenerateNextEnemy(startPosition.m_afterDeathTimeToGenerateEnemy, startPosition.m_deathEnemy));
+            SceneManager.Instance.StartCoroutine(SceneManager.Instance.GenerateNextEnemy(startPosition.m_afterDeathTimeToGenerateEnemy, startPosition.m_deathEnemy));
         }
         SceneManager.Instance.EnemyDeathReceiver(info, transform);
         transform.GetComponent<Animator>().enabled = false;

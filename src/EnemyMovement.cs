@@ -92,7 +92,7 @@ public class EnemyMovement : MonoBehaviour {
 		m_currentPointInfo = ((GameObject)m_movePathPoint[0]).GetComponent<EnemyPathPoint>();
 		m_nav.SetDestination(((GameObject)m_movePathPoint[0]).transform.position);
 		m_isPathToStroll = false;
-		StartCoroutine(SceneManager.Instance.GenerateNextEnemy(m_enemyStartPosition.m_timeToGenerateNextEnemy,m_enemyStartPosition.m_timeEnemy));
+		SceneManager.Instance.StartCoroutine(SceneManager.Instance.GenerateNextEnemy(m_enemyStartPosition.m_timeToGenerateNextEnemy,m_enemyStartPosition.m_timeEnemy));
 
 		m_isRandomAction = true;
 		m_isLock = false;
@@ -482,7 +482,7 @@ public class EnemyMovement : MonoBehaviour {
 			yield return new WaitForSeconds(3.0f);
 		}
 
-		if(m_health.m_isDead)
+		if(m_health.m_isDead || m_isLock)
 			yield break;
 
 		if(SceneManager.Instance.m_isGuide && m_isThrow == false)
@@ -505,7 +505,7 @@ public class EnemyMovement : MonoBehaviour {
 		if(m_isMove)//如果敌人正在运动并且被锁住了
 		{
 			m_shoot.StopAnimAndDestroyRedLine();
-			m_nav.SetDestination(m_tempDestination);//更改初始的运动寻路点
+			m_nav.SetDestination(((GameObject)(m_isPathToStroll ? m_strollPathPoint : m_movePathPoint)[m_currentPoint]).transform.position);//更改初始的运动寻路点
 			m_isStartRandomAction = false;
 			RunStyle(m_tempPointInfo.m_squatRunRate);
 		}
@@ -556,7 +556,7 @@ public class EnemyMovement : MonoBehaviour {
 		}
 		yield return new WaitForSeconds(3.0f);
 
-		if(m_health.m_isDead)
+		if(m_health.m_isDead || m_isLock)
 			yield break;
 		
 		m_shoot.StopAnimAndDestroyRedLine();
@@ -579,7 +579,7 @@ public class EnemyMovement : MonoBehaviour {
 		if(m_isMove)//如果敌人正在运动并且被锁住了
 		{
 			m_shoot.StopAnimAndDestroyRedLine();
-			m_nav.SetDestination(m_tempDestination);//更改初始的运动寻路点
+			m_nav.SetDestination(((GameObject)(m_isPathToStroll ? m_strollPathPoint : m_movePathPoint)[m_currentPoint]).transform.position);//更改初始的运动寻路点
 			m_isStartRandomAction = false;
 			RunStyle(m_tempPointInfo.m_squatRunRate);
 		}

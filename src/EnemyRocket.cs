@@ -50,7 +50,7 @@ public class EnemyRocket : MonoBehaviour {
 				if(Vector3.Distance(transform.position,mercenarys[i].transform.position) < m_radius)
 				{
 					float damage = mercenarys[i].GetComponent<MercenaryHealth>().m_startingHealth * 0.2f;
-					mercenarys[i].GetComponent<MercenaryHealth>().TakeDamage(damage,-mercenarys[i].transform.position);
+					mercenarys[i].GetComponent<MercenaryHealth>().TakeDamage(damage,mercenarys[i].transform.position - transform.position);
 				}
 			}
 		}

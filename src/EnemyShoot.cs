@@ -216,6 +216,7 @@ public class EnemyShoot : MonoBehaviour
                 if (m_gunType == GunType.sniperRifle)
                 {
                     float damage = playerHealth.GetStartHealthHealthPoint() * 0.05f;
+                    playerHealth.TakeDamage(damage);
                 }
                 else
                 {
@@ -324,7 +325,7 @@ public class EnemyShoot : MonoBehaviour
             {
                 if (m_rayHit.collider.GetComponent<ShelterHealth>() != null)
                 {
-                    m_rayHit.collider.GetComponent<ShelterHealth>().TakeDamage(m_damage, m_ray.direction, m_rayHit.point);
+                    m_rayHit.collider.GetComponent<ShelterHealth>().TakeDamage(damage, m_ray.direction, m_rayHit.point);
                 }
                 GameObject shotShelterParticle = Instantiate(m_shotShelterParticle) as GameObject;
                 shotShelterParticle.transform.position = m_rayHit.point;
@@ -336,6 +337,7 @@ public class EnemyShoot : MonoBehaviour
             }
             else
             {
+                RaycastHit hit = m_rayHit;
                 int num = ShootFoot(m_bodyPosition[4].position);
                 if (num < 0)
                 {
@@ -343,7 +345,7 @@ public class EnemyShoot : MonoBehaviour
                 }
                 if (num < 0)
                 {
-                    Instantiate(m_bulletHole, m_rayHit.point, m_rayHit.transform.rotation);
+                    Instantiate(m_bulletHole, hit.point, hit.transform.rotation);
                 }
             }
         }

@@ -163,12 +163,20 @@ public class FightTests
     [Fact]
     public void J27_HumanEnemies()
     {
-        Fight("wait 6");
+        // A far second point for the grenade thrower and, before it comes, the rocket launcher.
+        Fight();
+        EnemyMovement thrower = Enemies().Select(e => e.GetComponent<EnemyMovement>()).Single(m => m.GetInfo().name == "Enemy2");
+        thrower.m_strollPathPoint.Add(global::Fight.Point("x2", thrower.GetInfo(), 0f, 0f, 12f, typeof(EnemyPathPoint)));
+        global::Fight.Point("x2", GameObject.Find("Scene/Mission2/Enemy1").transform, 0f, 0f, 12f, typeof(EnemyPathPoint));
+        foreach (EnemyPathPoint x2 in Engine.Components<EnemyPathPoint>().Where(p => p.name == "x2")) x2.m_waitTime = 3f;
+        Host.Then("wait 6");
         GameObject[] enemies = Enemies();
         Assert.Equal(2, enemies.Length);
         Assert.True(PlayerHealth.instance.m_currentHealth < PlayerHealth.instance.m_startingHealth);
         Assert.Contains(enemies, e => e.transform.position.z < 5f);
         Assert.True(Host.Within(8f, () => FightUIManager.instance.m_bombWarning.activeSelf));
+        // Its wait at x2 ends during the warning; after the throw it goes on to x1.
+        Assert.True(Host.Within(8f, () => thrower.transform.position.z < 5f));
         Host.Then("click FightUIManager.Attack");
         Assert.True(Host.Within(3f, () => LianSha.instance.GetMaxKillNum() == 1));
         // The banner stays up, and the next kill within the streak's time makes a streak of two.
@@ -179,6 +187,14 @@ public class FightTests
         Host.Then("wait 8", "click FightUIManager.StopAttack");
         Assert.True(Host.Within(15f, () => GameObject.Find("RedLine(Clone)") != null));
         Assert.True(Host.Within(15f, () => FightUIManager.instance.m_rocketWarning.activeSelf));
+        // So does the launcher after the launch.
+        Transform launcher = Enemies().Single(e => e.GetComponent<EnemyMovement>().GetInfo().name == "Enemy1").transform;
+        Assert.True(Host.Within(8f, () => launcher.position.z < 2f));
+        // The sniper's foot shot that hits the player hurts.
+        EnemyShoot sniper = Enemies().Select(e => e.GetComponent<EnemyShoot>()).Single(s => s.m_gunType == GunType.sniperRifle);
+        float health = PlayerHealth.instance.m_currentHealth;
+        Assert.Equal(1, sniper.ShootFoot(PlayerMovementsF.instance.m_bodyPosition[4].position));
+        Assert.True(PlayerHealth.instance.m_currentHealth < health);
     }
 
 
