@@ -78,7 +78,7 @@ public class EnemyRobotHealth : MonoBehaviour
     //加血
     public void AddBlood(float percent)
     {
-        m_currentHealth += m_startingHealth;
+        m_currentHealth += m_startingHealth * percent;
         if (m_currentHealth >= m_startingHealth)
         {
             m_currentHealth = m_startingHealth;
@@ -113,7 +113,7 @@ public class EnemyRobotHealth : MonoBehaviour
         EnemyStartPosition scri = trans.GetComponent<EnemyStartPosition>();
         if (scri.m_isDeathToGenerateNextEnemy == true)
         {
-            StartCoroutine(SceneManager.Instance.GenerateNextEnemy(scri.m_afterDeathTimeToGenerateEnemy, scri.m_deathEnemy));
+            SceneManager.Instance.StartCoroutine(SceneManager.Instance.GenerateNextEnemy(scri.m_afterDeathTimeToGenerateEnemy, scri.m_deathEnemy));
         }
         m_shoot.SetGunFire(false);
         SceneManager.Instance.EnemyDeathReceiver(trans, transform);

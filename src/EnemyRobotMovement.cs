@@ -58,7 +58,7 @@ public class EnemyRobotMovement : MonoBehaviour
         m_timerRocketCoolDown = 0f;
         m_timerChangeTarget = 0f;
 
-        StartCoroutine(SceneManager.Instance.GenerateNextEnemy(m_enemyStart.m_timeToGenerateNextEnemy,m_enemyStart.m_timeEnemy));
+        SceneManager.Instance.StartCoroutine(SceneManager.Instance.GenerateNextEnemy(m_enemyStart.m_timeToGenerateNextEnemy,m_enemyStart.m_timeEnemy));
         if (m_isActive)
         {
             m_isMove = true;

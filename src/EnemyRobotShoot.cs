@@ -102,7 +102,7 @@ public class EnemyRobotShoot : MonoBehaviour
         }
 
         m_timerRocket += Time.deltaTime;
-        if (m_timerRocket >= m_rocketCoolDownTime&&m_move.m_isActive)
+        if (m_timerRocket >= m_rocketCoolDownTime&&m_move.m_isActive&&m_isCanRocket)
         {
             m_timerRocket = 0f;
             StartCoroutine(LaunchRocket());
@@ -212,13 +212,14 @@ public class EnemyRobotShoot : MonoBehaviour
             {
                 if (m_rayHit.collider.GetComponent<ShelterHealth>() != null)
                 {
-                    m_rayHit.collider.GetComponent<ShelterHealth>().TakeDamage(m_damage, m_ray.direction, m_rayHit.point);
+                    m_rayHit.collider.GetComponent<ShelterHealth>().TakeDamage(damage, m_ray.direction, m_rayHit.point);
                 }
                 GameObject shotShelterParticle = Instantiate(m_shotShelterParticle)as GameObject;
                 shotShelterParticle.transform.position = m_rayHit.point;
             }
             else
             {
+                RaycastHit hit = m_rayHit;
                 int temp = ShootFoot(m_bodyPosition[4].position);
                 if (temp < 0)
                 {
@@ -226,7 +227,7 @@ public class EnemyRobotShoot : MonoBehaviour
                 }
                 if (temp < 0)
                 {
-                    Instantiate(m_bulletHole, m_rayHit.point, m_rayHit.transform.rotation);
+                    Instantiate(m_bulletHole, hit.point, hit.transform.rotation);
                 }
             }
         }

@@ -66,7 +66,7 @@ public class EnemyUnmannedPlaneHealth : MonoBehaviour
         Transform info = m_move.GetInfo();
         EnemyStartPosition enemyPos = info.GetComponent<EnemyStartPosition>();
         if (enemyPos.m_isDeathToGenerateNextEnemy) {
-            StartCoroutine(SceneManager.Instance.GenerateNextEnemy(enemyPos.m_afterDeathTimeToGenerateEnemy, enemyPos.m_deathEnemy));
+            SceneManager.Instance.StartCoroutine(SceneManager.Instance.GenerateNextEnemy(enemyPos.m_afterDeathTimeToGenerateEnemy, enemyPos.m_deathEnemy));
         }
 
         // 敌人死亡之后通知敌人管理，查看每轮的敌人死亡数量是否达到要求
@@ -106,7 +106,7 @@ public class EnemyUnmannedPlaneHealth : MonoBehaviour
         Transform info = m_move.GetInfo();
         EnemyStartPosition enemyPos = info.GetComponent<EnemyStartPosition>();
         if (enemyPos.m_isDeathToGenerateNextEnemy) {
-            StartCoroutine(SceneManager.Instance.GenerateNextEnemy(enemyPos.m_afterDeathTimeToGenerateEnemy, enemyPos.m_deathEnemy));
+            SceneManager.Instance.StartCoroutine(SceneManager.Instance.GenerateNextEnemy(enemyPos.m_afterDeathTimeToGenerateEnemy, enemyPos.m_deathEnemy));
         }
 
         // 敌人死亡之后通知敌人管理，查看每轮的敌人死亡数量是否达到要求

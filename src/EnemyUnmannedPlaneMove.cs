@@ -63,7 +63,7 @@ public class EnemyUnmannedPlaneMove : MonoBehaviour
         m_currentPointNum = 0;
         m_isPathToStroll = false;
         m_currentPointInfo = ((GameObject)m_movePathPoint[m_currentPointNum]).GetComponent<EnemyPathPoint>();
-        StartCoroutine(SceneManager.Instance.GenerateNextEnemy
+        SceneManager.Instance.StartCoroutine(SceneManager.Instance.GenerateNextEnemy
                        (m_enemyStartPosition.m_timeToGenerateNextEnemy, m_enemyStartPosition.m_timeEnemy));
         m_timerChangeTarget = 0f;
         m_timerWait = 0f;
@@ -136,6 +136,7 @@ public class EnemyUnmannedPlaneMove : MonoBehaviour
                     m_tempMoveStartPosition = transform.position;
                     m_tempDestinationPosition = ((GameObject)m_strollPathPoint[m_currentPointNum]).transform.position;
                 }
+                m_moveTime = Vector3.Distance(m_tempMoveStartPosition, m_tempDestinationPosition) / m_moveSpeed;
             }
         }
 
@@ -263,6 +264,7 @@ public class EnemyUnmannedPlaneMove : MonoBehaviour
             FightUIManager.instance.RocketWarning(true, tempTargetPosition);
             yield return new WaitForSeconds(3f);
         }
+        if (m_health.GetIsDead()) yield break;
         GameObject rocket = Instantiate(m_rocketPrefab, m_muzzle.position, m_muzzle.rotation) as GameObject;
         rocket.transform.LookAt(tempTargetPosition);
         rocket.GetComponent<EnemyRocket>().Move();

@@ -201,7 +201,7 @@ public class EnemyUnmannedPlaneShoot : MonoBehaviour
 
             } else if (m_rayHit.collider.transform.CompareTag("Shelter")) {
                 if (m_rayHit.collider.GetComponent<ShelterHealth>() != null) {
-                    m_rayHit.collider.GetComponent<ShelterHealth>().TakeDamage(m_damage, m_ray.direction, m_rayHit.point);
+                    m_rayHit.collider.GetComponent<ShelterHealth>().TakeDamage(damage, m_ray.direction, m_rayHit.point);
                 }
 
                 // 射中特效
@@ -209,12 +209,13 @@ public class EnemyUnmannedPlaneShoot : MonoBehaviour
                 go.transform.position = m_rayHit.point;
 
             } else {
+                RaycastHit hit = m_rayHit;
                 int i = ShootFoot(m_bodyPosition[4].position);
                 if (i < 0) {
                     i = ShootFoot(m_bodyPosition[5].position);
                 }
                 if (i < 0) {
-                    Instantiate(m_bulletHole, m_rayHit.point, m_rayHit.transform.rotation);
+                    Instantiate(m_bulletHole, hit.point, hit.transform.rotation);
                 }
             }
         }

@@ -41,7 +41,8 @@ public class MachinesTests
         Assert.True(guard.m_isActive);
         Assert.Equal(120f, guard.GetComponent<EnemyRobotHealth>().GetCurrentHealthNum());
         float health = PlayerHealth.instance.m_currentHealth;
-        Assert.True(Host.Within(12f, RocketFlying));
+        // Its start point gives it no rockets.
+        Assert.False(Host.Within(12f, RocketFlying));
         Host.Then("wait 4");
         Assert.True(guard.transform.position.z < 5f);
         Assert.True(PlayerHealth.instance.m_currentHealth < health);
@@ -52,14 +53,33 @@ public class MachinesTests
         Host.Then("wait 6", "click FightUIManager.Attack", "wait 0.2", "click FightUIManager.StopAttack");
         EnemyRobotMovement[] robots = Live<EnemyRobotMovement>("EnemyRobot").OrderBy(r => r.transform.position.z).ToArray();
         Assert.Equal(2, robots.Length);
-        Assert.True(robots[0].GetComponent<EnemyRobotHealth>().GetCurrentHealthNum() < 120f);
+        EnemyRobotHealth hurt = robots[0].GetComponent<EnemyRobotHealth>();
+        float left = hurt.GetCurrentHealthNum();
+        Assert.True(left < 120f);
+        hurt.AddBlood(0.01f);
+        Assert.Equal(left + 1.2f, hurt.GetCurrentHealthNum(), 2);
         Assert.False(robots[0].m_isActive);
         Host.Then("wait 2.5");
         Assert.True(robots[0].m_isActive);
         Assert.False(robots[1].m_isActive);
+        Assert.True(Host.Within(12f, RocketFlying));
         Host.Then("click FightUIManager.Attack", "wait 2.5", "click FightUIManager.StopAttack");
         Assert.True(robots[0].GetComponent<EnemyRobotHealth>().GetIsDead());
         Assert.True(robots[1].m_isActive);
+
+        // Enemies due after a robot is removed still come: 4 s after its death, and 6 s after the start of one killed at once.
+        EnemyStartPosition first = robots[0].GetInfo().GetComponent<EnemyStartPosition>(), second = robots[1].GetInfo().GetComponent<EnemyStartPosition>();
+        second.m_isDeathToGenerateNextEnemy = true;
+        second.m_afterDeathTimeToGenerateEnemy = 4f;
+        second.m_deathEnemy = first.transform;
+        first.m_timeToGenerateNextEnemy = 6f;
+        robots[1].GetComponent<EnemyRobotHealth>().TakeDamage(10000f, true);
+        Host.Then("wait 4.5");
+        EnemyRobotMovement next = Live<EnemyRobotMovement>("EnemyRobot").Single();
+        Assert.Equal(first.transform, next.GetInfo());
+        next.GetComponent<EnemyRobotHealth>().TakeDamage(10000f, true);
+        Host.Then("wait 6.5");
+        Assert.Equal(second.transform, Live<EnemyRobotMovement>("EnemyRobot").Single().GetInfo());
     }
 
     [Fact]
