@@ -89,7 +89,7 @@ public class SceneManager : MonoBehaviour {
 	
 	/// <summary>
 	/// Once true, EnemyDeathReceiver stops looking for a boss trigger and instead watches for the
-	/// boss or its adds dying; only Start sets it back to false.
+	/// boss or its adds dying; Start and the move to a next mission set it back to false.
 	/// </summary>
 	private bool			m_isBossGenerate	= false;	//是否生成boss
 	
@@ -361,7 +361,7 @@ public class SceneManager : MonoBehaviour {
         {
             // Classic missions end when the kill count reaches m_enemyNum.
             case MissionMode.classic:
-                if (m_enemyDownNum >= m_missioinInfo.m_enemyNum)
+                if (m_enemyDownNum == m_missioinInfo.m_enemyNum)
                 {
                     PlayerShootF.instance.HideGunFire();
                     StartCoroutine(InitNextMission(pos));
@@ -497,6 +497,7 @@ public class SceneManager : MonoBehaviour {
 			
 			
 		m_missioinInfo = ((GameObject)m_mission_arr[m_currentMissionNum-1]).GetComponent<MissionInfo>();
+			m_isBossGenerate = false;
 			// A nonzero point number means the player must walk; Update spawns the first enemy on
 			// arrival, otherwise it spawns at once.
 			if (m_missioinInfo.m_thePointNumPlayerBeing != 0)

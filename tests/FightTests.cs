@@ -220,6 +220,13 @@ public class FightTests
         Assert.Contains("level 0", output);
         Assert.Contains("Assets/Gold: 51000", output);
         Assert.True(GunDataManager.gunDataManager.levelData[0].StarNum >= 1);
+        // Two deaths at once past a goal of one kill: the squad moves on to the second mission, not past it.
+        Fight();
+        GameObject.Find("Scene/Mission1").GetComponent<MissionInfo>().m_enemyNum = 1;
+        Assert.Equal(2, Enemies().Length);
+        foreach (GameObject e in Enemies()) e.GetComponent<EnemyHealth>().ExplodeDamge(1000f, 0f, e.transform.position, 1f);
+        Host.Then("wait 1");
+        Assert.Equal(2, SceneManager.Instance.GetCurrentMissionTh());
     }
 
     [Fact]

@@ -50,6 +50,17 @@ public class ForcesTests
         Level(7, s_firstMission.Concat(new[] { "wait 3" }).ToArray());
         Assert.NotNull(Named("Enemy1"));
         Assert.NotNull(Named("Boss"));
+
+        // A first mission with a boss of its own: after its death the second mission's boss still comes.
+        Level(7);
+        MissionInfo first = GameObject.Find("Scene/Mission1").GetComponent<MissionInfo>();
+        first.m_missionMode = MissionMode.boss;
+        first.m_isTimeGenerateBoss = true;
+        first.m_boss = GameObject.Find("Scene/Mission2/Boss").transform;
+        first.m_belongToBoss = new Transform[0];
+        Assert.True(Host.Within(1f, () => Named("Boss") != null));
+        Named("Boss").GetComponent<EnemyHealth>().ExplodeDamge(1000f, 0f, Vector3.zero, 1f);
+        Assert.True(Host.Within(8f, () => Named("Boss") != null));
     }
 
     [Fact]
