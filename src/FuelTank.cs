@@ -3,6 +3,7 @@ using UnityEngine;
 public class FuelTank : MonoBehaviour {
 	public float m_startHealth;
 	float m_currentHealth;
+	bool m_isExplode = false;
 	
 	[Tooltip("爆炸伤害")]
 	public float m_damage;
@@ -19,7 +20,8 @@ public class FuelTank : MonoBehaviour {
 	}
 	public void TakeDamage(float damage){
 		m_currentHealth -= damage;
-		if (m_currentHealth <= 0) {
+		if (m_currentHealth <= 0 && !m_isExplode) {
+			m_isExplode = true;
 			Explode();
 		}
 	}

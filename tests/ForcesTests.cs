@@ -103,5 +103,11 @@ public class ForcesTests
             "click FightUIManager.Attack", "wait 0.5", "click FightUIManager.StopAttack");
         Assert.Null(GameObject.FindWithTag("FuelTank"));
         Assert.All(Enemies(), e => Assert.True(e.GetComponent<EnemyHealth>().m_isDead));
+        // Two hits in one frame: one explosion.
+        Level(9);
+        FuelTank tank = GameObject.FindWithTag("FuelTank").GetComponent<FuelTank>();
+        tank.TakeDamage(30f);
+        tank.TakeDamage(30f);
+        Assert.Single(Engine.Components<AutoDestroy>(), a => a.name == "BarrelExplosion(Clone)");
     }
 }
