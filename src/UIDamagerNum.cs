@@ -11,7 +11,7 @@ public class UIDamagerNum : MonoBehaviour {
 	GameObject DamagerNumClone=null;
 	
 	void Start () {
-		uiDamagerNum = this;
+		if (uiDamagerNum == null) uiDamagerNum = this;
 	}
 	/// <summary> 
 	///  /t-传入需要输入的伤害值

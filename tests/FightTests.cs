@@ -84,6 +84,14 @@ public class FightTests
         Assert.Contains("UICountDown/m_text:", output);
         Host.Then("wait 3");
         Assert.Equal("30/30", FightUIManager.instance.m_bulletNum.text);
+        // The damage number's own popup, from a live template: its clone leaves the shared instance on the template.
+        UIDamagerNum num = FightUIManager.instance.DamagerNumObj.GetComponent<UIDamagerNum>();
+        num.DamagerNumLabel.gameObject.SetActive(false);
+        num.gameObject.SetActive(true);
+        Host.Then("wait 0.1");
+        UIDamagerNum.uiDamagerNum.ShowDamagerNum(5, false, Vector3.zero);
+        Host.Then("wait 1.5");
+        Assert.Same(num, UIDamagerNum.uiDamagerNum);
     }
 
     [Fact]
