@@ -72,7 +72,7 @@ public class MercenaryMove :MonoBehaviour {
         //查找节点信息
         int missionTh = SceneManager.Instance.GetCurrentMissionTh();
         InitPathPoint("Scene/Mission"+ missionTh 
-            + "/Mercenary" + m_id);
+            + "/Mercenary" + (m_id + 1));
         GameObject target = GameObject.Find("Scene/Mission" + missionTh 
             + "/Mercenary" + (m_id+1) +"/p1");
         m_currentPointNum = 0;
@@ -129,7 +129,7 @@ public class MercenaryMove :MonoBehaviour {
         }
 
         //扔手雷
-        if (m_isCanBomb && !m_isMove && !m_isConcentrate)
+        if (m_isCanBomb && !m_isMove && !m_isConcentrate && !m_isLock)
         {
             m_timerBombCoolDown += Time.deltaTime;
 
@@ -142,7 +142,7 @@ public class MercenaryMove :MonoBehaviour {
 
         }
         //火箭筒
-        if (m_isCanRocket && !m_isMove && !m_isConcentrate)
+        if (m_isCanRocket && !m_isMove && !m_isConcentrate && !m_isLock)
         {
 
             m_timerRocketCoolDown += Time.deltaTime;
@@ -293,7 +293,7 @@ public class MercenaryMove :MonoBehaviour {
                 }
             }
         }
-        else if (enemyPlane.Length > 0)
+        if (target.Length == 0 && enemyPlane.Length > 0)
         {
             m_target = enemyPlane[(Random.Range(0, enemyPlane.Length))];
         }
@@ -441,6 +441,8 @@ public class MercenaryMove :MonoBehaviour {
             return;
         }
 
+        m_tempPointInfo =
+            (m_pointArr[m_currentPointNum - 1] as GameObject).GetComponent<EnemyPathPoint>();
         m_tempDestination =
             (m_pointArr[m_currentPointNum] as GameObject).transform.position;
 
@@ -458,7 +460,7 @@ public class MercenaryMove :MonoBehaviour {
                 RunAnim();
                 m_nav.SetDestination(m_tempDestination);
             }
-
+            m_isMove = true;
         }
     }
 

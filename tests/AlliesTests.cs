@@ -95,5 +95,20 @@ public class AlliesTests
         MercenaryHealth health = soldier.GetComponent<MercenaryHealth>();
         Assert.True(Host.Within(5f, () => health.m_currentHealth <= 240));
         Assert.True(Host.Within(10f, () => soldier == null));
+        // A route of two points: the soldier runs on from p1 to p2.
+        Fight(5);
+        Transform route = GameObject.Find("Scene/Mission1/Mercenary1").transform;
+        route.Find("p1").gameObject.AddComponent<EnemyPathPoint>();
+        global::Fight.Point("p2", route, -10f, 0f, -30f);
+        Host.Then("wait 5");
+        MercenaryMove move = GameObject.FindGameObjectWithTag("mercenary").GetComponent<MercenaryMove>();
+        move.RunToNextPoint();
+        // There it squats in cover (state 4) and takes up its turns again.
+        Animator anim = move.GetComponent<Animator>();
+        Assert.True(Host.Within(1f, () => anim.GetInteger(Animator.StringToHash("StateI")) == 4));
+        Assert.True(Near(move.gameObject, -10f, -30f));
+        // A grenade and a rocket due in the same frame go one after the other: no grenade blown up in the hand (no exception).
+        move.m_bombCoolDownTime = move.m_rocketCoolDownTime = 1f;
+        Host.Then("wait 3");
     }
 }
