@@ -188,7 +188,7 @@ public class MercenaryRobotMove : MonoBehaviour {
 				}
 			}
 		}
-		else if (enemyPlane.Length > 0)
+		if (target.Length == 0 && enemyPlane.Length > 0)
 		{
 			m_target = enemyPlane[(Random.Range(0, enemyPlane.Length))];
 		}

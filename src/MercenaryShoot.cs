@@ -94,16 +94,16 @@ public class MercenaryShoot : MonoBehaviour
 	
 	void Shoot()
 	{
+		m_target = gameObject.GetComponent<MercenaryMove>().m_target;
+		if(m_target == null)
+			return;
+		
 		m_currentBulletNum--;
 		if(m_currentBulletNum < 0)
 		{
 			StartCoroutine("ChangeMagazine");
 			return;
 		}
-		
-		m_target = gameObject.GetComponent<MercenaryMove>().m_target;
-		if(m_target == null)
-			return;
 		
 		transform.LookAt(new Vector3(m_target.transform.position.x, transform.position.y, m_target.transform.position.z));
 
@@ -118,7 +118,7 @@ public class MercenaryShoot : MonoBehaviour
 			if(m_rayHit.collider.transform.root.CompareTag("enemy"))
 			{
 				EnemyHealth enemyHealth = m_rayHit.collider.transform.root.GetComponent<EnemyHealth>();
-				enemyHealth.TakeDamage(m_damage, m_ray.direction, m_rayHit.collider.rigidbody, m_rayHit.point, false, GunType.rifle);
+				enemyHealth.TakeDamage(finalDamage, m_ray.direction, m_rayHit.collider.rigidbody, m_rayHit.point, false, GunType.rifle);
 				if(enemyHealth.m_isDead == false)
 				{
 					float enemyArmor = enemyHealth.GetEnemyArmor();

@@ -245,7 +245,7 @@ public class PlayerState : MonoBehaviour {
 		}
 		else
 		{
-			for(int i=0;i<GunDataManager.gunDataManager.levelData.Length;i++)
+			for(int i=0;i<GunDataManager.gunDataManager.levelData.Length&&file.Position<file.Length;i++)
 			{
 				GunDataManager.gunDataManager.levelData [i].StarNum = read.ReadInt32 ();
 				GunDataManager.gunDataManager.levelData [i].IsLock = read.ReadInt32 ();

@@ -162,7 +162,7 @@ public class RolesDataManager : MonoBehaviour
     {
         XmlSerializer xml = new XmlSerializer(typeof(RolesConfig[]));
         TextAsset XmlFile = Resources.Load("RolesConfig") as TextAsset;
-        byte[] temp = Encoding.ASCII.GetBytes(XmlFile.text);
+        byte[] temp = Encoding.UTF8.GetBytes(XmlFile.text);
         MemoryStream file = new MemoryStream(temp);
         rolesConfig = (RolesConfig[])xml.Deserialize(file);
         file.Close();
@@ -206,7 +206,7 @@ public class RolesDataManager : MonoBehaviour
     {
         XmlSerializer xml = new XmlSerializer(typeof(MercenaryConfig[]));
         TextAsset XmlFile = Resources.Load("MercenaryConfig") as TextAsset;
-        byte[] temp = Encoding.ASCII.GetBytes(XmlFile.text);
+        byte[] temp = Encoding.UTF8.GetBytes(XmlFile.text);
         MemoryStream file = new MemoryStream(temp);
         mercenaryConfig = (MercenaryConfig[])xml.Deserialize(file);
         file.Close();
@@ -239,7 +239,7 @@ public class RolesDataManager : MonoBehaviour
     {
         XmlSerializer xml = new XmlSerializer(typeof(EquipmentConfig[]));
         TextAsset XmlFile = Resources.Load("EquipmentConfig") as TextAsset;
-        byte[] temp = Encoding.ASCII.GetBytes(XmlFile.text);
+        byte[] temp = Encoding.UTF8.GetBytes(XmlFile.text);
         MemoryStream file = new MemoryStream(temp);
         equipmentConfig = (EquipmentConfig[])xml.Deserialize(file);
         file.Close();
