@@ -84,6 +84,14 @@ public class FightTests
         Assert.Contains("UICountDown/m_text:", output);
         Host.Then("wait 3");
         Assert.Equal("30/30", FightUIManager.instance.m_bulletNum.text);
+        // The damage number's own popup, from a live template: its clone leaves the shared instance on the template.
+        UIDamagerNum num = FightUIManager.instance.DamagerNumObj.GetComponent<UIDamagerNum>();
+        num.DamagerNumLabel.gameObject.SetActive(false);
+        num.gameObject.SetActive(true);
+        Host.Then("wait 0.1");
+        UIDamagerNum.uiDamagerNum.ShowDamagerNum(5, false, Vector3.zero);
+        Host.Then("wait 1.5");
+        Assert.Same(num, UIDamagerNum.uiDamagerNum);
     }
 
     [Fact]
@@ -236,6 +244,13 @@ public class FightTests
         Assert.Contains("level 0", output);
         Assert.Contains("Assets/Gold: 51000", output);
         Assert.True(GunDataManager.gunDataManager.levelData[0].StarNum >= 1);
+        // Two deaths at once past a goal of one kill: the squad moves on to the second mission, not past it.
+        Fight();
+        GameObject.Find("Scene/Mission1").GetComponent<MissionInfo>().m_enemyNum = 1;
+        Assert.Equal(2, Enemies().Length);
+        foreach (GameObject e in Enemies()) e.GetComponent<EnemyHealth>().ExplodeDamge(1000f, 0f, e.transform.position, 1f);
+        Host.Then("wait 1");
+        Assert.Equal(2, SceneManager.Instance.GetCurrentMissionTh());
     }
 
     [Fact]
