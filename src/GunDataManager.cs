@@ -87,8 +87,7 @@ public class GunDataManager : MonoBehaviour {
         // Fails with a NullReferenceException at textAsset.text if no GunConfig text asset is
         // found in Resources.
         TextAsset textAsset = Resources.Load(("GunConfig")) as TextAsset;
-        // ASCII encoding turns any non-ASCII character in the text into '?' before parsing.
-        byte[] bs = System.Text.Encoding.ASCII.GetBytes(textAsset.text);
+        byte[] bs = System.Text.Encoding.UTF8.GetBytes(textAsset.text);
         MemoryStream ms = new MemoryStream(bs);
         gunConfig = (GunConfig[])serializer.Deserialize(ms);
         ms.Close();
@@ -208,10 +207,10 @@ public class GunDataManager : MonoBehaviour {
     public void InitLevelConfig()
     {
         XmlSerializer serializer = new XmlSerializer(typeof(LevelConfig[]));
-        // Same loading path and ASCII conversion as InitGunConfig, with the same failure if the
+        // Same loading path and UTF-8 conversion as InitGunConfig, with the same failure if the
         // asset is missing.
         TextAsset textAsset = Resources.Load(("LevelConfig")) as TextAsset;
-        byte[] bs = System.Text.Encoding.ASCII.GetBytes(textAsset.text);
+        byte[] bs = System.Text.Encoding.UTF8.GetBytes(textAsset.text);
         MemoryStream ms = new MemoryStream(bs);
         levelConfig = (LevelConfig[])serializer.Deserialize(ms);
         ms.Close();
