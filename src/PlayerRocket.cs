@@ -19,6 +19,7 @@ public class PlayerRocket : MonoBehaviour
 
     public GameObject m_explodEffect;               //爆炸特效预制对象
     bool m_isMove;
+    bool m_isExplode;                               //是否已爆炸
     public GameObject m_explodeAudio;
     // Use this for initialization
     void Start()
@@ -47,6 +48,11 @@ public class PlayerRocket : MonoBehaviour
         {
             return;
         }
+        if (m_isExplode)
+        {
+            return;
+        }
+        m_isExplode = true;
 
         GameObject objAudio = Instantiate(m_explodeAudio) as GameObject;
         objAudio.transform.position = this.transform.position;

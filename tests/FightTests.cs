@@ -128,12 +128,16 @@ public class FightTests
     [Fact]
     public void J23_Rocket()
     {
-        Fight("click FightUIManager.LaunchRocket", "wait 0.5");
+        // Aimed a little up, where the enemy's head and body meet.
+        Fight("click FightUIManager.PressTouchPanel", "drag 0 5", "click FightUIManager.ReleaseTouchPanel", "click FightUIManager.LaunchRocket", "wait 0.5");
         Assert.True(PlayerShootF.instance.m_isRocketInHand);
         // The launch, then a tap within the cooldown: no rocket taken up.
         Host.Then("click FightUIManager.LaunchRocket", "click FightUIManager.LaunchRocket");
         Assert.False(PlayerShootF.instance.m_isRocketInHand);
-        Host.Then("wait 3");
+        // The rocket meets the head and the body in one step: one blast.
+        Host.Then("wait 0.8");
+        Assert.Single(Engine.Components<AutoDestroy>(), e => e.name == "RocketExplosion(Clone)");
+        Host.Then("wait 2.2");
         Assert.Equal("1", UIRocket.instance.m_rocketNumLabel.text);
         Assert.True(Enemies().Length == 0 || Enemies()[0].GetComponent<EnemyHealth>().m_isDead || Enemies()[0].GetComponent<EnemyHealth>().GetCurrentBloodNum() < 120f);
         Host.Then("wait 2.5", "click FightUIManager.LaunchRocket");
