@@ -237,7 +237,7 @@ public class PlayerShootF : MonoBehaviour
             {
                 FireInTheHole();
             }
-            else if (Input.GetKeyUp(KeyCode.Space)&&m_isChangeGunCoolDown)    //松开停止攻击
+            else if (Input.GetKeyUp(KeyCode.Space))    //松开停止攻击
             {
                 StopAttack();
             }
@@ -451,9 +451,9 @@ public class PlayerShootF : MonoBehaviour
             m_isLaunchRocket = true;
         }
         FightUIManager.instance.SetSniperScope(false);   //狙击镜关闭
-        m_rocketMagazine.SetActive(true);   //火箭弹弹夹显示
         if (m_isRocketCoolDown&&!m_isRocketInHand)
         {
+            m_rocketMagazine.SetActive(true);   //火箭弹弹夹显示
             m_guns[m_gunData[0].Id].SetActive(false);         //把枪隐藏并且显示火箭弹 
             m_isStandUp = true;                            //进入准备射击状态
             PlayerMovementsF.instance.HoldRocket();         //播放抱火箭弹动作  
@@ -777,22 +777,22 @@ public class PlayerShootF : MonoBehaviour
                     GameObject go = Instantiate(m_hitGroundPrefab) as GameObject;  //生成地面粒子
                     go.transform.position = m_hit.point;
                 }
-                m_currentBulletNum--;
-                if (m_gunType == GunType.sniperRifle)    //狙击枪镜头方式不同
-                {
-                    SniperShake();
-                }
-                else
-                {
-                    GunShake();     //当前枪械后坐力
-                    if (m_currentBulletNum <= 0)   //弹夹用尽
-                    {
-                        StartCoroutine(ChangeMagazine());     //换弹
-                    }
-                }
-                StartCoroutine(DropBulletsAudioPlay());
-                FightUIManager.instance.ShowBulletNum(m_currentBulletNum, m_gunData[0].Size);   //显示当前子弹
             }
+            m_currentBulletNum--;
+            if (m_gunType == GunType.sniperRifle)    //狙击枪镜头方式不同
+            {
+                SniperShake();
+            }
+            else
+            {
+                GunShake();     //当前枪械后坐力
+                if (m_currentBulletNum <= 0)   //弹夹用尽
+                {
+                    StartCoroutine(ChangeMagazine());     //换弹
+                }
+            }
+            StartCoroutine(DropBulletsAudioPlay());
+            FightUIManager.instance.ShowBulletNum(m_currentBulletNum, m_gunData[0].Size);   //显示当前子弹
         }
         else     //准备射击
         {
