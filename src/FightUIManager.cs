@@ -402,15 +402,18 @@ public class FightUIManager : MonoBehaviour
 	}
 	
 	//为了处理按下键死机问题
-	private void FixedUpdate()
+	private void LateUpdate()
 	{
 		if (SceneManager.Instance.m_isGuide && !m_isShowMoveButton) {
 			return;	
 		}
+		if (Time.timeScale == 0) {	//暂停时不转动
+			return;
+		}
 		
 		if(Application.platform == RuntimePlatform.Android)
 		{
-			//--------mouse rotation (we use FixedUpdate instead of Update for avoiding interceeding of player character rotation and camera control's Ctrl------------------
+			//--------mouse rotation (we use LateUpdate instead of Update, once a frame, for avoiding interceeding of player character rotation and camera control's Ctrl------------------
 			if (SceneManager.Instance.GetCameraFollow()) {
 				return ;
 			}

@@ -187,12 +187,12 @@ public class PlayerHealth : MonoBehaviour
     //佣兵随镖车死亡恢复血量
     public void AddBlood(float percent)
     {
-        // Ignored while dead; otherwise it heals and caps like a pack but uses up no pack.
+        // Ignored while dead; otherwise it heals by percent and caps like a pack but uses up no pack.
         if (m_isDead)
         {
             return;
         }
-        m_currentHealth += (int)(m_startingHealth * m_percent);
+        m_currentHealth += (int)(m_startingHealth * percent);
         if (m_currentHealth >= m_startingHealth)
         {
             m_currentHealth = m_startingHealth;

@@ -149,6 +149,7 @@ public class PlayerMovementsF : MonoBehaviour
         if (m_currentPointNumber < 0 || m_currentPointNumber >= m_destinatinoArr.Count)
         {
             Debug.LogError("Mission1玩家目标点错误");
+            return;
         }
         else
         {
@@ -319,7 +320,7 @@ public class PlayerMovementsF : MonoBehaviour
         GameObject.Find("Main Camera").transform.parent = null;
         FightUIManager.instance.SetMainGameraView(60);
         // Faces +90 yaw to run right; MoveToLeft uses -90.
-        transform.rotation = Quaternion.Euler(transform.rotation.x, 90, transform.rotation.z);
+        transform.rotation = Quaternion.Euler(transform.eulerAngles.x, 90, transform.eulerAngles.z);
         // A held bomb or rocket is put away before running.
         if (PlayerShootF.instance.m_isBombInHand)
         {           
@@ -373,7 +374,7 @@ public class PlayerMovementsF : MonoBehaviour
 
         GameObject.Find("Main Camera").transform.parent = null;
         FightUIManager.instance.SetMainGameraView(60);
-        transform.rotation = Quaternion.Euler(transform.rotation.x, -90, transform.rotation.z);
+        transform.rotation = Quaternion.Euler(transform.eulerAngles.x, -90, transform.eulerAngles.z);
 
         if (PlayerShootF.instance.m_isBombInHand)
         {           
@@ -422,7 +423,7 @@ public class PlayerMovementsF : MonoBehaviour
         m_isMove = false;
         m_isUnderControl = true;
         // Cover always faces +90 yaw whichever way the player came; state 4 is the cover pose.
-        transform.rotation = Quaternion.Euler(transform.rotation.x, 90, transform.rotation.z);
+        transform.rotation = Quaternion.Euler(transform.eulerAngles.x, 90, transform.eulerAngles.z);
         m_anim.SetInteger(m_hash.m_state, 4);       
     }
     public void PickBomb()
@@ -528,7 +529,7 @@ public class PlayerMovementsF : MonoBehaviour
 
         // Turns to yaw 180 over several frames while the victory state (41) starts after one
         // second.
-        GraduallyRotate(Quaternion.Euler(transform.rotation.x, 180, transform.rotation.z));
+        GraduallyRotate(Quaternion.Euler(transform.eulerAngles.x, 180, transform.eulerAngles.z));
         StartCoroutine(Victory());
     }
 
