@@ -65,7 +65,7 @@ public class BombSelf : MonoBehaviour {
 	}
 	
 	void OnTriggerEnter(Collider other){
-		if(other.collider.transform.root.CompareTag("Player")||other.collider.transform.root.CompareTag("mercenary")||other.collider.transform.root.CompareTag("MercenaryRobot")){
+		if(!move||other.collider.transform.root.CompareTag("Player")||other.collider.transform.root.CompareTag("mercenary")||other.collider.transform.root.CompareTag("MercenaryRobot")){
 			return;
 		}
 		move=false;

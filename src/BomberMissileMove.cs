@@ -8,12 +8,14 @@ public class BomberMissileMove : MonoBehaviour {
 	public float m_radius;
 	
 	public GameObject m_explodeEffect;
+	bool m_isExplode;	//是否已爆炸
 	void Start () {
 	
 	}
 
 	void Update () {
-		if(transform.position.y<=3){
+		if(transform.position.y<=3&&!m_isExplode){
+			m_isExplode = true;
 			GameObject explodeEffect = Instantiate(m_explodeEffect) as GameObject;
 			explodeEffect.transform.position = transform.position;
 			DetectiveDistance();
@@ -21,9 +23,10 @@ public class BomberMissileMove : MonoBehaviour {
 		}
 	}
 	void OnTriggerEnter (Collider other){
-		if(other.collider.transform.root.CompareTag("Player")||other.collider.transform.root.CompareTag("mercenary")){
+		if(m_isExplode||other.collider.transform.root.CompareTag("Player")||other.collider.transform.root.CompareTag("mercenary")){
 			return;
 		}
+		m_isExplode = true;
 		
 		GameObject explodeEffect = Instantiate(m_explodeEffect) as GameObject;
 		explodeEffect.transform.position = transform.position;

@@ -3,6 +3,7 @@ using UnityEngine;
 public class EnemyRocket : MonoBehaviour {
 	[Tooltip("火箭筒移动速度")] public float m_speed = 100.0f;
 	private bool m_isMove = false;
+	private bool m_isExplode = false;	//是否已爆炸
 	[Tooltip("火箭筒爆炸半径")] public float m_radius = 20.0f;
 	public GameObject m_explodeEffect;
 	public GameObject m_explodeAudio;
@@ -25,6 +26,11 @@ public class EnemyRocket : MonoBehaviour {
 		{
 			return;
 		}
+		if(m_isExplode)
+		{
+			return;
+		}
+		m_isExplode = true;
 		GameObject audio = Instantiate(m_explodeAudio) as GameObject;
 		audio.transform.position = transform.position;
 
