@@ -1284,6 +1284,7 @@ public class FightUIManager : MonoBehaviour
 			m_lastFrameTime = 0;
 		} else {
 			Time.timeScale = 1;
+			m_isStartTimeAdjustReviveScale = false;
 			m_isStartReviveCountDown = false;
 			m_lastFrameTime = 0;
 		}
@@ -1366,6 +1367,7 @@ public class FightUIManager : MonoBehaviour
 	{
 		m_buyWarFund.SetActive(state);
 		if (state) {
+			m_isStartTimeAdjustReviveScale = false;
 			m_isStartReviveCountDown = false;
 		} else {
 			int nCureMoney = PlayerHealth.instance.GetCurrentResurrectionMoney();

@@ -218,14 +218,16 @@ public class FightTests
         PlayerHealth.instance.TakeDamage(100000f);
         string output = Host.Then("wait 0.6", "show");
         Assert.Contains("m_reviveMoneyLabel: 10", output);
-        Host.Then("click FightUIManager.ClickResurrectinoCure", "wait 1");
+        // Paid inside the panel's half-second scale-in: the level goes on.
+        Host.Then("click FightUIManager.ClickResurrectinoCure", "wait 5");
+        Assert.False(FightUIManager.instance.m_missionFailLabel.activeSelf);
         Assert.False(PlayerHealth.instance.m_isDead);
         Assert.Equal(money - 10, PlayerState.playerState.FightMoneyNum);
         Assert.Equal(20, PlayerHealth.instance.GetCurrentResurrectionMoney());
         Host.Then("click FightUIManager.FireInTheHole", "wait 0.5", "click FightUIManager.FireInTheHole", "wait 2");
         PlayerState.playerState.FightMoneyNum = 0;
         PlayerHealth.instance.TakeDamage(100000f);
-        Host.Then("wait 2", "click FightUIManager.ClickResurrectinoCure", "click FightUIManager.BuyWarFund1", "wait 4");
+        Host.Then("wait 0.6", "click FightUIManager.ClickResurrectinoCure", "click FightUIManager.BuyWarFund1", "wait 4");
         Assert.True(FightUIManager.instance.m_buyWarFund.activeSelf);
         Assert.True(FightUIManager.instance.m_resurrectionPanel.activeSelf);
         Host.Then("click FightUIManager.CloseBuyWarFundPanel", "wait 1");
