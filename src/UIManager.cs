@@ -347,11 +347,11 @@ public class UIManager : MonoBehaviour
         Shop_TypeBtnMark.transform.parent = Shop_TypeBtns[Typeid].transform;
         Shop_TypeBtnMark.transform.localPosition = new Vector3(0f, 0f, 0f);
 
-        Transform this_gameobjecttr = Shop_ThingsView[Shop_ActiveId].transform.FindChild("Grid");
+        Transform grid = Shop_ThingsView[Shop_ActiveId].transform.FindChild("Grid");
 
         if (Typeid != 4)
         {
-            foreach (Transform t in this_gameobjecttr)
+            foreach (Transform t in grid)
             {
                 if (t.tag == "Type" + Typeid.ToString())
                 {
@@ -366,13 +366,13 @@ public class UIManager : MonoBehaviour
         //如果id为4则初始化
         else
         {
-            foreach (Transform t in this_gameobjecttr)
+            foreach (Transform t in grid)
             {
                 t.gameObject.SetActive(true);
             }
         }
 
-        this_gameobjecttr.GetComponent<UIGrid>().Reposition();
+        grid.GetComponent<UIGrid>().Reposition();
         Shop_ScrollBar.GetComponent<UIScrollBar>().value = 0f;
     }
 
@@ -514,12 +514,12 @@ public class UIManager : MonoBehaviour
     }
 
     //购买后直接进入装备界面
-    public void EquipmentBtnFun(int this_gunId)
+    public void EquipmentBtnFun(int gunId)
     {
-        EquipmentGun_ChoseGun_Id = this_gunId;
-        EquipmentGun_ChoseGun.mainTexture = Shop_GunsObj[this_gunId].GetComponent<GunInfo>().GunTexture.mainTexture;
-        EquipmentGun_ChoseGun.width = Shop_GunsObj[this_gunId].GetComponent<GunInfo>().GunTexture.width;
-        EquipmentGun_ChoseGun.height = Shop_GunsObj[this_gunId].GetComponent<GunInfo>().GunTexture.height;
+        EquipmentGun_ChoseGun_Id = gunId;
+        EquipmentGun_ChoseGun.mainTexture = Shop_GunsObj[gunId].GetComponent<GunInfo>().GunTexture.mainTexture;
+        EquipmentGun_ChoseGun.width = Shop_GunsObj[gunId].GetComponent<GunInfo>().GunTexture.width;
+        EquipmentGun_ChoseGun.height = Shop_GunsObj[gunId].GetComponent<GunInfo>().GunTexture.height;
         EquipmentGun_MainGun.mainTexture = Shop_GunsObj[PlayerState.playerState.MainGunId].GetComponent<GunInfo>().GunTexture.mainTexture;
         EquipmentGun_MainGun.width = Shop_GunsObj[PlayerState.playerState.MainGunId].GetComponent<GunInfo>().GunTexture.width;
         EquipmentGun_MainGun.height = Shop_GunsObj[PlayerState.playerState.MainGunId].GetComponent<GunInfo>().GunTexture.height;
@@ -895,43 +895,43 @@ public class UIManager : MonoBehaviour
 
     public string LevelRequirement(int Id, int num)
     {
-        if (Id == 0)
+        if (Id == (int)RequirementData.ReleaseGrenade)
         {
             return "Use " + num + " grenade";
         }
-        if (Id == 1)
+        if (Id == (int)RequirementData.ReleaseRocket)
         {
             return "Use " + num + " bazooka";
         }
-        if (Id == 2)
+        if (Id == (int)RequirementData.UseMedicalKit)
         {
             return "Use " + num + " medical kit";
         }
-        if (Id == 3)
+        if (Id == (int)RequirementData.KillContinuously)
         {
             return "Kill "+num+" enemies continuously";
         }
-        if (Id == 4)
+        if (Id == (int)RequirementData.HeadShot)
         {
             return "Headshot " + num + " times";
         }
-        if (Id == 5)
+        if (Id == (int)RequirementData.HealthPoint)
         {
             return "Finish the mission with at least " + num + "% health point";
         }
-        if (Id == 6)
+        if (Id == (int)RequirementData.DestroyUnmannedPlane)
         {
             return "Destroy an unmanned plane";
         }
-        if (Id == 7)
+        if (Id == (int)RequirementData.DestroyRobot)
         {
             return "Destroy a robot";
         }
-        if (Id == 8)
+        if (Id == (int)RequirementData.EquipTwoMercenaries)
         {
             return "Equip two mercenaries";
         }
-        if (Id == 9)
+        if (Id == (int)RequirementData.TimeLimit)
         {
             return "Finish the mission in "+num+" minutes";
         }
