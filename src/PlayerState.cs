@@ -312,16 +312,16 @@ public class PlayerState : MonoBehaviour {
 	}
 	#endregion
 
-	public void PassLevel(int num,bool ispass)
+	public void PassLevel(int starNum,bool ispass)
 	{
 		Is_PassLevel = ispass;
-		StarNum = num;
+		StarNum = starNum;
 	}
 
-	public void SetVolumAndSensitive(float a,float b)
+	public void SetVolumAndSensitive(float volume,float sensitive)
 	{
-		Volume = a;
-		Sensitive = b;
+		Volume = volume;
+		Sensitive = sensitive;
 		CurDataSave ();
 	}
 
@@ -348,10 +348,10 @@ public class PlayerState : MonoBehaviour {
 		CurDataSave ();
 	}
 
-	public bool BuyFuhuo(int gold)
+	public bool BuyFuhuo(int money)
 	{
-		if (FightMoneyNum >= gold) {   
-			FightMoneyNum -=gold;
+		if (FightMoneyNum >= money) {   
+			FightMoneyNum -=money;
 			CurDataSave ();
 			return true;
 		}
