@@ -86,7 +86,7 @@ public class GunDataManager : MonoBehaviour {
         XmlSerializer serializer = new XmlSerializer(typeof(GunConfig[]));
         // Fails with a NullReferenceException at textAsset.text if no GunConfig text asset is
         // found in Resources.
-        TextAsset textAsset = Resources.Load(("GunConfig")) as TextAsset;
+        TextAsset textAsset = Resources.Load("GunConfig") as TextAsset;
         byte[] bs = System.Text.Encoding.UTF8.GetBytes(textAsset.text);
         MemoryStream ms = new MemoryStream(bs);
         gunConfig = (GunConfig[])serializer.Deserialize(ms);
@@ -105,7 +105,7 @@ public class GunDataManager : MonoBehaviour {
         gunConfig[0].gunId = 0;
         gunConfig[0].gunName = "AK47";
         gunConfig[0].BuyLevelLock = 0;
-        gunConfig[0].gunType = 0;
+        gunConfig[0].gunType = (int)GunType.rifle;
         gunConfig[0].gunDamage = 1;
         gunConfig[0].gunPower =  1;
         gunConfig[0].gunAbility = 1;
@@ -165,8 +165,7 @@ public class GunDataManager : MonoBehaviour {
     public int GetGunDataIsBuy(int gunId)
     {
         // Missing keys read as 0, so a gun never saved counts as not bought.
-        int is_buy = PlayerPrefs.GetInt(gunId + "GunIsBuy",0);
-        return is_buy;
+        return PlayerPrefs.GetInt(gunId + "GunIsBuy",0);
     }
     
 
@@ -209,7 +208,7 @@ public class GunDataManager : MonoBehaviour {
         XmlSerializer serializer = new XmlSerializer(typeof(LevelConfig[]));
         // Same loading path and UTF-8 conversion as InitGunConfig, with the same failure if the
         // asset is missing.
-        TextAsset textAsset = Resources.Load(("LevelConfig")) as TextAsset;
+        TextAsset textAsset = Resources.Load("LevelConfig") as TextAsset;
         byte[] bs = System.Text.Encoding.UTF8.GetBytes(textAsset.text);
         MemoryStream ms = new MemoryStream(bs);
         levelConfig = (LevelConfig[])serializer.Deserialize(ms);
