@@ -162,8 +162,8 @@ public class RolesDataManager : MonoBehaviour
     {
         XmlSerializer xml = new XmlSerializer(typeof(RolesConfig[]));
         TextAsset XmlFile = Resources.Load("RolesConfig") as TextAsset;
-        byte[] temp = Encoding.UTF8.GetBytes(XmlFile.text);
-        MemoryStream file = new MemoryStream(temp);
+        byte[] bytes = Encoding.UTF8.GetBytes(XmlFile.text);
+        MemoryStream file = new MemoryStream(bytes);
         rolesConfig = (RolesConfig[])xml.Deserialize(file);
         file.Close();
     }
@@ -206,8 +206,8 @@ public class RolesDataManager : MonoBehaviour
     {
         XmlSerializer xml = new XmlSerializer(typeof(MercenaryConfig[]));
         TextAsset XmlFile = Resources.Load("MercenaryConfig") as TextAsset;
-        byte[] temp = Encoding.UTF8.GetBytes(XmlFile.text);
-        MemoryStream file = new MemoryStream(temp);
+        byte[] bytes = Encoding.UTF8.GetBytes(XmlFile.text);
+        MemoryStream file = new MemoryStream(bytes);
         mercenaryConfig = (MercenaryConfig[])xml.Deserialize(file);
         file.Close();
     }
@@ -239,8 +239,8 @@ public class RolesDataManager : MonoBehaviour
     {
         XmlSerializer xml = new XmlSerializer(typeof(EquipmentConfig[]));
         TextAsset XmlFile = Resources.Load("EquipmentConfig") as TextAsset;
-        byte[] temp = Encoding.UTF8.GetBytes(XmlFile.text);
-        MemoryStream file = new MemoryStream(temp);
+        byte[] bytes = Encoding.UTF8.GetBytes(XmlFile.text);
+        MemoryStream file = new MemoryStream(bytes);
         equipmentConfig = (EquipmentConfig[])xml.Deserialize(file);
         file.Close();
     }
