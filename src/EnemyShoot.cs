@@ -90,7 +90,7 @@ public class EnemyShoot : MonoBehaviour
                 }
             }
         }
-        if ((int)m_gunType == 0 || m_gunType == GunType.submachineGun)
+        if (m_gunType == GunType.rifle || m_gunType == GunType.submachineGun)
         {
             m_allBulletNum = 30;
             m_timeBetweenTwoBullets = .18f;
@@ -130,19 +130,19 @@ public class EnemyShoot : MonoBehaviour
             {
                 return;
             }
-            LineRenderer m_lineRender = m_gunRedLineCreate.GetComponent<LineRenderer>();
-            m_lineRender.SetPosition(0, m_gunFire[(int)GunType.sniperRifle].transform.position);
+            LineRenderer lineRender = m_gunRedLineCreate.GetComponent<LineRenderer>();
+            lineRender.SetPosition(0, m_gunFire[(int)GunType.sniperRifle].transform.position);
             if (m_isStartingAnim && !m_isStopAnim)
             {
-                Vector3 temp = Vector3.Lerp(m_tempGunEndPosition, m_sniperTargetOffset + m_move.m_target.transform.position, Time.deltaTime * 3f);
-                m_ray = new Ray(m_muzzle.position, temp - m_muzzle.position);
+                Vector3 aimPosition = Vector3.Lerp(m_tempGunEndPosition, m_sniperTargetOffset + m_move.m_target.transform.position, Time.deltaTime * 3f);
+                m_ray = new Ray(m_muzzle.position, aimPosition - m_muzzle.position);
 
                 if (Physics.Raycast(m_ray, out m_rayHit, Mathf.Infinity, ~(1 << m_leagueLayer)))
                 {
-                    m_lineRender.SetPosition(1, m_rayHit.point);
+                    lineRender.SetPosition(1, m_rayHit.point);
                 }
-                m_tempGunEndPosition = temp;
-                if (Vector3.Distance(temp, m_sniperTargetOffset + m_move.m_target.transform.position) < 0.3f)
+                m_tempGunEndPosition = aimPosition;
+                if (Vector3.Distance(aimPosition, m_sniperTargetOffset + m_move.m_target.transform.position) < 0.3f)
                 {
                     m_isStopAnim = true;
                 }
@@ -152,7 +152,7 @@ public class EnemyShoot : MonoBehaviour
                 m_sniperTargetOffset = new Vector3(Random.Range(-2f, 2f), Random.Range(0, 5), 0);
                 Vector3 randomPosition = new Vector3(Random.Range(-3f, 3f), Random.Range(-3, 15), 0) + m_move.m_target.transform.position;
                 m_tempGunEndPosition = randomPosition;
-                m_lineRender.SetPosition(1, randomPosition);
+                lineRender.SetPosition(1, randomPosition);
                 m_isStartingAnim = true;
             }
         }
@@ -338,12 +338,12 @@ public class EnemyShoot : MonoBehaviour
             else
             {
                 RaycastHit hit = m_rayHit;
-                int num = ShootFoot(m_bodyPosition[4].position);
-                if (num < 0)
+                int hitResult = ShootFoot(m_bodyPosition[(int)ShootBodyPosition.leftFoot].position);
+                if (hitResult < 0)
                 {
-                    num = ShootFoot(m_bodyPosition[5].position);
+                    hitResult = ShootFoot(m_bodyPosition[(int)ShootBodyPosition.rightFoot].position);
                 }
-                if (num < 0)
+                if (hitResult < 0)
                 {
                     Instantiate(m_bulletHole, hit.point, hit.transform.rotation);
                 }
@@ -353,7 +353,7 @@ public class EnemyShoot : MonoBehaviour
 
     public void Shoot()
     {
-        if ((int)m_gunType == 0 || m_gunType == GunType.submachineGun)
+        if (m_gunType == GunType.rifle || m_gunType == GunType.submachineGun)
         {
             if (!m_gunSound[1].isPlaying)
             {
@@ -369,8 +369,8 @@ public class EnemyShoot : MonoBehaviour
             m_gunSound[3].Play();
         }
         m_currentBulletNum--;
-        GameObject m_target = m_move.m_target;
-        if (m_target == null)
+        GameObject target = m_move.m_target;
+        if (target == null)
         {
             return;
         }
@@ -379,14 +379,14 @@ public class EnemyShoot : MonoBehaviour
         {
             StrayBulletAudioManager.instance.Play();
         }
-        transform.LookAt(new Vector3(m_target.transform.position.x, transform.position.y, m_target.transform.position.z));
-        if (m_target.CompareTag("Player"))
+        transform.LookAt(new Vector3(target.transform.position.x, transform.position.y, target.transform.position.z));
+        if (target.CompareTag("Player"))
         {
-            if (m_target.GetComponent<PlayerMovementsF>() == null)
+            if (target.GetComponent<PlayerMovementsF>() == null)
             {
                 return;
             }
-            m_bodyPosition = m_target.GetComponent<PlayerMovementsF>().m_bodyPosition;
+            m_bodyPosition = target.GetComponent<PlayerMovementsF>().m_bodyPosition;
             float randomNum = Random.value;
             ShootBodyPosition matchPosition = ShootBodyPosition.none;
             if (randomNum > 0 && randomNum < m_hitHeadRate)
@@ -416,22 +416,22 @@ public class EnemyShoot : MonoBehaviour
             switch (matchPosition)
             {
                 case ShootBodyPosition.head:
-                    ShootCaculate(m_bodyPosition[0].position, m_headShotDamage);
+                    ShootCaculate(m_bodyPosition[(int)ShootBodyPosition.head].position, m_headShotDamage);
                     break;
                 case ShootBodyPosition.leftUpperArm:
-                    ShootCaculate(m_bodyPosition[1].position, m_damage);
+                    ShootCaculate(m_bodyPosition[(int)ShootBodyPosition.leftUpperArm].position, m_damage);
                     break;
                 case ShootBodyPosition.rightUpperArm:
-                    ShootCaculate(m_bodyPosition[2].position, m_damage);
+                    ShootCaculate(m_bodyPosition[(int)ShootBodyPosition.rightUpperArm].position, m_damage);
                     break;
                 case ShootBodyPosition.spine:
-                    ShootCaculate(m_bodyPosition[3].position, m_damage);
+                    ShootCaculate(m_bodyPosition[(int)ShootBodyPosition.spine].position, m_damage);
                     break;
                 case ShootBodyPosition.leftFoot:
-                    ShootCaculate(m_bodyPosition[4].position, m_damage);
+                    ShootCaculate(m_bodyPosition[(int)ShootBodyPosition.leftFoot].position, m_damage);
                     break;
                 case ShootBodyPosition.rightFoot:
-                    ShootCaculate(m_bodyPosition[5].position, m_damage);
+                    ShootCaculate(m_bodyPosition[(int)ShootBodyPosition.rightFoot].position, m_damage);
                     break;
                 default:
                     break;
@@ -439,7 +439,7 @@ public class EnemyShoot : MonoBehaviour
         }
         else
         {
-            m_ray = new Ray(m_muzzle.transform.position, m_target.transform.position - m_muzzle.transform.position + new Vector3(Random.Range(0.0f, 0.5f), Random.Range(1, 3), 0));
+            m_ray = new Ray(m_muzzle.transform.position, target.transform.position - m_muzzle.transform.position + new Vector3(Random.Range(0.0f, 0.5f), Random.Range(1, 3), 0));
             if (Physics.Raycast(m_ray, out m_rayHit, Mathf.Infinity, ~(1 << m_leagueLayer)))
             {
                 ShowGunLine(m_rayHit.point);
