@@ -220,12 +220,12 @@ public class EnemyRobotShoot : MonoBehaviour
             else
             {
                 RaycastHit hit = m_rayHit;
-                int temp = ShootFoot(m_bodyPosition[4].position);
-                if (temp < 0)
+                int hitResult = ShootFoot(m_bodyPosition[(int)ShootBodyPosition.leftFoot].position);
+                if (hitResult < 0)
                 {
-                    temp = ShootFoot(m_bodyPosition[5].position);
+                    hitResult = ShootFoot(m_bodyPosition[(int)ShootBodyPosition.rightFoot].position);
                 }
-                if (temp < 0)
+                if (hitResult < 0)
                 {
                     Instantiate(m_bulletHole, hit.point, hit.transform.rotation);
                 }
@@ -235,8 +235,8 @@ public class EnemyRobotShoot : MonoBehaviour
 
     void Shoot()
     {
-        GameObject player = m_move.m_target;
-        if (player ==null) return;
+        GameObject target = m_move.m_target;
+        if (target ==null) return;
 
 
         if (m_gunSound.isPlaying)
@@ -251,33 +251,33 @@ public class EnemyRobotShoot : MonoBehaviour
         }
         //muzzle fire
         SetGunFire(true);
-        transform.LookAt(new Vector3(player.transform.position.x,transform.position.y,player.transform.position.z));
-        if (player.CompareTag("Player"))
+        transform.LookAt(new Vector3(target.transform.position.x,transform.position.y,target.transform.position.z));
+        if (target.CompareTag("Player"))
         {
-            m_bodyPosition = player.GetComponent<PlayerMovementsF>().m_bodyPosition;
-            float temp = Random.value;
+            m_bodyPosition = target.GetComponent<PlayerMovementsF>().m_bodyPosition;
+            float randomNum = Random.value;
             ShootBodyPosition pos;
-            if (temp > 0 && temp < m_hitHeadRate)
+            if (randomNum > 0 && randomNum < m_hitHeadRate)
             {
                 pos = ShootBodyPosition.head;
             }
-            else if (temp > m_hitHeadRate && temp < m_hitLeftUpperArmRate)
+            else if (randomNum > m_hitHeadRate && randomNum < m_hitLeftUpperArmRate)
             {
                 pos = ShootBodyPosition.leftUpperArm;
             }
-            else if (temp > m_hitLeftUpperArmRate && temp < m_hitRightUpperArmRate)
+            else if (randomNum > m_hitLeftUpperArmRate && randomNum < m_hitRightUpperArmRate)
             {
                 pos = ShootBodyPosition.rightUpperArm;
             }
-            else if (temp > m_hitRightUpperArmRate && temp < m_hitSpineRate)
+            else if (randomNum > m_hitRightUpperArmRate && randomNum < m_hitSpineRate)
             {
                 pos = ShootBodyPosition.spine;
             }
-            else if (temp > m_hitSpineRate && temp < m_hitLeftFootRate)
+            else if (randomNum > m_hitSpineRate && randomNum < m_hitLeftFootRate)
             {
                 pos = ShootBodyPosition.leftFoot;
             }
-            else if (temp > m_hitLeftFootRate && temp < m_hitRightFootRate)
+            else if (randomNum > m_hitLeftFootRate && randomNum < m_hitRightFootRate)
             {
                 pos = ShootBodyPosition.rightFoot;
             }
@@ -289,32 +289,32 @@ public class EnemyRobotShoot : MonoBehaviour
             {
                 case ShootBodyPosition.head:
                     {
-                        ShootCaculate(m_bodyPosition[0].position, m_headShotDamage);
+                        ShootCaculate(m_bodyPosition[(int)ShootBodyPosition.head].position, m_headShotDamage);
                         break;
                     }
                 case ShootBodyPosition.leftUpperArm:
                     {
-                        ShootCaculate(m_bodyPosition[1].position, m_damage);
+                        ShootCaculate(m_bodyPosition[(int)ShootBodyPosition.leftUpperArm].position, m_damage);
                         break;
                     }
                 case ShootBodyPosition.rightUpperArm:
                     {
-                        ShootCaculate(m_bodyPosition[2].position, m_damage);
+                        ShootCaculate(m_bodyPosition[(int)ShootBodyPosition.rightUpperArm].position, m_damage);
                         break;
                     }
                 case ShootBodyPosition.spine:
                     {
-                        ShootCaculate(m_bodyPosition[3].position, m_damage);
+                        ShootCaculate(m_bodyPosition[(int)ShootBodyPosition.spine].position, m_damage);
                         break;
                     }
                 case ShootBodyPosition.leftFoot:
                     {
-                        ShootCaculate(m_bodyPosition[4].position, m_damage);
+                        ShootCaculate(m_bodyPosition[(int)ShootBodyPosition.leftFoot].position, m_damage);
                         break;
                     }
                 case ShootBodyPosition.rightFoot:
                     {
-                        ShootCaculate(m_bodyPosition[5].position, m_damage);
+                        ShootCaculate(m_bodyPosition[(int)ShootBodyPosition.rightFoot].position, m_damage);
                         break;
                     }
                 default:break;
@@ -322,7 +322,7 @@ public class EnemyRobotShoot : MonoBehaviour
         }
         else
         {
-            m_ray = new Ray(m_muzzle1.position, (player.transform.position +new Vector3(0,5,0)- m_muzzle1.position));
+            m_ray = new Ray(m_muzzle1.position, (target.transform.position +new Vector3(0,5,0)- m_muzzle1.position));
             if (Physics.Raycast(m_ray, out m_rayHit, Mathf.Infinity, ~(1 << m_leagueLayer)))
             {
                 if (m_rayHit.collider.transform.root.CompareTag("mercenary"))
