@@ -93,46 +93,46 @@ public class EnemyUnmannedPlaneShoot : MonoBehaviour
             m_bodyPosition = target.GetComponent<PlayerMovementsF>().m_bodyPosition;
 
             // 计算应该射击的身体部位
-            float i = UnityEngine.Random.value;
+            float randomNum = UnityEngine.Random.value;
             ShootBodyPosition shootBodyPosition;
-            if (i > 0f && i < m_hitHeadRate) {
+            if (randomNum > 0f && randomNum < m_hitHeadRate) {
                 shootBodyPosition = ShootBodyPosition.head;
-            } else if (i > m_hitHeadRate && i < m_hitLeftUpperArmRate) {
+            } else if (randomNum > m_hitHeadRate && randomNum < m_hitLeftUpperArmRate) {
                 shootBodyPosition = ShootBodyPosition.leftUpperArm;
-            } else if (i > m_hitLeftUpperArmRate && i < m_hitRightUpperArmRate) {
+            } else if (randomNum > m_hitLeftUpperArmRate && randomNum < m_hitRightUpperArmRate) {
                 shootBodyPosition = ShootBodyPosition.rightUpperArm;
-            } else if (i > m_hitRightUpperArmRate && i < m_hitSpineRate) {
+            } else if (randomNum > m_hitRightUpperArmRate && randomNum < m_hitSpineRate) {
                 shootBodyPosition = ShootBodyPosition.spine;
-            } else if (i > m_hitSpineRate && i < m_hitLeftFootRate) {
+            } else if (randomNum > m_hitSpineRate && randomNum < m_hitLeftFootRate) {
                 shootBodyPosition = ShootBodyPosition.leftFoot;
-            } else if (i > m_hitLeftFootRate && i < m_hitRightFootRate) {
+            } else if (randomNum > m_hitLeftFootRate && randomNum < m_hitRightFootRate) {
                 shootBodyPosition = ShootBodyPosition.rightFoot;
             } else {
                 shootBodyPosition = ShootBodyPosition.none;
             }
             switch (shootBodyPosition) {
                 case ShootBodyPosition.head:
-                    ShootCaculate(m_bodyPosition[0].position, m_headShotDamage);
+                    ShootCaculate(m_bodyPosition[(int)ShootBodyPosition.head].position, m_headShotDamage);
                     break;
 
                 case ShootBodyPosition.leftUpperArm:
-                    ShootCaculate(m_bodyPosition[1].position, m_damage);
+                    ShootCaculate(m_bodyPosition[(int)ShootBodyPosition.leftUpperArm].position, m_damage);
                     break;
 
                 case ShootBodyPosition.rightUpperArm:
-                    ShootCaculate(m_bodyPosition[2].position, m_damage);
+                    ShootCaculate(m_bodyPosition[(int)ShootBodyPosition.rightUpperArm].position, m_damage);
                     break;
 
                 case ShootBodyPosition.spine:
-                    ShootCaculate(m_bodyPosition[3].position, m_damage);
+                    ShootCaculate(m_bodyPosition[(int)ShootBodyPosition.spine].position, m_damage);
                     break;
 
                 case ShootBodyPosition.leftFoot:
-                    ShootCaculate(m_bodyPosition[4].position, m_damage);
+                    ShootCaculate(m_bodyPosition[(int)ShootBodyPosition.leftFoot].position, m_damage);
                     break;
 
                 case ShootBodyPosition.rightFoot:
-                    ShootCaculate(m_bodyPosition[5].position, m_damage);
+                    ShootCaculate(m_bodyPosition[(int)ShootBodyPosition.rightFoot].position, m_damage);
                     break;
                 default:
                     break;
@@ -210,11 +210,11 @@ public class EnemyUnmannedPlaneShoot : MonoBehaviour
 
             } else {
                 RaycastHit hit = m_rayHit;
-                int i = ShootFoot(m_bodyPosition[4].position);
-                if (i < 0) {
-                    i = ShootFoot(m_bodyPosition[5].position);
+                int hitResult = ShootFoot(m_bodyPosition[(int)ShootBodyPosition.leftFoot].position);
+                if (hitResult < 0) {
+                    hitResult = ShootFoot(m_bodyPosition[(int)ShootBodyPosition.rightFoot].position);
                 }
-                if (i < 0) {
+                if (hitResult < 0) {
                     Instantiate(m_bulletHole, hit.point, hit.transform.rotation);
                 }
             }
