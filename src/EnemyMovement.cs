@@ -351,15 +351,15 @@ public class EnemyMovement : MonoBehaviour {
 		{
 			if(Random.value < 0.5f)
 			{
-				GameObject[] g = GameObject.FindGameObjectsWithTag("mercenary");
-				if(g.Length > 0)
-					m_target = g[Random.Range(0,g.Length)];
+				GameObject[] mercenarys = GameObject.FindGameObjectsWithTag("mercenary");
+				if(mercenarys.Length > 0)
+					m_target = mercenarys[Random.Range(0,mercenarys.Length)];
 			}
 			else
 			{
-				GameObject[] g = GameObject.FindGameObjectsWithTag("MercenaryRobot");
-				if(g.Length > 0)
-					m_target = g[Random.Range(0,g.Length)];
+				GameObject[] robots = GameObject.FindGameObjectsWithTag("MercenaryRobot");
+				if(robots.Length > 0)
+					m_target = robots[Random.Range(0,robots.Length)];
 			}
 		}
 
@@ -598,15 +598,15 @@ public class EnemyMovement : MonoBehaviour {
 
 	private void InitPathPoint()
 	{
-		int num = 0;
-		GameObject go = m_info.Find("p" + (num+1)).gameObject;
+		int pointNum = 0;
+		GameObject go = m_info.Find("p" + (pointNum+1)).gameObject;
 		while(go != null)
 		{
 			m_movePathPoint.Add(go);
-			num ++;
-			if(m_info.Find("p" + (num+1)) != null)
+			pointNum ++;
+			if(m_info.Find("p" + (pointNum+1)) != null)
 			{
-				go = m_info.Find("p" + (num+1)).gameObject;
+				go = m_info.Find("p" + (pointNum+1)).gameObject;
 			}
 			else
 			{
@@ -614,15 +614,15 @@ public class EnemyMovement : MonoBehaviour {
 			}
 		}
 
-		num = 0;
-		go = m_info.FindChild("x" + (num+1)).gameObject;
+		pointNum = 0;
+		go = m_info.FindChild("x" + (pointNum+1)).gameObject;
 		while(go != null)
 		{
 			m_strollPathPoint.Add(go);
-			num ++;
-			if(m_info.FindChild("x" + (num+1)) != null)
+			pointNum ++;
+			if(m_info.FindChild("x" + (pointNum+1)) != null)
 			{
-				go = m_info.FindChild("x" + (num+1)).gameObject;
+				go = m_info.FindChild("x" + (pointNum+1)).gameObject;
 			}
 			else
 			{
@@ -714,15 +714,15 @@ public class EnemyMovement : MonoBehaviour {
 	public void EndRagdoll()
 	{
 		m_bones = GetComponentsInChildren<Transform>();
-		foreach(Transform transform in m_bones)
+		foreach(Transform bone in m_bones)
 		{
-			if(transform.rigidbody)
+			if(bone.rigidbody)
 			{
-				transform.rigidbody.isKinematic = true;
+				bone.rigidbody.isKinematic = true;
 			}
-			if(transform.collider)
+			if(bone.collider)
 			{
-				transform.collider.isTrigger = true;
+				bone.collider.isTrigger = true;
 			}
 		}
 	}
