@@ -130,8 +130,8 @@ public class EnemyRobotMovement : MonoBehaviour
                     m_isMove = true;
                     if (!m_isPathToStroll)
                     {
-                        float temp = ((GameObject)m_movePathPoint[m_currentPoint]).GetComponent<EnemyRobotPointInfo>().m_walkShootRate;
-                        if (Random.value <= temp)
+                        float walkShootRate = ((GameObject)m_movePathPoint[m_currentPoint]).GetComponent<EnemyRobotPointInfo>().m_walkShootRate;
+                        if (Random.value <= walkShootRate)
                         {
                             m_shoot.m_isBlindShoot = true;
                         }
@@ -160,8 +160,8 @@ public class EnemyRobotMovement : MonoBehaviour
                     }
                     else
                     {
-                        float temp = ((GameObject)m_strollPathPoint[m_currentPoint]).GetComponent<EnemyRobotPointInfo>().m_walkShootRate;
-                        if (Random.value <= temp)
+                        float walkShootRate = ((GameObject)m_strollPathPoint[m_currentPoint]).GetComponent<EnemyRobotPointInfo>().m_walkShootRate;
+                        if (Random.value <= walkShootRate)
                         {
                             m_shoot.m_isBlindShoot = true;
                         }
@@ -199,22 +199,22 @@ public class EnemyRobotMovement : MonoBehaviour
 
     private void ShowInfoPanel()
     {
-        Vector3 tempPos = this.transform.position + new Vector3(0, 20, 0);
-        tempPos = m_camera.WorldToScreenPoint(tempPos);
-        tempPos = m_uicamera.ScreenToWorldPoint(tempPos);
+        Vector3 screenPoint = this.transform.position + new Vector3(0, 20, 0);
+        screenPoint = m_camera.WorldToScreenPoint(screenPoint);
+        screenPoint = m_uicamera.ScreenToWorldPoint(screenPoint);
 
-        tempPos.z = 0;
+        screenPoint.z = 0;
         string name = m_enemyStart.m_name;
         int degree = m_enemyStart.m_degree;
-        Color c = m_enemyStart.m_color;
+        Color color = m_enemyStart.m_color;
         float currentHealth = m_health.GetCurrentHealthNum();
         float startHealth = m_health.GetStartHealth();
         if (startHealth <= 0)
         {
             Debug.LogError(name+"开始血量为0");
         }
-        float temp = currentHealth / startHealth;
-        FightUIManager.instance.SetInfo(tempPos,name, c, temp,m_infoNum);
+        float healthPercent = currentHealth / startHealth;
+        FightUIManager.instance.SetInfo(screenPoint,name, color, healthPercent,m_infoNum);
     }
 
     public Transform GetInfo()
@@ -231,10 +231,10 @@ public class EnemyRobotMovement : MonoBehaviour
     void RandomAction()
     {
         float standRate = m_currentPointInfo.m_standRate;
-        float StandShootRate = m_currentPointInfo.m_standShootRate;
-        float totalRate = standRate + StandShootRate;
-        float temp = Random.Range(0,totalRate);
-        if (temp >= 0&&temp<standRate)
+        float standShootRate = m_currentPointInfo.m_standShootRate;
+        float totalRate = standRate + standShootRate;
+        float value = Random.Range(0,totalRate);
+        if (value >= 0&&value<standRate)
         {
             m_currentActionTime = m_timeStand;
             StandAnim();
@@ -320,11 +320,11 @@ public class EnemyRobotMovement : MonoBehaviour
         }
         else if(Random.value < 0.5f)
         {
-            GameObject[] array = GameObject.FindGameObjectsWithTag("mercenary");
-            if(array.Length > 0)
+            GameObject[] mercenarys = GameObject.FindGameObjectsWithTag("mercenary");
+            if(mercenarys.Length > 0)
             {
-                int index = Random.Range(0, array.Length);
-                m_target = array[index];
+                int index = Random.Range(0, mercenarys.Length);
+                m_target = mercenarys[index];
             }
             else
             {
@@ -333,11 +333,11 @@ public class EnemyRobotMovement : MonoBehaviour
         }
         else
         {
-            GameObject[] array = GameObject.FindGameObjectsWithTag("MercenaryRobot");
-            if(array.Length > 0)
+            GameObject[] robots = GameObject.FindGameObjectsWithTag("MercenaryRobot");
+            if(robots.Length > 0)
             {
-                int index = Random.Range(0, array.Length);
-                m_target = array[index];
+                int index = Random.Range(0, robots.Length);
+                m_target = robots[index];
             }
             else
             {
