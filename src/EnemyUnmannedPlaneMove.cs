@@ -191,20 +191,20 @@ public class EnemyUnmannedPlaneMove : MonoBehaviour
 
 
     void ShowInfoPanel() {
-        Vector3 temp = transform.position + new Vector3(0, 5, 0);
-        temp = m_camera.WorldToScreenPoint(temp);
-        temp = m_uicamera.ScreenToWorldPoint(temp);
-        temp.z = 0;
+        Vector3 screenPoint = transform.position + new Vector3(0, 5, 0);
+        screenPoint = m_camera.WorldToScreenPoint(screenPoint);
+        screenPoint = m_uicamera.ScreenToWorldPoint(screenPoint);
+        screenPoint.z = 0;
         // 设置info信息
-        string s = m_enemyStartPosition.m_name;
-        int i = m_enemyStartPosition.m_degree;
-        Color c = m_enemyStartPosition.m_color;
-        float ch = m_health.GetCurrentHealthNum();
-        float sh = m_health.GetStartHealthNum();
-        if (sh <= 0)
-            Debug.LogError(s + "开始血量为0");
-        float per = ch / sh;
-        FightUIManager.instance.SetInfo(temp, s, c, per, m_infoNum);
+        string name = m_enemyStartPosition.m_name;
+        int degree = m_enemyStartPosition.m_degree;
+        Color color = m_enemyStartPosition.m_color;
+        float currentHealth = m_health.GetCurrentHealthNum();
+        float startHealth = m_health.GetStartHealthNum();
+        if (startHealth <= 0)
+            Debug.LogError(name + "开始血量为0");
+        float healthPercent = currentHealth / startHealth;
+        FightUIManager.instance.SetInfo(screenPoint, name, color, healthPercent, m_infoNum);
 
     }
 
@@ -272,9 +272,9 @@ public class EnemyUnmannedPlaneMove : MonoBehaviour
     }
 
     void UpdateTarget() {
-        float i = UnityEngine.Random.value;
+        float value = UnityEngine.Random.value;
         // 50%几率锁定玩家
-        if (i < 0.5f) {
+        if (value < 0.5f) {
             m_target = GameObject.FindGameObjectWithTag("Player");
         } else if (UnityEngine.Random.value < 0.5f) {
             GameObject[] enemyArray = GameObject.FindGameObjectsWithTag("mercenary");
