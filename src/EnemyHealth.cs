@@ -65,26 +65,26 @@ public class EnemyHealth : MonoBehaviour
         {
             AddBlood(m_recoverPercent);     //自己加血
 
-            ArrayList arr = new ArrayList();
+            ArrayList indexes = new ArrayList();
             for(int i = 0; i < enemy.Length; ++i)
             {
-                arr.Add(i);
+                indexes.Add(i);
             }
 
-            int num = 4;
-            while(num > 0)
+            int recoverNum = 4;
+            while(recoverNum > 0)
             {
-                int temp = (int)Random.Range(0, arr.Count);
-                int index = (int)arr[temp];
+                int pick = Random.Range(0, indexes.Count);
+                int index = (int)indexes[pick];
                 if(enemy[index] != this.gameObject)
                 {
-                    num--;
-                    arr.RemoveAt(temp);
+                    recoverNum--;
+                    indexes.RemoveAt(pick);
                     enemy[index].GetComponent<EnemyHealth>().AddBlood(m_recoverPercent);
                 }
                 else
                 {
-                    arr.RemoveAt(temp);
+                    indexes.RemoveAt(pick);
                 }
             }
         }
