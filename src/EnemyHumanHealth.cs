@@ -12,9 +12,9 @@ public class EnemyHumanHealth : EnemyHealth
     public override void EnemyDead( Vector3 force,Rigidbody rigid,Vector3 position)
     {
         m_deadAudio.Play();
-        EnemyShoot m_shoot = GetComponent<EnemyShoot>();
-        m_shoot.m_isShoot = false;
-        m_shoot.HideGun();
+        EnemyShoot shoot = GetComponent<EnemyShoot>();
+        shoot.m_isShoot = false;
+        shoot.HideGun();
         Transform info = GetComponent<EnemyMovement>().GetInfo();
         // 添加杀死敌人出兵的代码
         EnemyStartPosition startPosition = info.GetComponent<EnemyStartPosition>();
@@ -74,9 +74,9 @@ public class EnemyHumanHealth : EnemyHealth
 
     public override void ExplodeDead(float power, Vector3 explodePosition, float radius) //爆炸致死
     {
-        EnemyShoot m_shoot = GetComponent<EnemyShoot>();
-        m_shoot.m_isShoot = false;
-        m_shoot.HideGun();
+        EnemyShoot shoot = GetComponent<EnemyShoot>();
+        shoot.m_isShoot = false;
+        shoot.HideGun();
         Transform info = GetComponent<EnemyMovement>().GetInfo();
         // 添加杀死敌人出兵的代码
         EnemyStartPosition startPosition = info.GetComponent<EnemyStartPosition>();

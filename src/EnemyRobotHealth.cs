@@ -108,15 +108,15 @@ public class EnemyRobotHealth : MonoBehaviour
     }
     public void Dead()
     {
-        Transform trans = GetComponent<EnemyRobotMovement>().GetInfo();
+        Transform info = GetComponent<EnemyRobotMovement>().GetInfo();
         //获取头上的信息
-        EnemyStartPosition scri = trans.GetComponent<EnemyStartPosition>();
-        if (scri.m_isDeathToGenerateNextEnemy == true)
+        EnemyStartPosition startPosition = info.GetComponent<EnemyStartPosition>();
+        if (startPosition.m_isDeathToGenerateNextEnemy == true)
         {
-            SceneManager.Instance.StartCoroutine(SceneManager.Instance.GenerateNextEnemy(scri.m_afterDeathTimeToGenerateEnemy, scri.m_deathEnemy));
+            SceneManager.Instance.StartCoroutine(SceneManager.Instance.GenerateNextEnemy(startPosition.m_afterDeathTimeToGenerateEnemy, startPosition.m_deathEnemy));
         }
         m_shoot.SetGunFire(false);
-        SceneManager.Instance.EnemyDeathReceiver(trans, transform);
+        SceneManager.Instance.EnemyDeathReceiver(info, transform);
 
         GetComponent<NavMeshAgent>().Stop();
         GetComponent<EnemyRobotMovement>().enabled = false;
