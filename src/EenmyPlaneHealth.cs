@@ -10,7 +10,7 @@ public class EenmyPlaneHealth : EnemyHealth
     public float m_rotateSpeed = 180.0f;        // 旋转速度
 
     // 死亡
-    public override void EnemyDead(Vector3 v,Rigidbody rigid,Vector3 position)
+    public override void EnemyDead(Vector3 direction,Rigidbody rigid,Vector3 position)
     {
         // 关闭
         gameObject.GetComponent<Move>().enabled = false;

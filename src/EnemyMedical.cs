@@ -26,12 +26,12 @@ public class EnemyMedical : MonoBehaviour {      //附近的悍匪回血
         if (m_timer > m_timeBetweenRecover)
         {
             m_timer = 0.0f;
-            GameObject[] hutan = GameObject.FindGameObjectsWithTag("enemy");
-            for (int i = 0; i < hutan.Length; i++)
+            GameObject[] enemys = GameObject.FindGameObjectsWithTag("enemy");
+            for (int i = 0; i < enemys.Length; i++)
             {
-                if (Vector3.Distance(transform.position, hutan[i].transform.position) <= m_recoverDistance)
+                if (Vector3.Distance(transform.position, enemys[i].transform.position) <= m_recoverDistance)
                 {
-                    hutan[i].GetComponent<EnemyHealth>().AddBlood(m_recoverPercent);
+                    enemys[i].GetComponent<EnemyHealth>().AddBlood(m_recoverPercent);
                 }
             }
         }
