@@ -116,7 +116,7 @@ public class FightUIManager : MonoBehaviour
 	public GameObject[] m_secondGun;
 	//判断触碰
 	private bool m_isTouch;
-	private int m_touchCount;
+	private int m_touchIndex;
 	//用于记录切换镜头缩放的开关
 	private bool m_isChangeCameraView;
 	//主相机视角
@@ -419,23 +419,23 @@ public class FightUIManager : MonoBehaviour
 			}
 			if (m_isTouch) {
 				if (Input.touchCount > 0) {
-					m_touchCount = 0;
+					m_touchIndex = 0;
 					//在开火按键范围内的选中的触碰点
-					float m_touchMaxDeltaPosition = 0f;
+					float touchMaxDeltaPosition = 0f;
 					//搜索按下代表镜头的滑动镜头的手指位置
 					for (int i = 0; i < Input.touchCount; i++) {
 						if (Input.touches[i].position.x < m_attackLeftBorder || Input.touches[i].position.x > m_attackRightBorder
 							|| Input.touches[i].position.y < m_attackBottomBorder || Input.touches[i].position.y > m_attackTopBorder) {
 							if (Input.touches[i].phase == TouchPhase.Moved) {
-								if (Input.touches[i].deltaPosition.magnitude > m_touchMaxDeltaPosition) {
-									m_touchMaxDeltaPosition = Input.touches[i].deltaPosition.magnitude;
-									m_touchCount = i;
+								if (Input.touches[i].deltaPosition.magnitude > touchMaxDeltaPosition) {
+									touchMaxDeltaPosition = Input.touches[i].deltaPosition.magnitude;
+									m_touchIndex = i;
 								}
 							}
 						}	
 					}
 					
-					Vector2 deltaPosition = Input.GetTouch(m_touchCount).deltaPosition;
+					Vector2 deltaPosition = Input.GetTouch(m_touchIndex).deltaPosition;
 					Vector3 movePosition = new Vector3(deltaPosition.x, deltaPosition.y, 0);
 					if (Vector3.Distance(m_directionOperatorOriginalPosition, m_directionOperator.transform.localPosition + movePosition) > m_directionOperatorRadius) {
 						float distanceFromTheOriginalPosition = 
@@ -449,7 +449,7 @@ public class FightUIManager : MonoBehaviour
 					
 					if (null != m_player && PlayerShootF.instance.m_isStandUp) {
 						float cameraSpeed = m_cameraSpeed / 2.7f;
-						if (m_touchMaxDeltaPosition < 2f) {
+						if (touchMaxDeltaPosition < 2f) {
 							cameraSpeed = cameraSpeed / 2f;
 					
 						}	
@@ -480,7 +480,7 @@ public class FightUIManager : MonoBehaviour
 						}
 					}else {
 						float cameraSpeed = m_cameraSpeed;
-						if (m_touchMaxDeltaPosition < 2f) {
+						if (touchMaxDeltaPosition < 2f) {
 							cameraSpeed = cameraSpeed / 3f;
 					
 						}
@@ -580,40 +580,40 @@ public class FightUIManager : MonoBehaviour
 		m_starText[0].text = "Kill all enemies";
 		m_accountStarLabels[0].text = "Kill all enemies";
 		for (int index = 0; index < 2; index++) {
-			if (m_starRequirment[2 * index] == 0) {
+			if (m_starRequirment[2 * index] == (int)RequirementData.ReleaseGrenade) {
 				int nGreandeNum = m_starRequirment[2 * index + 1];
 				m_starText[index + 1].text = "Use " + nGreandeNum + " grenade";
 				m_accountStarLabels[index + 1].text = "Use " + nGreandeNum + " grenade";
-			} else if (m_starRequirment[2 * index] == 1) {
+			} else if (m_starRequirment[2 * index] == (int)RequirementData.ReleaseRocket) {
 				int nRocketNum = m_starRequirment[2 * index + 1];
 				m_starText[index + 1].text = "Use " + nRocketNum + " bazooka";
 				m_accountStarLabels[index + 1].text = "Use " + nRocketNum + " bazooka";
-			} else if (m_starRequirment[2 * index] == 2) {
+			} else if (m_starRequirment[2 * index] == (int)RequirementData.UseMedicalKit) {
 				int nHealNum = m_starRequirment[2 * index + 1];
 				m_starText[index + 1].text = "Use " + nHealNum + " medical kit";
 				m_accountStarLabels[index + 1].text = "Use " + nHealNum + " medical kit";
-			} else if (m_starRequirment[2 * index] == 3) {
+			} else if (m_starRequirment[2 * index] == (int)RequirementData.KillContinuously) {
 				int nContinueKillingTimes = m_starRequirment[2 * index + 1];
 				m_starText[index + 1].text = "Kill " + nContinueKillingTimes + " enemies continuously";
 				m_accountStarLabels[index + 1].text = "Kill " + nContinueKillingTimes + " enemies continuously";
-			} else if (m_starRequirment[2 * index] == 4) {
+			} else if (m_starRequirment[2 * index] == (int)RequirementData.HeadShot) {
 				int nHeadShootTimes = m_starRequirment[2 * index + 1];
 				m_starText[index + 1].text = "Headshot " + nHeadShootTimes + " times";
 				m_accountStarLabels[index + 1].text = "Headshot " + nHeadShootTimes + " times";
-			} else if (m_starRequirment[2 * index] == 5) {
+			} else if (m_starRequirment[2 * index] == (int)RequirementData.HealthPoint) {
 				int nHealthPoint = m_starRequirment[2 * index + 1];
 				m_starText[index + 1].text = "Finish the mission with at least " + nHealthPoint + "% health point";
 				m_accountStarLabels[index + 1].text = "Finish the mission with at least " + nHealthPoint + "% health point";
-			} else if (m_starRequirment[2 * index] == 6) {
+			} else if (m_starRequirment[2 * index] == (int)RequirementData.DestroyUnmannedPlane) {
 				m_starText[index + 1].text = "Dstroy an unmanned plane";
 				m_accountStarLabels[index + 1].text = "Dstroy an unmanned plane";
-			} else if (m_starRequirment[2 * index] == 7) {
+			} else if (m_starRequirment[2 * index] == (int)RequirementData.DestroyRobot) {
 				m_starText[index + 1].text = "Destroy a Robot";
 				m_accountStarLabels[index + 1].text = "Destroy a Robot";
-			} else if (m_starRequirment[2 * index] == 8) {
+			} else if (m_starRequirment[2 * index] == (int)RequirementData.EquipTwoMercenaries) {
 				m_starText[index + 1].text = "Equip two mercenaries";
 				m_accountStarLabels[index + 1].text = "Equip two mercenaries";
-			} else if (m_starRequirment[2 * index] == 9) {
+			} else if (m_starRequirment[2 * index] == (int)RequirementData.TimeLimit) {
 				int nFinishedTime = m_starRequirment[2 * index + 1];
 				m_starText[index + 1].text = "Finish the mission in " + nFinishedTime + " minutes";
 				m_accountStarLabels[index + 1].text = "Finish the mission in " + nFinishedTime + " minutes";
@@ -631,7 +631,7 @@ public class FightUIManager : MonoBehaviour
 			m_currentGetStarNum += 1;
 			m_star[0].SetActive(true);
 			m_accountStars[0].SetActive(true);
-			SetStarNum(10, m_timeFromBegin / (float)60);
+			SetStarNum(10, m_timeFromBegin / 60f);
 		}
 		
 		for (int index = 0; index < 2; index++) {
@@ -791,7 +791,7 @@ public class FightUIManager : MonoBehaviour
 			m_crossShoot.SetActive(false);
 		} else {
 			m_cross.SetActive(false);
-			if (PlayerShootF.instance.m_gunData[0].Type == 2 && !PlayerShootF.instance.m_isRocketInHand) {
+			if (PlayerShootF.instance.m_gunData[0].Type == (int)GunType.sniperRifle && !PlayerShootF.instance.m_isRocketInHand) {
 				m_crossShoot.SetActive(false);
 			} else {
 				m_crossShoot.SetActive(true);
@@ -829,7 +829,7 @@ public class FightUIManager : MonoBehaviour
 			m_crossShoot.SetActive(false);
 		} else {
 			m_cross.SetActive(false);
-			if (PlayerShootF.instance.m_gunData[0].Type == 2 && !PlayerShootF.instance.m_isRocketInHand) {
+			if (PlayerShootF.instance.m_gunData[0].Type == (int)GunType.sniperRifle && !PlayerShootF.instance.m_isRocketInHand) {
 				m_crossShoot.SetActive(false);
 			} else {
 				m_crossShoot.SetActive(true);
@@ -1023,7 +1023,7 @@ public class FightUIManager : MonoBehaviour
 	/// <summary>
 	/// 显示枪
 	/// </summary>
-	public void ShowGun(int firstGunID, int second)
+	public void ShowGun(int firstGunID, int secondGunID)
 	{
 		for (int index = 0; index < m_firstGun.Length; index++) {
 			if (index == firstGunID) {
@@ -1032,7 +1032,7 @@ public class FightUIManager : MonoBehaviour
 				m_firstGun[index].SetActive(false);
 			}
 			
-			if (index == second) {
+			if (index == secondGunID) {
 				m_secondGun[index].SetActive(true);
 			} else {
 				m_secondGun[index].SetActive(false); 
