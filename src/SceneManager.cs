@@ -66,7 +66,7 @@ public class SceneManager : MonoBehaviour {
 	
 	public int[]              m_mercenaryTempID;             // 临时记录上阵伙伴的id信息
 	/// <summary>
-	/// Indexed by each MercenaryData Id cast to int.
+	/// Indexed by each MercenaryData Id.
 	/// </summary>
 	public GameObject[]       m_mercenary;       // 存储佣兵的预制
 	
@@ -123,11 +123,11 @@ public class SceneManager : MonoBehaviour {
 		// Searches until the first missing name: with Mission1 to Mission3 present and Mission4
 		// absent, three missions are stored.
 		int i = 1;
-		GameObject p = GameObject.Find("Scene/Mission" + i);
-		while (p != null) {
+		GameObject mission = GameObject.Find("Scene/Mission" + i);
+		while (mission != null) {
 			i++;
-			m_mission_arr.Add(p);
-			p = GameObject.Find("Scene/Mission" + i);
+			m_mission_arr.Add(mission);
+			mission = GameObject.Find("Scene/Mission" + i);
 		}
 
 
@@ -151,8 +151,8 @@ public class SceneManager : MonoBehaviour {
 	/// </summary>
 	void GeneratePlayer() {
 
-		GameObject p = GameObject.Find ("Scene/StartPosition");
-		GameObject playerTemp = (GameObject)Instantiate (m_player, p.transform.position, p.transform.rotation);
+		GameObject startPos = GameObject.Find ("Scene/StartPosition");
+		GameObject playerTemp = (GameObject)Instantiate (m_player, startPos.transform.position, startPos.transform.rotation);
 
 	    //摄像机锁定玩家
 		GameObject cameraTemp = GameObject.Find("Main Camera");
@@ -170,8 +170,8 @@ public class SceneManager : MonoBehaviour {
 		if (m_mercenaryData.Length > 0) {
 			for (int i = 0; i < m_mercenaryData.Length; i++) {
 				
-				GameObject p = GameObject.Find("Scene/Mission" + m_currentMissionNum + "/Mercenary" + (i + 1));
-				GameObject mercenTemp = Instantiate(m_mercenary[( int )m_mercenaryData[i].Id],p.transform.position, p.transform.rotation) as GameObject;
+				GameObject mercenaryPos = GameObject.Find("Scene/Mission" + m_currentMissionNum + "/Mercenary" + (i + 1));
+				GameObject mercenTemp = Instantiate(m_mercenary[m_mercenaryData[i].Id],mercenaryPos.transform.position, mercenaryPos.transform.rotation) as GameObject;
 				
 				if (m_mercenaryData[i].Id == 2) {
 					mercenTemp.GetComponent<MercenaryRobotMove>().SetID(i);
@@ -293,9 +293,9 @@ public class SceneManager : MonoBehaviour {
         GameObject enemy = Instantiate(m_enemyType[type - 1], nextEnemy.position, nextEnemy.rotation) as GameObject;
 		
 		
-        if (type == 8) {
+        if (type == (int)HumanType.jijia_8) {
             enemy.GetComponent<EnemyRobotMovement>().SetInfo(nextEnemy);
-        } else if (type == 11) {
+        } else if (type == (int)HumanType.unmannedPlane_11) {
             enemy.GetComponent<EnemyUnmannedPlaneMove>().SetInfo(nextEnemy);
         } else {
             enemy.GetComponent<EnemyMovement>().SetInfo(nextEnemy);
@@ -337,8 +337,8 @@ public class SceneManager : MonoBehaviour {
                 bool isNumWake = robot.GetComponent<EnemyStartPosition>().m_robotInfo.m_isNumToAwake;
                 if (isNumWake)
                 {
-                    int num = robot.GetComponent<EnemyStartPosition>().m_robotInfo.m_numToAwake;
-                    if (m_enemyDownNum >= num)
+                    int numToAwake = robot.GetComponent<EnemyStartPosition>().m_robotInfo.m_numToAwake;
+                    if (m_enemyDownNum >= numToAwake)
                     {
                         allRobot[i].GetComponent<EnemyRobotMovement>().SetActive();
                     }
@@ -397,11 +397,11 @@ public class SceneManager : MonoBehaviour {
                         {
                             if (deathEnemy==m_missioinInfo.m_belongToBoss [i])
                             {
-                                Transform pos1 = m_missioinInfo.m_belongToBoss[i];
-                                int rightEnemyType = ( int )pos1.GetComponent<EnemyStartPosition>().m_myType;
-                                GameObject enemy = Instantiate(m_enemyType[rightEnemyType], pos1.position, pos1.rotation) as GameObject;
+                                Transform addPos = m_missioinInfo.m_belongToBoss[i];
+                                int rightEnemyType = ( int )addPos.GetComponent<EnemyStartPosition>().m_myType;
+                                GameObject enemy = Instantiate(m_enemyType[rightEnemyType], addPos.position, addPos.rotation) as GameObject;
     							
-                                enemy.GetComponent<EnemyMovement>().SetInfo(pos1);
+                                enemy.GetComponent<EnemyMovement>().SetInfo(addPos);
                                 break;
                             }
                         }
@@ -525,11 +525,11 @@ public class SceneManager : MonoBehaviour {
         // Uses type minus one and the same type 8 and 11 branches as GenerateNextEnemy.
         GameObject enemy = Instantiate(m_enemyType[rightEnemyType - 1], firstPos.position, firstPos.rotation) as GameObject;
 
-        if (rightEnemyType == 8)
+        if (rightEnemyType == (int)HumanType.jijia_8)
         {
             enemy.GetComponent<EnemyRobotMovement>().SetInfo(firstPos);
         }
-        else if (rightEnemyType == 11)
+        else if (rightEnemyType == (int)HumanType.unmannedPlane_11)
         {
             enemy.GetComponent<EnemyUnmannedPlaneMove>().SetInfo(firstPos);
         }
