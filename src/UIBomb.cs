@@ -24,7 +24,7 @@ public class UIBomb : MonoBehaviour {
 			//冷却
 			if(!PlayerShootF.instance.m_isBombCoolDown){
 				m_timer += Time.deltaTime;
-				RocketCD();
+				BombCD();
 			}
 			
 			if(m_timer>=m_bombCDTime){
@@ -34,7 +34,7 @@ public class UIBomb : MonoBehaviour {
 			
 		}
 	}
-	void RocketCD(){
+	void BombCD(){
 		m_bombSprite.fillAmount = m_timer/m_bombCDTime;
 	}
 	
