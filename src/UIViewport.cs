@@ -44,10 +44,10 @@ public class UIViewport : MonoBehaviour
 		);
 
 		// With fullSize 1 and the rect above, the orthographic size becomes 0.5.
-		float param = fullSize * rect.height;
+		float size = fullSize * rect.height;
 
 		// Assigns only on change, so an unchanged frame writes nothing.
 		if (rect != mCam.rect) mCam.rect = rect;
-		if (mCam.orthographicSize != param) mCam.orthographicSize = param;
+		if (mCam.orthographicSize != size) mCam.orthographicSize = size;
 	}
 }
