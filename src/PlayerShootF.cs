@@ -324,20 +324,20 @@ public class PlayerShootF : MonoBehaviour
 
         if (Physics.Raycast(m_ray, out m_hit, float.PositiveInfinity))        //射线检查是否射中目标
         {
-            Transform lootRoot = m_hit.collider.transform.root;       //射击对象
-            if (lootRoot.CompareTag("enemy"))                         //目标标记为敌人
+            Transform hitRoot = m_hit.collider.transform.root;       //射击对象
+            if (hitRoot.CompareTag("enemy"))                         //目标标记为敌人
             {
-                lootRoot.GetComponent<EnemyMovement>().StartShowHeadInfo();  //显示敌人信息
+                hitRoot.GetComponent<EnemyMovement>().StartShowHeadInfo();  //显示敌人信息
                 FightUIManager.instance.SetCrossRed();                       //射中目标，ui的准星设置为红色
             }
-            else if (lootRoot.CompareTag("EnemyRobot"))
+            else if (hitRoot.CompareTag("EnemyRobot"))
             {
-                lootRoot.GetComponent<EnemyRobotMovement>().StartShowHeadInfo();   //机器人显示信息
+                hitRoot.GetComponent<EnemyRobotMovement>().StartShowHeadInfo();   //机器人显示信息
                 FightUIManager.instance.SetCrossRed();                             //射中目标，ui的准星设置为红色
             }
             else if (m_hit.collider.CompareTag("EnemyUnmannedPlane"))
             {
-                lootRoot.GetComponent<EnemyUnmannedPlaneMove>().StartShowHeadInfo();   //无人机显示信息
+                hitRoot.GetComponent<EnemyUnmannedPlaneMove>().StartShowHeadInfo();   //无人机显示信息
                 FightUIManager.instance.SetCrossRed();                        
             }
             else
@@ -399,7 +399,7 @@ public class PlayerShootF : MonoBehaviour
             m_guns[m_gunData[0].Id].SetActive(false);         //把枪隐藏并且显示炸弹 
             PlayerMovementsF.instance.PickBomb();
             m_isBombInHand = true;
-            m_bombCreate =(GameObject) Instantiate(bombPrefab.gameObject);  //生成炸弹
+            m_bombCreate =(GameObject) Instantiate(bombPrefab);  //生成炸弹
             m_bombCreate.GetComponent<BombSelf>().m_isByPlayer = true;
             m_bombCreate.transform.position = m_bombCreatePos.transform.position;
             m_bombCreate.transform.parent = m_bombCreatePos.transform;
@@ -579,8 +579,8 @@ public class PlayerShootF : MonoBehaviour
                             m_hit.collider.transform.root.GetComponent<EnemyHealth>().TakeDamage(_damage, m_ray.direction, m_hit.collider.rigidbody, m_hit.point, true,m_gunType);
                             if (!m_hit.collider.transform.root.GetComponent<EnemyHealth>().m_isDead)
                             {
-                                EnemyHealth lootCube = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
-                                float armor = lootCube.GetEnemyArmor();
+                                EnemyHealth enemyHealth = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
+                                float armor = enemyHealth.GetEnemyArmor();
                                 _damage /= (1 + armor);
                                 Vector3 v = m_hit.point;
                                 v = m_camera.WorldToScreenPoint(v);
@@ -595,8 +595,8 @@ public class PlayerShootF : MonoBehaviour
                             m_hit.collider.transform.root.GetComponent<EnemyHealth>().TakeDamage(_damage, m_ray.direction, m_hit.collider.rigidbody,m_hit.point,false,m_gunType);
                             if (!m_hit.collider.transform.root.GetComponent<EnemyHealth>().m_isDead)
                             {
-                                EnemyHealth lootCube = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
-                                float armor = lootCube.GetEnemyArmor();
+                                EnemyHealth enemyHealth = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
+                                float armor = enemyHealth.GetEnemyArmor();
                                 _damage /= (1 + armor);
                                 Vector3 v = m_hit.point;
                                 v = m_camera.WorldToScreenPoint(v);
@@ -616,8 +616,8 @@ public class PlayerShootF : MonoBehaviour
                             m_hit.collider.transform.root.GetComponent<EnemyHealth>().TakeDamage(_damage, m_ray.direction, m_hit.collider.rigidbody, m_hit.point, true, m_gunType);
                             if (!m_hit.collider.transform.root.GetComponent<EnemyHealth>().m_isDead)
                             {
-                                EnemyHealth lootCube = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
-                                float armor = lootCube.GetEnemyArmor();
+                                EnemyHealth enemyHealth = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
+                                float armor = enemyHealth.GetEnemyArmor();
                                 _damage /= (1 + armor);
                                 Vector3 v = m_hit.point;
                                 v = m_camera.WorldToScreenPoint(v);
@@ -632,8 +632,8 @@ public class PlayerShootF : MonoBehaviour
                             m_hit.collider.transform.root.GetComponent<EnemyHealth>().TakeDamage(_damage, m_ray.direction, m_hit.collider.rigidbody, m_hit.point, false, m_gunType);
                             if (!m_hit.collider.transform.root.GetComponent<EnemyHealth>().m_isDead)
                             {
-                                EnemyHealth lootCube = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
-                                float armor = lootCube.GetEnemyArmor();
+                                EnemyHealth enemyHealth = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
+                                float armor = enemyHealth.GetEnemyArmor();
                                 _damage /= (1 + armor);
                                 Vector3 v = m_hit.point;
                                 v = m_camera.WorldToScreenPoint(v);
@@ -1073,8 +1073,7 @@ public class PlayerShootF : MonoBehaviour
         }
                 m_isChangeGunCoolDown = false;
                 UIChangeGunCountDown.instance.StartCountDown();
-                GunData tempData = new GunData();
-                tempData = m_gunData[0];
+                GunData tempData = m_gunData[0];
                 m_gunData[0] = m_gunData[1];
                 m_gunData[1] = tempData;
                 if (m_isFirstGun)     //切换枪械时保存上一把枪还有多少子弹、
@@ -1226,7 +1225,7 @@ public class PlayerShootF : MonoBehaviour
         GameObject bomber = Instantiate(m_bomberPrefab, m_bomberPoints[0].position, m_bomberPoints[0].rotation) as GameObject;  //生成战机
         bomber.AddComponent<SplineController>();              //战机添加插值组件挂载
         SplineController splineController = bomber.GetComponent<SplineController>();
-        splineController.SplineRoot = m_bomberRoot as GameObject;
+        splineController.SplineRoot = m_bomberRoot;
         splineController.AutoClose = false;
         splineController.mTransforms = m_bomberPoints;
         BomberMove bomberMove = bomber.AddComponent<BomberMove>();           //战机添加战机设置完成后的节奏组件挂载
