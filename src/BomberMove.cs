@@ -27,8 +27,7 @@ public class BomberMove : MonoBehaviour {
 	void Update () {
 		m_currentTime += Time.deltaTime/m_allTime;
 
-        Vector3 videoSpeed = m_spline.getPointAtTime (m_currentTime);
-        transform.position = videoSpeed;
+        transform.position = m_spline.getPointAtTime (m_currentTime);
 
         //朝向转动
         m_timer += Time.deltaTime/m_allTime;

@@ -34,9 +34,9 @@ public class CameraTest : MonoBehaviour {
 		{
             if(!PlayerHealth.instance.m_isDead && !m_target.GetComponent<PlayerShootF>().m_isStandUp)
             {
-                float angle = transform.eulerAngles.y;                                             // 获取一个USE就瞄准的角度
+                float angleY = transform.eulerAngles.y;                                             // 获取一个USE就瞄准的角度
                 float angleX = transform.eulerAngles.x;                                            // x方向的角度
-                Quaternion qua = Quaternion.Euler(angleX, angle, 0.0f);
+                Quaternion cameraRotation = Quaternion.Euler(angleX, angleY, 0.0f);
                 Vector3 offsetPos = Vector3.zero;
                 float radian = (transform.eulerAngles.y + 90.0f) / 180.0f * Mathf.PI;
                 // 需要单独判断，只有转动大于150角度时，需要减去360度
@@ -52,14 +52,13 @@ public class CameraTest : MonoBehaviour {
                 m_currentOffset.z = Mathf.LerpAngle(m_currentOffset.z, offsetPos.z, m_moveDamping * Time.deltaTime);
 
                 transform.position = m_target.position + m_currentOffset;
-                transform.position -= qua * Vector3.forward * m_distance;
+                transform.position -= cameraRotation * Vector3.forward * m_distance;
                 transform.position = new Vector3(transform.position.x, transform.position.y + m_height, transform.position.z);              // 注：一开始x position 39，y position 28   
             }
 
 		}
         else if(SceneManager.Instance.GetCameraFollow() == true)
         {
-            Quaternion rotation = transform.rotation;
             // 观察敌方
             if (m_target != null)
             {
@@ -76,8 +75,7 @@ public class CameraTest : MonoBehaviour {
                     transform.LookAt(m_target.position + new Vector3(0.0f, 5.0f, 0.0f));
                 }
                 float distance = Vector3.Distance(transform.position, m_target.transform.position);
-                float tempFieldOfView = 964.3f / distance + 1.3f;
-                this.GetComponent<Camera>().fieldOfView = tempFieldOfView;
+                this.GetComponent<Camera>().fieldOfView = 964.3f / distance + 1.3f;
             }
 
         }

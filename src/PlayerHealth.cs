@@ -30,7 +30,7 @@ public class PlayerHealth : MonoBehaviour
     public bool m_isHealthPackCoolDown;
     public bool m_isDead;
     public Rigidbody m_rigid;   
-    private Transform[] m_pos;
+    private Transform[] m_bones;
     private Vector3[] m_rigidPos;
 
     /// <summary>
@@ -63,8 +63,8 @@ public class PlayerHealth : MonoBehaviour
         m_isHealthPackCoolDown = true;
         m_isDead = false;
         //人物骨骼
-        m_pos = PlayerMovementsF.instance.GetMyBones();
-        m_rigidPos = new Vector3[m_pos.Length];
+        m_bones = PlayerMovementsF.instance.GetMyBones();
+        m_rigidPos = new Vector3[m_bones.Length];
 
         //复活时间与费用
         m_currentResurrectionMoney = 10;
@@ -150,8 +150,7 @@ public class PlayerHealth : MonoBehaviour
             m_currentHealth = m_startingHealth;
         }      
         m_addBloodParticle.SetActive(true);
-        float percent = m_currentHealth / m_startingHealth;
-        FightUIManager.instance.SetHealthBloodBarPercent(percent);
+        FightUIManager.instance.SetHealthBloodBarPercent(m_currentHealth / m_startingHealth);
 
 
         
@@ -198,8 +197,7 @@ public class PlayerHealth : MonoBehaviour
             m_currentHealth = m_startingHealth;
         }
         m_addBloodParticle.SetActive(true);
-        float zhi = m_currentHealth / m_startingHealth;
-        FightUIManager.instance.SetHealthBloodBarPercent(zhi);
+        FightUIManager.instance.SetHealthBloodBarPercent(m_currentHealth / m_startingHealth);
     }
 
     /// <summary>
@@ -243,10 +241,8 @@ public class PlayerHealth : MonoBehaviour
 
     public void HealthPointLeft()
     {
-        float currentHealthPoint = m_currentHealth;
-        float startHealthPoint = m_startingHealth;
         // Truncated percent: 33.7 of 100 reports 33.
-        int percent = (int)(currentHealthPoint / startHealthPoint * 100);
+        int percent = (int)(m_currentHealth / m_startingHealth * 100);
         FightUIManager.instance.SetStarNum(6, percent);
     }
 
@@ -268,9 +264,9 @@ public class PlayerHealth : MonoBehaviour
     /// </summary>
     IEnumerator PlayerShake()
     {
-        for (int i = 0;i<m_pos.Length;i++)
+        for (int i = 0;i<m_bones.Length;i++)
         {
-            m_rigidPos[i] = m_pos[i].position;                    
+            m_rigidPos[i] = m_bones[i].position;                    
         }
 
          StartRagdoll();
