@@ -79,8 +79,8 @@ public class BombSelf : MonoBehaviour {
 	
 	//检测距离
 	void DetectiveDistance(){
-		GameObject sound1 = Instantiate(m_explodeAudio) as GameObject;
-		sound1.transform.position = transform.position;
+		GameObject explodeAudio = Instantiate(m_explodeAudio) as GameObject;
+		explodeAudio.transform.position = transform.position;
 		
 		
 		GameObject [] Enemys = GameObject.FindGameObjectsWithTag("enemy");

@@ -4,10 +4,10 @@ public class MetalSound : MonoBehaviour {
 
 	public AudioSource [] m_sound;
 	public void Play(){
-		int num = Random.Range(0,m_sound.Length);
-		if(m_sound[num].isPlaying){
+		int index = Random.Range(0,m_sound.Length);
+		if(m_sound[index].isPlaying){
 			return;
 		}
-		m_sound[num].Play();
+		m_sound[index].Play();
 	}
 }

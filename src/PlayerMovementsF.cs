@@ -85,15 +85,15 @@ public class PlayerMovementsF : MonoBehaviour
     {
         m_destinatinoArr.Clear();
         int i = 1;
-        int num = SceneManager.Instance.GetCurrentMissionTh();
+        int missionNum = SceneManager.Instance.GetCurrentMissionTh();
         // Points must be numbered from p1 with no gaps, because the search stops at the first
         // missing name and drops every later point.
-        GameObject targetPosition = GameObject.Find("Scene/Mission" + num + "/PlayerPosition/p" + i);
+        GameObject targetPosition = GameObject.Find("Scene/Mission" + missionNum + "/PlayerPosition/p" + i);
         while (targetPosition != null)
         {
             i++;
             m_destinatinoArr.Add(targetPosition);
-            targetPosition = GameObject.Find("Scene/Mission" + num + "/PlayerPosition/p" + i);
+            targetPosition = GameObject.Find("Scene/Mission" + missionNum + "/PlayerPosition/p" + i);
         }
     }
 
@@ -408,13 +408,13 @@ public class PlayerMovementsF : MonoBehaviour
         // Fills m_FaceTo from the same point objects as m_destinatinoArr.
         m_FaceTo.Clear();
         int i = 1;
-        int num = SceneManager.Instance.GetCurrentMissionTh();
-        GameObject targetPosition = GameObject.Find("Scene/Mission" + num + "/PlayerPosition/p" + i);
+        int missionNum = SceneManager.Instance.GetCurrentMissionTh();
+        GameObject targetPosition = GameObject.Find("Scene/Mission" + missionNum + "/PlayerPosition/p" + i);
         while (targetPosition != null)
         {
             i++;
             m_FaceTo.Add(targetPosition);
-            targetPosition = GameObject.Find("Scene/Mission" + num + "/PlayerPosition/p" + i);
+            targetPosition = GameObject.Find("Scene/Mission" + missionNum + "/PlayerPosition/p" + i);
         }
     }
 

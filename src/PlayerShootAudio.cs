@@ -13,20 +13,20 @@ public class PlayerShootAudio : MonoBehaviour
 		instance = this;
 	}
 	
-	public void Play(int currentGunType)
+	public void Play(int soundState)
 	{
 		//霰弹枪比较特殊，即使他的声音很大声，也会进行播放，不会让之占有而不播放
-		if (currentGunType == 4)
+		if (soundState == (int)PlayerSoundState.ShotGunSchiting)
 		{
-			m_shootAudio[currentGunType].Play();
+			m_shootAudio[soundState].Play();
 		}
 		else
 		{
-			if (m_shootAudio[currentGunType].isPlaying)
+			if (m_shootAudio[soundState].isPlaying)
 			{
 				return;
 			}
-			m_shootAudio[currentGunType].Play();
+			m_shootAudio[soundState].Play();
 		}
 	}
 	

@@ -15,7 +15,7 @@ public class StrayBulletAudioManager : MonoBehaviour
 	
 	public void Play()
 	{
-		int x = Random.Range(0, m_strayBullet.Length);
-		m_strayBullet[x].Play();
+		int index = Random.Range(0, m_strayBullet.Length);
+		m_strayBullet[index].Play();
 	}
 }
