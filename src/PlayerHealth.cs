@@ -140,7 +140,7 @@ public class PlayerHealth : MonoBehaviour
         m_healthPackNum--;
         m_useHealthPackNum++;
 
-        FightUIManager.instance.SetStarNum(3, m_useHealthPackNum);
+        FightUIManager.instance.SetStarNum((int)StarRequirment.medicalKit, m_useHealthPackNum);
 
         // The heal is truncated to whole points and capped at maximum: 50 of 100 plus 70 gives
         // 120, which is clamped to 100.
@@ -243,7 +243,7 @@ public class PlayerHealth : MonoBehaviour
     {
         // Truncated percent: 33.7 of 100 reports 33.
         int percent = (int)(m_currentHealth / m_startingHealth * 100);
-        FightUIManager.instance.SetStarNum(6, percent);
+        FightUIManager.instance.SetStarNum((int)StarRequirment.healthPoint, percent);
     }
 
 

@@ -424,7 +424,7 @@ public class PlayerShootF : MonoBehaviour
             m_bombNum--;
             UIBomb.instance.SetBombNum(m_bombNum);
             m_useBombNum++;
-            FightUIManager.instance.SetStarNum(1, m_useBombNum);   //使用炸弹数量
+            FightUIManager.instance.SetStarNum((int)StarRequirment.bomb, m_useBombNum);   //使用炸弹数量
         }
     }
 
@@ -491,7 +491,7 @@ public class PlayerShootF : MonoBehaviour
                 UIRocket.instance.SetRocketNum(m_rocketNum);           //显示火箭弹数量
             }
             m_useRocketNum++;
-            FightUIManager.instance.SetStarNum(2, m_useRocketNum);   //使用火箭弹数量
+            FightUIManager.instance.SetStarNum((int)StarRequirment.rocket, m_useRocketNum);   //使用火箭弹数量
         }
     }
 
