@@ -164,7 +164,7 @@ public class PlayerMovementsF : MonoBehaviour
         // arrival check in Update takes over.
         if ((transform.position - ((GameObject)m_destinatinoArr[m_currentPointNumber]).transform.position).magnitude > 0.5f)
         {
-            m_anim.SetInteger(m_hash.m_state, 3);
+            m_anim.SetInteger(m_hash.m_state, (int)ActionType.run);
         }
     }
 
@@ -235,11 +235,11 @@ public class PlayerMovementsF : MonoBehaviour
     {
         if (m_isRunToRight)
         {
-            m_anim.SetInteger(m_hash.m_state, 12);
+            m_anim.SetInteger(m_hash.m_state, (int)ActionType.slideRight);
         }
         else
         {
-            m_anim.SetInteger(m_hash.m_state, 11);
+            m_anim.SetInteger(m_hash.m_state, (int)ActionType.slideLeft);
         }
     }
 
@@ -265,7 +265,7 @@ public class PlayerMovementsF : MonoBehaviour
         m_camera.transform.parent = null;
         FightUIManager.instance.SetMainGameraView(60);
         //更换弹夹
-        m_anim.SetInteger(m_hash.m_state, 10);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.changeMagazine);
     }
 
     public void SceneSucessHide()
@@ -283,17 +283,17 @@ public class PlayerMovementsF : MonoBehaviour
     {
         PlayerShootF.instance.m_isStandUp = true;
         //射击中
-        m_anim.SetInteger(m_hash.m_state, 6);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.shootRight);
 
     }
     public void AimAnim()//瞄准
     {
-        m_anim.SetInteger(m_hash.m_state, 5);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.aimRight);
     }
     public void RunAnim()
     {
         //跑动
-        m_anim.SetInteger(m_hash.m_state, 3);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.run);
     }
 
     public void MoveTorRight()
@@ -347,7 +347,7 @@ public class PlayerMovementsF : MonoBehaviour
             FightUIManager.instance.HideArrow(ArrowDirection.right);
         }
         m_isMove = true;
-        m_anim.SetInteger(m_hash.m_state, 3);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.run);
         SetDestination();
     }
 
@@ -399,7 +399,7 @@ public class PlayerMovementsF : MonoBehaviour
 
 
         m_isMove = true;
-        m_anim.SetInteger(m_hash.m_state, 3);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.run);
         SetDestination();
     }
 
@@ -424,7 +424,7 @@ public class PlayerMovementsF : MonoBehaviour
         m_isUnderControl = true;
         // Cover always faces +90 yaw whichever way the player came; state 4 is the cover pose.
         transform.rotation = Quaternion.Euler(transform.eulerAngles.x, 90, transform.eulerAngles.z);
-        m_anim.SetInteger(m_hash.m_state, 4);       
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.squatRight);       
     }
     public void PickBomb()
     {
@@ -433,25 +433,25 @@ public class PlayerMovementsF : MonoBehaviour
         FightUIManager.instance.SetSniperScope(false);
         m_camera.transform.parent = null;
         FightUIManager.instance.SetMainGameraView(60);
-        m_anim.SetInteger(m_hash.m_state, 7);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.pickBomb);
         m_anim.SetTrigger(m_hash.m_pickBombTrigger);
     }
     public void HoldBomb()
     {
-        m_anim.SetInteger(m_hash.m_state, 8);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.holdBomb);
     }
     public void ThrowBomb()
     {
-        m_anim.SetInteger(m_hash.m_state, 9);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.throwBomb);
     }
 
     public void HoldRocket()
     {
-        m_anim.SetInteger(m_hash.m_state, 16);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.holdRocketRight);
     }
     public void LaunchRocket()
     {
-        m_anim.SetInteger(m_hash.m_state, 17);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.launchRocketRight);
     }
 
     //到达目标点的剩余距离
@@ -542,7 +542,7 @@ public class PlayerMovementsF : MonoBehaviour
     IEnumerator Victory()
     {
         yield return new WaitForSeconds(1);
-        m_anim.SetInteger(m_hash.m_state, 41);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.victory);
 
     }
 
@@ -560,7 +560,7 @@ public class PlayerMovementsF : MonoBehaviour
     {
         // Shows the radio prop before the report animation, state 39.
         m_interphone.SetActive(true);
-        m_anim.SetInteger(m_hash.m_state, 39);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.report);
     }
 
     //设置速度
@@ -572,7 +572,7 @@ public class PlayerMovementsF : MonoBehaviour
     public void OverTheShelter()
     {
         //翻越动画
-        m_anim.SetInteger(m_hash.m_state, 42);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.overTheShelter);
         
     }
     public void Stop()
@@ -580,7 +580,7 @@ public class PlayerMovementsF : MonoBehaviour
         // Interrupts only the ShootRight state on layer 0, returning it to aim.
         if(m_anim.GetCurrentAnimatorStateInfo(0).IsName("ShootRight"))
         {
-            m_anim.SetInteger(m_hash.m_state, 5);
+            m_anim.SetInteger(m_hash.m_state, (int)ActionType.aimRight);
         }
     }
 
