@@ -582,11 +582,11 @@ public class PlayerShootF : MonoBehaviour
                                 EnemyHealth enemyHealth = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
                                 float armor = enemyHealth.GetEnemyArmor();
                                 _damage /= (1 + armor);
-                                Vector3 v = m_hit.point;
-                                v = m_camera.WorldToScreenPoint(v);
-                                v=m_uicamera.ScreenToWorldPoint(v);
-                                v.z = 0;
-                                FightUIManager.instance.ShowDamagerNum((int)_damage,true,v);
+                                Vector3 damageNumPos = m_hit.point;
+                                damageNumPos = m_camera.WorldToScreenPoint(damageNumPos);
+                                damageNumPos=m_uicamera.ScreenToWorldPoint(damageNumPos);
+                                damageNumPos.z = 0;
+                                FightUIManager.instance.ShowDamagerNum((int)_damage,true,damageNumPos);
                             }
                         }
                         else
@@ -598,11 +598,11 @@ public class PlayerShootF : MonoBehaviour
                                 EnemyHealth enemyHealth = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
                                 float armor = enemyHealth.GetEnemyArmor();
                                 _damage /= (1 + armor);
-                                Vector3 v = m_hit.point;
-                                v = m_camera.WorldToScreenPoint(v);
-                                v=m_uicamera.ScreenToWorldPoint(v);
-                                v.z = 0;
-                                FightUIManager.instance.ShowDamagerNum((int)_damage, true, v);
+                                Vector3 damageNumPos = m_hit.point;
+                                damageNumPos = m_camera.WorldToScreenPoint(damageNumPos);
+                                damageNumPos=m_uicamera.ScreenToWorldPoint(damageNumPos);
+                                damageNumPos.z = 0;
+                                FightUIManager.instance.ShowDamagerNum((int)_damage, true, damageNumPos);
                             }
                         }
 
@@ -619,11 +619,11 @@ public class PlayerShootF : MonoBehaviour
                                 EnemyHealth enemyHealth = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
                                 float armor = enemyHealth.GetEnemyArmor();
                                 _damage /= (1 + armor);
-                                Vector3 v = m_hit.point;
-                                v = m_camera.WorldToScreenPoint(v);
-                                v=m_uicamera.ScreenToWorldPoint(v);
-                                v.z = 0;
-                                FightUIManager.instance.ShowDamagerNum((int)_damage, false, v);
+                                Vector3 damageNumPos = m_hit.point;
+                                damageNumPos = m_camera.WorldToScreenPoint(damageNumPos);
+                                damageNumPos=m_uicamera.ScreenToWorldPoint(damageNumPos);
+                                damageNumPos.z = 0;
+                                FightUIManager.instance.ShowDamagerNum((int)_damage, false, damageNumPos);
                             }
                         }
                         else
@@ -635,11 +635,11 @@ public class PlayerShootF : MonoBehaviour
                                 EnemyHealth enemyHealth = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
                                 float armor = enemyHealth.GetEnemyArmor();
                                 _damage /= (1 + armor);
-                                Vector3 v = m_hit.point;
-                                v = m_camera.WorldToScreenPoint(v);
-                                v=m_uicamera.ScreenToWorldPoint(v);
-                                v.z = 0;
-                                FightUIManager.instance.ShowDamagerNum((int)_damage, false, v);
+                                Vector3 damageNumPos = m_hit.point;
+                                damageNumPos = m_camera.WorldToScreenPoint(damageNumPos);
+                                damageNumPos=m_uicamera.ScreenToWorldPoint(damageNumPos);
+                                damageNumPos.z = 0;
+                                FightUIManager.instance.ShowDamagerNum((int)_damage, false, damageNumPos);
                             }
                         }
                     }
@@ -661,11 +661,11 @@ public class PlayerShootF : MonoBehaviour
                         {
                             float armor = enemyRobotHealth.GetArmor();
                             _damage /= (1+armor);
-                            Vector3 v = m_hit.point;
-                            v = m_camera.WorldToScreenPoint(v);
-                            v=m_uicamera.ScreenToWorldPoint(v);
-                            v.z = 0;
-                            FightUIManager.instance.ShowDamagerNum((int)_damage, true, v);
+                            Vector3 damageNumPos = m_hit.point;
+                            damageNumPos = m_camera.WorldToScreenPoint(damageNumPos);
+                            damageNumPos=m_uicamera.ScreenToWorldPoint(damageNumPos);
+                            damageNumPos.z = 0;
+                            FightUIManager.instance.ShowDamagerNum((int)_damage, true, damageNumPos);
                         }
                     }
                     else                                                   //非暴击
@@ -680,11 +680,11 @@ public class PlayerShootF : MonoBehaviour
                         {
                             float armor = enemyRobotHealth.GetArmor();
                             _damage /= (1 + armor);
-                            Vector3 v = m_hit.point;
-                            v = m_camera.WorldToScreenPoint(v);
-                            v=m_uicamera.ScreenToWorldPoint(v);
-                            v.z = 0;
-                            FightUIManager.instance.ShowDamagerNum((int)_damage, false, v);
+                            Vector3 damageNumPos = m_hit.point;
+                            damageNumPos = m_camera.WorldToScreenPoint(damageNumPos);
+                            damageNumPos=m_uicamera.ScreenToWorldPoint(damageNumPos);
+                            damageNumPos.z = 0;
+                            FightUIManager.instance.ShowDamagerNum((int)_damage, false, damageNumPos);
                         }
                     }
                     m_hit.collider.transform.root.GetComponent<EnemyRobotHealth>().TakeDamage(_damage,true);
@@ -718,11 +718,11 @@ public class PlayerShootF : MonoBehaviour
                         {
                             float armor = enemyUnmannedPlaneHealth.GetArmor();
                             _damage /= (1 + armor);
-                            Vector3 v = m_hit.point;
-                            v = m_camera.WorldToScreenPoint(v);
-                            v = m_uicamera.ScreenToWorldPoint(v);
-                            v.z = 0;
-                            FightUIManager.instance.ShowDamagerNum((int)_damage, true, v);
+                            Vector3 damageNumPos = m_hit.point;
+                            damageNumPos = m_camera.WorldToScreenPoint(damageNumPos);
+                            damageNumPos = m_uicamera.ScreenToWorldPoint(damageNumPos);
+                            damageNumPos.z = 0;
+                            FightUIManager.instance.ShowDamagerNum((int)_damage, true, damageNumPos);
                         }
                     }
                     else                                                   //非暴击
@@ -733,11 +733,11 @@ public class PlayerShootF : MonoBehaviour
                         {
                             float armor = enemyUnmannedPlaneHealth.GetArmor();
                             _damage /= (1 + armor);
-                            Vector3 v = m_hit.point;
-                            v = m_camera.WorldToScreenPoint(v);
-                            v=m_uicamera.ScreenToWorldPoint(v);
-                            v.z = 0;
-                            FightUIManager.instance.ShowDamagerNum((int)_damage, false, v);
+                            Vector3 damageNumPos = m_hit.point;
+                            damageNumPos = m_camera.WorldToScreenPoint(damageNumPos);
+                            damageNumPos=m_uicamera.ScreenToWorldPoint(damageNumPos);
+                            damageNumPos.z = 0;
+                            FightUIManager.instance.ShowDamagerNum((int)_damage, false, damageNumPos);
                         }
                     }
                     m_hit.collider.transform.root.GetComponent<EnemyUnmannedPlaneHealth>().TakeDamage(_damage,m_ray.direction,m_hit.point,true);
