@@ -324,20 +324,20 @@ public class PlayerShootF : MonoBehaviour
 
         if (Physics.Raycast(m_ray, out m_hit, float.PositiveInfinity))        //射线检查是否射中目标
         {
-            Transform lootRoot = m_hit.collider.transform.root;       //射击对象
-            if (lootRoot.CompareTag("enemy"))                         //目标标记为敌人
+            Transform hitRoot = m_hit.collider.transform.root;       //射击对象
+            if (hitRoot.CompareTag("enemy"))                         //目标标记为敌人
             {
-                lootRoot.GetComponent<EnemyMovement>().StartShowHeadInfo();  //显示敌人信息
+                hitRoot.GetComponent<EnemyMovement>().StartShowHeadInfo();  //显示敌人信息
                 FightUIManager.instance.SetCrossRed();                       //射中目标，ui的准星设置为红色
             }
-            else if (lootRoot.CompareTag("EnemyRobot"))
+            else if (hitRoot.CompareTag("EnemyRobot"))
             {
-                lootRoot.GetComponent<EnemyRobotMovement>().StartShowHeadInfo();   //机器人显示信息
+                hitRoot.GetComponent<EnemyRobotMovement>().StartShowHeadInfo();   //机器人显示信息
                 FightUIManager.instance.SetCrossRed();                             //射中目标，ui的准星设置为红色
             }
             else if (m_hit.collider.CompareTag("EnemyUnmannedPlane"))
             {
-                lootRoot.GetComponent<EnemyUnmannedPlaneMove>().StartShowHeadInfo();   //无人机显示信息
+                hitRoot.GetComponent<EnemyUnmannedPlaneMove>().StartShowHeadInfo();   //无人机显示信息
                 FightUIManager.instance.SetCrossRed();                        
             }
             else
@@ -399,7 +399,7 @@ public class PlayerShootF : MonoBehaviour
             m_guns[m_gunData[0].Id].SetActive(false);         //把枪隐藏并且显示炸弹 
             PlayerMovementsF.instance.PickBomb();
             m_isBombInHand = true;
-            m_bombCreate =(GameObject) Instantiate(bombPrefab.gameObject);  //生成炸弹
+            m_bombCreate =(GameObject) Instantiate(bombPrefab);  //生成炸弹
             m_bombCreate.GetComponent<BombSelf>().m_isByPlayer = true;
             m_bombCreate.transform.position = m_bombCreatePos.transform.position;
             m_bombCreate.transform.parent = m_bombCreatePos.transform;
@@ -424,7 +424,7 @@ public class PlayerShootF : MonoBehaviour
             m_bombNum--;
             UIBomb.instance.SetBombNum(m_bombNum);
             m_useBombNum++;
-            FightUIManager.instance.SetStarNum(1, m_useBombNum);   //使用炸弹数量
+            FightUIManager.instance.SetStarNum((int)StarRequirment.bomb, m_useBombNum);   //使用炸弹数量
         }
     }
 
@@ -491,7 +491,7 @@ public class PlayerShootF : MonoBehaviour
                 UIRocket.instance.SetRocketNum(m_rocketNum);           //显示火箭弹数量
             }
             m_useRocketNum++;
-            FightUIManager.instance.SetStarNum(2, m_useRocketNum);   //使用火箭弹数量
+            FightUIManager.instance.SetStarNum((int)StarRequirment.rocket, m_useRocketNum);   //使用火箭弹数量
         }
     }
 
@@ -579,14 +579,14 @@ public class PlayerShootF : MonoBehaviour
                             m_hit.collider.transform.root.GetComponent<EnemyHealth>().TakeDamage(_damage, m_ray.direction, m_hit.collider.rigidbody, m_hit.point, true,m_gunType);
                             if (!m_hit.collider.transform.root.GetComponent<EnemyHealth>().m_isDead)
                             {
-                                EnemyHealth lootCube = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
-                                float armor = lootCube.GetEnemyArmor();
+                                EnemyHealth enemyHealth = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
+                                float armor = enemyHealth.GetEnemyArmor();
                                 _damage /= (1 + armor);
-                                Vector3 v = m_hit.point;
-                                v = m_camera.WorldToScreenPoint(v);
-                                v=m_uicamera.ScreenToWorldPoint(v);
-                                v.z = 0;
-                                FightUIManager.instance.ShowDamagerNum((int)_damage,true,v);
+                                Vector3 damageNumPos = m_hit.point;
+                                damageNumPos = m_camera.WorldToScreenPoint(damageNumPos);
+                                damageNumPos=m_uicamera.ScreenToWorldPoint(damageNumPos);
+                                damageNumPos.z = 0;
+                                FightUIManager.instance.ShowDamagerNum((int)_damage,true,damageNumPos);
                             }
                         }
                         else
@@ -595,14 +595,14 @@ public class PlayerShootF : MonoBehaviour
                             m_hit.collider.transform.root.GetComponent<EnemyHealth>().TakeDamage(_damage, m_ray.direction, m_hit.collider.rigidbody,m_hit.point,false,m_gunType);
                             if (!m_hit.collider.transform.root.GetComponent<EnemyHealth>().m_isDead)
                             {
-                                EnemyHealth lootCube = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
-                                float armor = lootCube.GetEnemyArmor();
+                                EnemyHealth enemyHealth = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
+                                float armor = enemyHealth.GetEnemyArmor();
                                 _damage /= (1 + armor);
-                                Vector3 v = m_hit.point;
-                                v = m_camera.WorldToScreenPoint(v);
-                                v=m_uicamera.ScreenToWorldPoint(v);
-                                v.z = 0;
-                                FightUIManager.instance.ShowDamagerNum((int)_damage, true, v);
+                                Vector3 damageNumPos = m_hit.point;
+                                damageNumPos = m_camera.WorldToScreenPoint(damageNumPos);
+                                damageNumPos=m_uicamera.ScreenToWorldPoint(damageNumPos);
+                                damageNumPos.z = 0;
+                                FightUIManager.instance.ShowDamagerNum((int)_damage, true, damageNumPos);
                             }
                         }
 
@@ -616,14 +616,14 @@ public class PlayerShootF : MonoBehaviour
                             m_hit.collider.transform.root.GetComponent<EnemyHealth>().TakeDamage(_damage, m_ray.direction, m_hit.collider.rigidbody, m_hit.point, true, m_gunType);
                             if (!m_hit.collider.transform.root.GetComponent<EnemyHealth>().m_isDead)
                             {
-                                EnemyHealth lootCube = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
-                                float armor = lootCube.GetEnemyArmor();
+                                EnemyHealth enemyHealth = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
+                                float armor = enemyHealth.GetEnemyArmor();
                                 _damage /= (1 + armor);
-                                Vector3 v = m_hit.point;
-                                v = m_camera.WorldToScreenPoint(v);
-                                v=m_uicamera.ScreenToWorldPoint(v);
-                                v.z = 0;
-                                FightUIManager.instance.ShowDamagerNum((int)_damage, false, v);
+                                Vector3 damageNumPos = m_hit.point;
+                                damageNumPos = m_camera.WorldToScreenPoint(damageNumPos);
+                                damageNumPos=m_uicamera.ScreenToWorldPoint(damageNumPos);
+                                damageNumPos.z = 0;
+                                FightUIManager.instance.ShowDamagerNum((int)_damage, false, damageNumPos);
                             }
                         }
                         else
@@ -632,14 +632,14 @@ public class PlayerShootF : MonoBehaviour
                             m_hit.collider.transform.root.GetComponent<EnemyHealth>().TakeDamage(_damage, m_ray.direction, m_hit.collider.rigidbody, m_hit.point, false, m_gunType);
                             if (!m_hit.collider.transform.root.GetComponent<EnemyHealth>().m_isDead)
                             {
-                                EnemyHealth lootCube = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
-                                float armor = lootCube.GetEnemyArmor();
+                                EnemyHealth enemyHealth = m_hit.collider.transform.root.GetComponent<EnemyHealth>();
+                                float armor = enemyHealth.GetEnemyArmor();
                                 _damage /= (1 + armor);
-                                Vector3 v = m_hit.point;
-                                v = m_camera.WorldToScreenPoint(v);
-                                v=m_uicamera.ScreenToWorldPoint(v);
-                                v.z = 0;
-                                FightUIManager.instance.ShowDamagerNum((int)_damage, false, v);
+                                Vector3 damageNumPos = m_hit.point;
+                                damageNumPos = m_camera.WorldToScreenPoint(damageNumPos);
+                                damageNumPos=m_uicamera.ScreenToWorldPoint(damageNumPos);
+                                damageNumPos.z = 0;
+                                FightUIManager.instance.ShowDamagerNum((int)_damage, false, damageNumPos);
                             }
                         }
                     }
@@ -661,11 +661,11 @@ public class PlayerShootF : MonoBehaviour
                         {
                             float armor = enemyRobotHealth.GetArmor();
                             _damage /= (1+armor);
-                            Vector3 v = m_hit.point;
-                            v = m_camera.WorldToScreenPoint(v);
-                            v=m_uicamera.ScreenToWorldPoint(v);
-                            v.z = 0;
-                            FightUIManager.instance.ShowDamagerNum((int)_damage, true, v);
+                            Vector3 damageNumPos = m_hit.point;
+                            damageNumPos = m_camera.WorldToScreenPoint(damageNumPos);
+                            damageNumPos=m_uicamera.ScreenToWorldPoint(damageNumPos);
+                            damageNumPos.z = 0;
+                            FightUIManager.instance.ShowDamagerNum((int)_damage, true, damageNumPos);
                         }
                     }
                     else                                                   //非暴击
@@ -680,11 +680,11 @@ public class PlayerShootF : MonoBehaviour
                         {
                             float armor = enemyRobotHealth.GetArmor();
                             _damage /= (1 + armor);
-                            Vector3 v = m_hit.point;
-                            v = m_camera.WorldToScreenPoint(v);
-                            v=m_uicamera.ScreenToWorldPoint(v);
-                            v.z = 0;
-                            FightUIManager.instance.ShowDamagerNum((int)_damage, false, v);
+                            Vector3 damageNumPos = m_hit.point;
+                            damageNumPos = m_camera.WorldToScreenPoint(damageNumPos);
+                            damageNumPos=m_uicamera.ScreenToWorldPoint(damageNumPos);
+                            damageNumPos.z = 0;
+                            FightUIManager.instance.ShowDamagerNum((int)_damage, false, damageNumPos);
                         }
                     }
                     m_hit.collider.transform.root.GetComponent<EnemyRobotHealth>().TakeDamage(_damage,true);
@@ -718,11 +718,11 @@ public class PlayerShootF : MonoBehaviour
                         {
                             float armor = enemyUnmannedPlaneHealth.GetArmor();
                             _damage /= (1 + armor);
-                            Vector3 v = m_hit.point;
-                            v = m_camera.WorldToScreenPoint(v);
-                            v = m_uicamera.ScreenToWorldPoint(v);
-                            v.z = 0;
-                            FightUIManager.instance.ShowDamagerNum((int)_damage, true, v);
+                            Vector3 damageNumPos = m_hit.point;
+                            damageNumPos = m_camera.WorldToScreenPoint(damageNumPos);
+                            damageNumPos = m_uicamera.ScreenToWorldPoint(damageNumPos);
+                            damageNumPos.z = 0;
+                            FightUIManager.instance.ShowDamagerNum((int)_damage, true, damageNumPos);
                         }
                     }
                     else                                                   //非暴击
@@ -733,11 +733,11 @@ public class PlayerShootF : MonoBehaviour
                         {
                             float armor = enemyUnmannedPlaneHealth.GetArmor();
                             _damage /= (1 + armor);
-                            Vector3 v = m_hit.point;
-                            v = m_camera.WorldToScreenPoint(v);
-                            v=m_uicamera.ScreenToWorldPoint(v);
-                            v.z = 0;
-                            FightUIManager.instance.ShowDamagerNum((int)_damage, false, v);
+                            Vector3 damageNumPos = m_hit.point;
+                            damageNumPos = m_camera.WorldToScreenPoint(damageNumPos);
+                            damageNumPos=m_uicamera.ScreenToWorldPoint(damageNumPos);
+                            damageNumPos.z = 0;
+                            FightUIManager.instance.ShowDamagerNum((int)_damage, false, damageNumPos);
                         }
                     }
                     m_hit.collider.transform.root.GetComponent<EnemyUnmannedPlaneHealth>().TakeDamage(_damage,m_ray.direction,m_hit.point,true);
@@ -1073,8 +1073,7 @@ public class PlayerShootF : MonoBehaviour
         }
                 m_isChangeGunCoolDown = false;
                 UIChangeGunCountDown.instance.StartCountDown();
-                GunData tempData = new GunData();
-                tempData = m_gunData[0];
+                GunData tempData = m_gunData[0];
                 m_gunData[0] = m_gunData[1];
                 m_gunData[1] = tempData;
                 if (m_isFirstGun)     //切换枪械时保存上一把枪还有多少子弹、
@@ -1226,7 +1225,7 @@ public class PlayerShootF : MonoBehaviour
         GameObject bomber = Instantiate(m_bomberPrefab, m_bomberPoints[0].position, m_bomberPoints[0].rotation) as GameObject;  //生成战机
         bomber.AddComponent<SplineController>();              //战机添加插值组件挂载
         SplineController splineController = bomber.GetComponent<SplineController>();
-        splineController.SplineRoot = m_bomberRoot as GameObject;
+        splineController.SplineRoot = m_bomberRoot;
         splineController.AutoClose = false;
         splineController.mTransforms = m_bomberPoints;
         BomberMove bomberMove = bomber.AddComponent<BomberMove>();           //战机添加战机设置完成后的节奏组件挂载
