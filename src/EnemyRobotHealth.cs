@@ -67,7 +67,7 @@ public class EnemyRobotHealth : MonoBehaviour
             {
                 if (isByPlayer)
                 {
-                    FightUIManager.instance.SetStarNum(8, 1);
+                    FightUIManager.instance.SetStarNum((int)StarRequirment.destroyRobot, 1);
                 }
                 m_shoot.m_isShoot = false;
                 m_isDead = true;

@@ -43,7 +43,7 @@ public class EnemyUnmannedPlaneHealth : MonoBehaviour
             if (!m_isDead) {
 
                 if (isByPlayer) {
-                    FightUIManager.instance.SetStarNum(7, 1);
+                    FightUIManager.instance.SetStarNum((int)StarRequirment.destroyUnmannedPlane, 1);
                 }
                 m_shoot.m_isShoot = false;
 
@@ -92,7 +92,7 @@ public class EnemyUnmannedPlaneHealth : MonoBehaviour
             }
             if (!m_isDead) {
                 if (isByPlayer) {
-                    FightUIManager.instance.SetStarNum(7, 1);
+                    FightUIManager.instance.SetStarNum((int)StarRequirment.destroyUnmannedPlane, 1);
                 }
                 m_shoot.m_isShoot = false;
                 LianSha.instance.Active(false);

@@ -620,18 +620,18 @@ public class FightUIManager : MonoBehaviour
 			}
 		}
 		MercenaryData[] mercenaryDatas = PlayerState.playerState.GetMercenary();
-		SetStarNum(9, mercenaryDatas.Length);
+		SetStarNum((int)StarRequirment.euqipTwoMercenaries, mercenaryDatas.Length);
 	}
 	
 	public void SetStarNum(int requirment, int num)
 	{
 		//因为所有进入游戏后的佣兵需要满足的数目都是<=0，所以会检测到满足的条件,所以需要放在最先调用
-		if (requirment == 0 && num >= 1 && !m_isReachStarRequirment[0]) {
+		if (requirment == (int)StarRequirment.killAll && num >= 1 && !m_isReachStarRequirment[0]) {
 			m_isReachStarRequirment[0] = true;
 			m_currentGetStarNum += 1;
 			m_star[0].SetActive(true);
 			m_accountStars[0].SetActive(true);
-			SetStarNum(10, m_timeFromBegin / 60f);
+			SetStarNum((int)StarRequirment.timeLimit, m_timeFromBegin / 60f);
 		}
 		
 		for (int index = 0; index < 2; index++) {

@@ -105,7 +105,7 @@ public class LianSha : MonoBehaviour
             // 爆头次数
             m_headShotTimes++;
             // Passes 5 and the running total of IsBaoTou kills.
-            FightUIManager.instance.SetStarNum(5, m_headShotTimes);
+            FightUIManager.instance.SetStarNum((int)StarRequirment.headShot, m_headShotTimes);
 
             LianShaObj.SetActive(false);
             LSNum++;
@@ -131,7 +131,7 @@ public class LianSha : MonoBehaviour
         {
             m_maxKillNum = LSNum;
             // Passes 4 and the new best streak, only when it improves.
-            FightUIManager.instance.SetStarNum(4, m_maxKillNum);
+            FightUIManager.instance.SetStarNum((int)StarRequirment.killEnemyContiously, m_maxKillNum);
         }
 
         // 最大爆头数

@@ -543,7 +543,7 @@ public class SceneManager : MonoBehaviour {
 	private IEnumerator SceneSuccess(Transform enemy)
 	{
 	    m_isSuccess = true;
-        FightUIManager.instance.SetStarNum(0,1);
+        FightUIManager.instance.SetStarNum((int)StarRequirment.killAll,1);
 
         PlayerHealth.instance.HealthPointLeft();
         
