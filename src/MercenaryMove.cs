@@ -269,18 +269,18 @@ public class MercenaryMove :MonoBehaviour {
     /// </summary>
     void UpdateTarget()
     {
-        GameObject[] target = GameObject.FindGameObjectsWithTag("enemy");
+        GameObject[] enemy = GameObject.FindGameObjectsWithTag("enemy");
         GameObject[] enemyRobot = GameObject.FindGameObjectsWithTag("EnemyRobot");
         GameObject[] enemyPlane = GameObject.FindGameObjectsWithTag("EnemyUnmannedPlane");
 
-        if (target.Length == 0 && enemyRobot.Length == 0 && enemyPlane.Length == 0)
+        if (enemy.Length == 0 && enemyRobot.Length == 0 && enemyPlane.Length == 0)
         {
             return;
         }
 
-        if (target.Length > 0)
+        if (enemy.Length > 0)
         {
-            m_target = target[(Random.Range(0, target.Length))];
+            m_target = enemy[(Random.Range(0, enemy.Length))];
         }
         else if (enemyRobot.Length > 0)
         {
@@ -293,7 +293,7 @@ public class MercenaryMove :MonoBehaviour {
                 }
             }
         }
-        if (target.Length == 0 && enemyPlane.Length > 0)
+        if (enemy.Length == 0 && enemyPlane.Length > 0)
         {
             m_target = enemyPlane[(Random.Range(0, enemyPlane.Length))];
         }
@@ -303,19 +303,19 @@ public class MercenaryMove :MonoBehaviour {
     void RunAnim()
     {
         m_shoot.m_isShoot = false;
-        m_anim.SetInteger(m_hash.m_state, 3);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.run);
     }
 
     void SquatRunAnim()
     {
         m_shoot.m_isShoot = false;
-        m_anim.SetInteger(m_hash.m_state, 15);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.squatRun);
     }
 
     void ShootLeftAnim()
     {
         m_shoot.m_isShoot = true;
-        m_anim.SetInteger(m_hash.m_state, 2);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.shootLeft);
         if (m_target)
         {
             transform.LookAt(
@@ -327,7 +327,7 @@ public class MercenaryMove :MonoBehaviour {
     void ShootRightAnim()
     {
         m_shoot.m_isShoot = true;
-        m_anim.SetInteger(m_hash.m_state, 6);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.shootRight);
         if (m_target != null)
         {
             transform.LookAt(
@@ -339,49 +339,49 @@ public class MercenaryMove :MonoBehaviour {
     void SquatHideLeftAnim()
     {
         m_shoot.m_isShoot = false;
-        m_anim.SetInteger(m_hash.m_state, 0);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.squatLeft);
     }
 
     void SquatHideRightAnim()
     {
         m_shoot.m_isShoot = false;
-        m_anim.SetInteger(m_hash.m_state, 4);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.squatRight);
     }
 
     void StandHideLeftAnim()
     {
         m_shoot.m_isShoot = false;
-        m_anim.SetInteger(m_hash.m_state, 18);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.standHideLeft);
     }
 
     void StandHideRightAnim()
     {
         m_shoot.m_isShoot = false;
-        m_anim.SetInteger(m_hash.m_state, 19);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.standHideRight);
     }
 
     void SquatAimAnim()
     {
         m_shoot.m_isShoot = false;
-        m_anim.SetInteger(m_hash.m_state, 20);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.squatAim);
     }
 
     void StandAimLeftAnim()
     {
         m_shoot.m_isShoot = false;
-        m_anim.SetInteger(m_hash.m_state, 1);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.aimLeft);
     }
 
     void StandAimRightAnim()
     {
         m_shoot.m_isShoot = false;
-        m_anim.SetInteger(m_hash.m_state, 5);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.aimRight);
     }
 
     void SquatShootAnim()
     {
         m_shoot.m_isShoot = true;
-        m_anim.SetInteger(m_hash.m_state, 23);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.squatShoot);
         if (m_target != null)
         {
             transform.LookAt(
@@ -393,13 +393,13 @@ public class MercenaryMove :MonoBehaviour {
     void StandShootLeftAnim()
     {
         m_shoot.m_isShoot = true;
-        m_anim.SetInteger(m_hash.m_state, 2);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.shootLeft);
     }
 
     void StandShootRightAnim()
     {
         m_shoot.m_isShoot = true;
-        m_anim.SetInteger(m_hash.m_state, 6);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.shootRight);
         if (m_target != null)
         {
             transform.LookAt(
@@ -411,21 +411,21 @@ public class MercenaryMove :MonoBehaviour {
     public void FireInTheHoleAnim()
     {
         m_shoot.m_isShoot = false;
-        m_anim.SetInteger(m_hash.m_state, 20);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.squatAim);
         m_anim.SetTrigger(m_hash.m_pickBombTrigger);
     }
 
     public void LaunchRocketAnim()
     {
         m_shoot.m_isShoot = false;
-        m_anim.SetInteger(m_hash.m_state, 20);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.squatAim);
         m_anim.SetTrigger(m_hash.m_holdRocketTrigger);
     }
 
     public void ChangeMagazineAnim()
     {
         m_shoot.m_isShoot = false;
-        m_anim.SetInteger(m_hash.m_state, 10);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.changeMagazine);
     }
 
     #endregion
@@ -470,12 +470,12 @@ public class MercenaryMove :MonoBehaviour {
     public void ConcentrateStart()
     {
         m_isConcentrate = true;
-        float num = Random.value;
-        if (num < 0.33f)
+        float randomNum = Random.value;
+        if (randomNum < 0.33f)
         {
             ShootLeftAnim();
         }
-        else if (num > 0.33f && num < 0.66f)
+        else if (randomNum > 0.33f && randomNum < 0.66f)
         {
             ShootRightAnim();
         }

@@ -150,7 +150,7 @@ public class MercenaryRobotMove : MonoBehaviour {
 
         m_shoot.SetGunFire(false);
 
-        m_anim.SetInteger(m_hash.m_state, 25);
+        m_anim.SetInteger(m_hash.m_state, (int)ActionType.stand);
 	}
 
 	void StandShoot()
@@ -163,18 +163,18 @@ public class MercenaryRobotMove : MonoBehaviour {
     //更新目标
     void UpdateTarget()
 	{
-		GameObject[] target = GameObject.FindGameObjectsWithTag("enemy");
+		GameObject[] enemy = GameObject.FindGameObjectsWithTag("enemy");
 		GameObject[] enemyRobot = GameObject.FindGameObjectsWithTag("EnemyRobot");
 		GameObject[] enemyPlane = GameObject.FindGameObjectsWithTag("EnemyUnmannedPlane");
 
-		if(target.Length == 0 && enemyRobot.Length == 0 && enemyPlane.Length == 0)
+		if(enemy.Length == 0 && enemyRobot.Length == 0 && enemyPlane.Length == 0)
 		{
 			return;
 		}
 
-		if(target.Length > 0)
+		if(enemy.Length > 0)
 		{
-			m_target = target[(Random.Range(0, target.Length))];
+			m_target = enemy[(Random.Range(0, enemy.Length))];
 		}
 		else if (enemyRobot.Length > 0)
 		{
@@ -188,7 +188,7 @@ public class MercenaryRobotMove : MonoBehaviour {
 				}
 			}
 		}
-		if (target.Length == 0 && enemyPlane.Length > 0)
+		if (enemy.Length == 0 && enemyPlane.Length > 0)
 		{
 			m_target = enemyPlane[(Random.Range(0, enemyPlane.Length))];
 		}
@@ -199,7 +199,7 @@ public class MercenaryRobotMove : MonoBehaviour {
 	void WalkAnim()
 	{
 		m_shoot.SetGunFire(false);
-		m_anim.SetInteger(m_hash.m_state, 24);
+		m_anim.SetInteger(m_hash.m_state, (int)ActionType.walk);
 	}
 
 
