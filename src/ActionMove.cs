@@ -76,7 +76,7 @@ public class ActionMove : MonoBehaviour
 			if (m_actionStartInfo.m_isOpenSpline)
 			{
 				m_anim.SetInteger(m_hash.m_state, (int)m_splinePoint[m_currentPointNum].GetComponent<ActionPathPointInfo>().m_actionType);
-				m_anim.speed = ((Transform) m_splinePoint[m_currentPointNum]).GetComponent<ActionPathPointInfo>().m_animSpeed;
+				m_anim.speed = m_splinePoint[m_currentPointNum].GetComponent<ActionPathPointInfo>().m_animSpeed;
 			}
 			else
 			{
@@ -137,27 +137,27 @@ public class ActionMove : MonoBehaviour
 	//曲线运动
 	void InitSpline()
 	{
-		Transform t = m_info.FindChild("SplinePoint");
+		Transform splineRoot = m_info.FindChild("SplinePoint");
 		
 		//如果当前情况是在有曲线运动时运行
-		if (t != null)
+		if (splineRoot != null)
 		{
 			gameObject.AddComponent<SplineController>();
 			m_spline = GetComponent<SplineController>();
-			m_spline.SplineRoot = t.gameObject;
+			m_spline.SplineRoot = splineRoot.gameObject;
 			
 			//获取点
 			int i = 0;
-			Transform trans = t.FindChild("p" + (i + 1));
-			if (trans == null)
+			Transform point = splineRoot.FindChild("p" + (i + 1));
+			if (point == null)
 			{
 				return;
 			}
-			while (trans != null)
+			while (point != null)
 			{
-				m_splineArr.Add(trans);
+				m_splineArr.Add(point);
 				i ++;
-				trans = t.FindChild("p" + (i + 1));
+				point = splineRoot.FindChild("p" + (i + 1));
 			}
 			m_splineCurTime = 0;//重置曲线时间
 			m_timerSpline = 0;//重置计时器
@@ -193,18 +193,18 @@ public class ActionMove : MonoBehaviour
 	void InitPath()
 	{
 		int i = 0;
-		Transform t = m_info.FindChild("p" + (i + 1));
-		print(t);
-		if (t == null)
+		Transform point = m_info.FindChild("p" + (i + 1));
+		print(point);
+		if (point == null)
 		{
 			return;
 		}
-		while (t != null)
+		while (point != null)
 		{
 			
-			m_path.Add(t);
+			m_path.Add(point);
 			i ++;
-			t = m_info.FindChild("p" + (i + 1));
+			point = m_info.FindChild("p" + (i + 1));
 		}
 	}
 	
@@ -212,11 +212,11 @@ public class ActionMove : MonoBehaviour
 	void SplineMove()
 	{
 		
-		float waitTime = m_splinePoint[m_currentPointNum].GetComponent<ActionPathPointInfo>().m_moveTime;
+		float moveTime = m_splinePoint[m_currentPointNum].GetComponent<ActionPathPointInfo>().m_moveTime;
 		m_timerMove += Time.deltaTime;
-		m_splineCurTime += Time.deltaTime / waitTime * m_splinePhaseTime;
+		m_splineCurTime += Time.deltaTime / moveTime * m_splinePhaseTime;
 		transform.position = m_spline.getPointAtTime(m_splineCurTime);//根据时间获取到曲线上相应点的坐标
-		if (m_timerMove >= waitTime)
+		if (m_timerMove >= moveTime)
 		{
 			m_isMove = false;
 			m_currentPointNum ++;
@@ -226,7 +226,7 @@ public class ActionMove : MonoBehaviour
 				if (m_actionStartInfo.m_objectType == ObjectType.character)
 				{
 					m_anim.SetInteger(m_hash.m_state, (int)m_splinePoint[m_currentPointNum].GetComponent<ActionPathPointInfo>().m_actionType);
-					m_anim.speed = ((Transform) m_splinePoint[m_currentPointNum]).GetComponent<ActionPathPointInfo>().m_animSpeed;
+					m_anim.speed = m_splinePoint[m_currentPointNum].GetComponent<ActionPathPointInfo>().m_animSpeed;
 				}
 				m_isEnd = true;
 				if (!m_actionStartInfo.m_isEndAvaliable)
@@ -246,7 +246,7 @@ public class ActionMove : MonoBehaviour
 					if (m_actionStartInfo.m_objectType == ObjectType.character)
 					{
 						m_anim.SetInteger(m_hash.m_state, (int)m_splinePoint[m_currentPointNum].GetComponent<ActionPathPointInfo>().m_actionType);
-						m_anim.speed = ((Transform)m_splinePoint[m_currentPointNum]).GetComponent<ActionPathPointInfo>().m_animSpeed;
+						m_anim.speed = m_splinePoint[m_currentPointNum].GetComponent<ActionPathPointInfo>().m_animSpeed;
 					}
 				}
 			}
@@ -256,34 +256,34 @@ public class ActionMove : MonoBehaviour
 				if (m_actionStartInfo.m_objectType == ObjectType.character)
 				{
 					m_anim.SetInteger(m_hash.m_state, (int)m_splinePoint[m_currentPointNum].GetComponent<ActionPathPointInfo>().m_actionType);
-					m_anim.speed = ((Transform)m_splinePoint[m_currentPointNum]).GetComponent<ActionPathPointInfo>().m_animSpeed;
+					m_anim.speed = m_splinePoint[m_currentPointNum].GetComponent<ActionPathPointInfo>().m_animSpeed;
 				}
 			}
 		}
 		if (m_currentPointNum < m_splinePoint.Length - 1)
 		{
 			transform.rotation = Quaternion.Lerp(m_splinePoint[m_currentPointNum].rotation, 
-			                                     m_splinePoint[m_currentPointNum+1].rotation, m_timerMove / waitTime);
+			                                     m_splinePoint[m_currentPointNum+1].rotation, m_timerMove / moveTime);
 		}
 		else if (m_spline.AutoClose)
 		{
 			transform.rotation = Quaternion.Lerp(m_splinePoint[m_splinePoint.Length - 1].rotation, 
-			                                     m_splinePoint[0].rotation, m_timerMove / waitTime);
+			                                     m_splinePoint[0].rotation, m_timerMove / moveTime);
 		}
 	}
 
 	//直线的移动
 	void PointMove()
 	{
-		float waitTime = ((Transform) m_path[m_currentPointNum]).GetComponent<ActionPathPointInfo>().m_moveTime;
+		float moveTime = ((Transform) m_path[m_currentPointNum]).GetComponent<ActionPathPointInfo>().m_moveTime;
 
 		m_timerMove += Time.deltaTime;	
-		transform.position = Vector3.Lerp(((Transform)m_path[m_currentPointNum]).transform.position, ((Transform)m_path[m_currentPointNum+1]).transform.position, m_timerMove / waitTime);
+		transform.position = Vector3.Lerp(((Transform)m_path[m_currentPointNum]).transform.position, ((Transform)m_path[m_currentPointNum+1]).transform.position, m_timerMove / moveTime);
 		bool isSmoothRotate = ((Transform)m_path[m_currentPointNum]).GetComponent<ActionPathPointInfo>().m_isSmoothRotate;
 		if (isSmoothRotate)
 		{
 			transform.rotation = Quaternion.Lerp(((Transform)m_path[m_currentPointNum]).transform.rotation, 
-			                                     ((Transform)m_path[m_currentPointNum+1]).transform.rotation, m_timerMove / waitTime);
+			                                     ((Transform)m_path[m_currentPointNum+1]).transform.rotation, m_timerMove / moveTime);
 		}
 		else 
 		{
@@ -291,7 +291,7 @@ public class ActionMove : MonoBehaviour
 			transform.rotation = Quaternion.Lerp(((Transform)m_path[m_currentPointNum]).transform.rotation, 
 			                                     ((Transform)m_path[m_currentPointNum+1]).transform.rotation, m_timerMove / m_finishRotateTime);
 		}
-		if (m_timerMove >= waitTime)
+		if (m_timerMove >= moveTime)
 		{
 			m_isMove = false;
 			
