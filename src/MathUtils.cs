@@ -31,8 +31,7 @@ public class MathUtils
 	/// outside [0,1] extrapolates.
 	/// </summary>
 	public static Vector3 BezierInterpolation(Vector3 p0, Vector3 p1, Vector3 p2, float t) {
-		Vector3 p = Mathf.Pow(1-t, 2) * p0 + 2 * (1-t) * t * p1 + Mathf.Pow(t, 2) * p2;
-		return p;
+		return Mathf.Pow(1-t, 2) * p0 + 2 * (1-t) * t * p1 + Mathf.Pow(t, 2) * p2;
 	}
 
 	/*
@@ -49,8 +48,7 @@ public class MathUtils
 	public static Vector3 CubicInterpolation(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float x) {
 		// Horner form of the cubic: x = 0 gives p1 and x = 1 collapses to p1 + (p2 - p1) = p2, so
 		// the curve runs from p1 to p2 with p0 and p3 only shaping it.
-		Vector3 p = p1 + 0.5f * x*(p2 - p0 + x*(2.0f*p0 - 5.0f*p1 + 4.0f*p2 - p3 + x*(3.0f*(p1 - p2) + p3 - p0)));
-		return p;
+		return p1 + 0.5f * x*(p2 - p0 + x*(2.0f*p0 - 5.0f*p1 + 4.0f*p2 - p3 + x*(3.0f*(p1 - p2) + p3 - p0)));
 	}
 
 	// distance to plane
@@ -63,17 +61,15 @@ public class MathUtils
 	public static float PointPlaneDistance(Vector3 point, Vector3 planeNormal, Vector3 planePoint) {
 	    // Signed result, scaled by the normal's length; for example normal (0,0,1), planePoint
 	    // (0,0,5) and point (1,2,8) give -5 + 8 = 3, positive on the side the normal faces.
-	    float num = Vector3.Dot(-planeNormal, planePoint);
-	    float num2 = Vector3.Dot(point, planeNormal) + num;
-	    return num2;
+	    float offset = Vector3.Dot(-planeNormal, planePoint);
+	    return Vector3.Dot(point, planeNormal) + offset;
 	}
 
 	public static Vector4 PlaneEquation(Vector3 planeNormal, Vector3 planePoint) {
 		// Packs (n, -n·p) so that dotting it with (x, y, z, 1) gives the same value as
 		// PointPlaneDistance.
 		Vector4 plane = planeNormal;
-		float num = Vector3.Dot(-planeNormal, planePoint);
-		plane.w = num;
+		plane.w = Vector3.Dot(-planeNormal, planePoint);
 		return plane;
 	}
 
@@ -127,8 +123,7 @@ public class MathUtils
 	    float distance = PointPlaneDistance(point, planeNormal, planePoint);
 		// Lands exactly on the plane only for a unit-length normal, since distance is measured in
 		// normal lengths; in the example above the point (1,2,8) projects to (1,2,5).
-		Vector3 projection = point - planeNormal * distance;
-		return projection;
+		return point - planeNormal * distance;
 	}
 
 	public static Vector3 CubicHermitSpline(Vector3 p0, Vector3 m0, Vector3 p1, Vector3 m1, float t) {
@@ -141,7 +136,6 @@ public class MathUtils
 
 	/*	Bezier as given no this Great Wikipedia example: http://upload.wikimedia.org/wikipedia/en/e/e5/Bezierg3.gif */
 	public static Vector3 BezierDeCasteljau(Vector3 p0, Vector3 tangentP0, Vector3 tangentP1, Vector3 p1, float t) {
-		Vector3 point;
 		// Three levels of lerp between the four points, the last of which gives the cubic Bezier
 		// point; t = 0 returns p0 and t = 1 returns p1.
 		Vector3 t00 = Vector3.Lerp(p0, tangentP0, t);
@@ -149,18 +143,17 @@ public class MathUtils
 		Vector3 t11 = Vector3.Lerp(tangentP1, p1, t);
 		Vector3 t01 = Vector3.Lerp(t00, t10, t);
 		Vector3 t02 = Vector3.Lerp(t10, t11, t);
-		point = Vector3.Lerp(t01, t02, t);
-		return point;
+		return Vector3.Lerp(t01, t02, t);
 	}
 
 	/*	Given a point p, find out how far between A and B p is */
 	public static Vector3 ProjectPointToLineSegment(Vector3 A, Vector3 B, Vector3 p, out float t) {
 	    Vector3 c = B - A;
-		float num = Vector3.Dot(c, c);
+		float sqrLength = Vector3.Dot(c, c);
 		Vector3 d = p - A;
 	    // The out value is never clamped; for A = (0,0,0), B = (10,0,0) and p = (15,3,0), t is 1.5
-	    // and B is returned. If A equals B, num is zero.
-	    t = Vector3.Dot(d, c) / num;
+	    // and B is returned. If A equals B, sqrLength is zero.
+	    t = Vector3.Dot(d, c) / sqrLength;
 
 		// inside AB
 		if (t >= 0 && t <= 1)	return A + t * c;
@@ -175,19 +168,19 @@ public class MathUtils
 	/* Simplified version. t out doesn't include clamping -- Use with caution */
 	public static float ProjectPointToLineSegmentAndReturnT(Vector3 A, Vector3 B, Vector3 p) {
 	    Vector3 c = B - A;
-	    float num = c.sqrMagnitude;
+	    float sqrLength = c.sqrMagnitude;
 	    Vector3 d = p - A;
 	    // Returns the raw parameter, so values below 0 or above 1 mean the projection lies beyond
 	    // A or B.
-	    return Vector3.Dot(d, c) / num;
+	    return Vector3.Dot(d, c) / sqrLength;
 	}
 
 	/* Simplified version. t out doesn't include clamping -- Use with caution */
 	public static Vector3 ProjectPointToLineSegmentWithoutClamping(Vector3 A, Vector3 B, Vector3 p) {
 	    Vector3 c = B - A;
-		float num = Vector3.Dot(c, c);
+		float sqrLength = Vector3.Dot(c, c);
 		Vector3 d = p - A;
-	    float t = Vector3.Dot(d, c) / num;
+	    float t = Vector3.Dot(d, c) / sqrLength;
 
 		return A + t * c;
 	}
@@ -195,9 +188,9 @@ public class MathUtils
 	public static Vector3 ProjectPointToLineSegmentIgnoringY(Vector3 A, Vector3 B, Vector3 p, out float t) {
 	    Vector3 c = B - A;
 		// Only x and z enter t, but the returned point still interpolates y between A and B.
-		float num = c.x*c.x + c.z*c.z;
+		float sqrLength = c.x*c.x + c.z*c.z;
 		Vector3 d = p - A;
-	    t = (d.x*c.x + d.z*c.z) / num;
+	    t = (d.x*c.x + d.z*c.z) / sqrLength;
 
 		// inside AB
 		if (t >= 0 && t <= 1)	return A + t * c;
@@ -210,17 +203,17 @@ public class MathUtils
 
 	public static float ProjectPointToLineSegmentIgnoringYAndReturnT(Vector3 A, Vector3 B, Vector3 p) {
 	    Vector3 c = B - A;
-	    float num = c.x*c.x + c.z*c.z;
+	    float sqrLength = c.x*c.x + c.z*c.z;
 	    Vector3 d = p - A;
-	    return (d.x*c.x + d.z*c.z) / num;
+	    return (d.x*c.x + d.z*c.z) / sqrLength;
 	}
 
 	/* Simplified version. t out doesn't include clamping -- Use with caution */
 	public static Vector3 ProjectPointToLineSegmentIgnoringYWithoutClamping(Vector3 A, Vector3 B, Vector3 p) {
 	    Vector3 c = B - A;
-		float num = c.x*c.x + c.z*c.z;
+		float sqrLength = c.x*c.x + c.z*c.z;
 		Vector3 d = p - A;
-	    float t = (d.x*c.x + d.z*c.z) / num;
+	    float t = (d.x*c.x + d.z*c.z) / sqrLength;
 
 		return A + t * c;
 	}
@@ -228,7 +221,7 @@ public class MathUtils
     public static float AngleSigned(Vector3 v1, Vector3 v2, Vector3 n) {
     	// Result lies in degrees within (-180, 180], signed by which side of n the cross product
     	// falls; for example v1 = right, v2 = forward and n = up give -90.
-    	return (float)Mathf.Atan2(
+    	return Mathf.Atan2(
 		        Vector3.Dot(n, Vector3.Cross(v1, v2)),
 		        Vector3.Dot(v1, v2)) * Mathf.Rad2Deg;
 	}
@@ -384,8 +377,7 @@ public class MathUtils
     /// <param name="smoothTime">Approximately the time it will take to reach the target. A smaller value will reach the target faster.</param>
     /// <param name="maxSpeed">Optionally allows you to clamp the maximum speed.</param>
     public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed) {
-		float deltaTime = Time.deltaTime;
-		return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, deltaTime);
+		return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
 	}
 
     /// <summary>
@@ -396,9 +388,7 @@ public class MathUtils
     /// <param name="currentVelocity">The current velocity, this value is modified by the function every time you call it.</param>
     /// <param name="smoothTime">Approximately the time it will take to reach the target. A smaller value will reach the target faster.</param>
     public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime) {
-		float deltaTime = Time.deltaTime;
-		var maxSpeed = Mathf.Infinity;
-		return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, deltaTime);
+		return SmoothDamp(current, target, ref currentVelocity, smoothTime, Mathf.Infinity, Time.deltaTime);
 	}
 
 	// A small wrapper around Mathf.SmoothDamp that will skip updates if there is no lag (if deltaTime is zero or negative)
