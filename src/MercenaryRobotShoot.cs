@@ -193,8 +193,8 @@ public class MercenaryRobotShoot : MonoBehaviour
 		if(target == null)
 			return;
 		
-		int random = Random.Range(0, m_rocketPos.Length);
-		GameObject rocket = Instantiate(m_rocketPrefab, m_rocketPos[random].transform.position, m_rocketPos[random].transform.rotation) as GameObject;
+		int posIndex = Random.Range(0, m_rocketPos.Length);
+		GameObject rocket = Instantiate(m_rocketPrefab, m_rocketPos[posIndex].transform.position, m_rocketPos[posIndex].transform.rotation) as GameObject;
 		if(target == null)
 		{
 			rocket.GetComponent<PlayerRocket>().Move();

@@ -28,9 +28,7 @@ public class Move : MonoBehaviour {
 	void Update () {
 		m_curTime += Time.deltaTime * m_speed;
 		m_timer += Time.deltaTime * m_speed;
-		Vector3 p = m_spline.getPoint( m_curTime);
-		
-		transform.position = p;
+		transform.position = m_spline.getPoint( m_curTime);
 		
 		if(m_curTime>=1)m_curTime-=1;
 		if(m_timer>=m_phaseTime){

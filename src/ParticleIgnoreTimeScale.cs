@@ -12,8 +12,8 @@ public class ParticleIgnoreTimeScale : MonoBehaviour {
 	}
 
 	void Update () {
-		float deltaTimeScaled = Time.realtimeSinceStartup-(float)m_lastTime; 
-		m_particle.Simulate(deltaTimeScaled,true,false);
+		float realDeltaTime = Time.realtimeSinceStartup-(float)m_lastTime; 
+		m_particle.Simulate(realDeltaTime,true,false);
 		m_lastTime = Time.realtimeSinceStartup;
 	}
 }

@@ -80,9 +80,9 @@ public class yunsuSpline : MonoBehaviour
             if (curSForSpline + curSplinePoint[index] > curS)
             {
                 float sscur = curS - curSForSpline;
-                float temp = sscur / curSplinePoint[index];
-                temp = (1f / (splinePointCount - 1)) * temp;
-                curPosition = spline.getPoint((1f / (splinePointCount - 1)) * (index - 1) + temp);
+                float offsetInSegment = sscur / curSplinePoint[index];
+                offsetInSegment = (1f / (splinePointCount - 1)) * offsetInSegment;
+                curPosition = spline.getPoint((1f / (splinePointCount - 1)) * (index - 1) + offsetInSegment);
                 break;
             }
             else
